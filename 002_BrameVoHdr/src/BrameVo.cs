@@ -14,39 +14,37 @@ namespace BrameVoHdr
         #region public Types
         public enum VCONTROL_TYPE
         {
-            VDIV,
-            VOFFSET,
-            TRIGTYPE,
-            TRIGLEVEL
+            VCONTROL_VDIV,
+            VCONTROL_OFFSET,
+            VCONTROL_TRIGTYPE,
+            VCONTROL_TRIGLEVEL
         }
 
         public enum VCONTROL_ACTION
         {
-            INC,
-            DEC,
-            RESET,
-            SET
+            VCONTROL_TURN,      // wheel: the sign of the value gives the direction
+            VCONTROL_PRESS      // click: reset
         }
 
         public enum TRIGTYPE
         {
-            TRIG_OFF,
-            TRIG_UPPER,
-            TRIG_LOWER,
-            TRIG_CROSS,
-            TRIG_DISCRI,
-            TRIG_RISE,
-            TRIG_FALL,
-            TRIG_LINKAGE,
-            TRIG_USER,
+            TRIGTYPE_OFF,
+            TRIGTYPE_UPPER,
+            TRIGTYPE_LOWER,
+            TRIGTYPE_CROSS,
+            TRIGTYPE_DISCRI,
+            TRIGTYPE_RISE,
+            TRIGTYPE_FALL,
+            TRIGTYPE_LINKAGE,
+            TRIGTYPE_USER,
         }
 
         public enum EXTTRIGTYPE
         {
-            EXTTRIG_OFF,
-            EXTTRIG_RISE,
-            EXTTRIG_FALL,
-            EXTTRIG_HIGH
+            EXTTRIGTYPE_OFF,
+            EXTTRIGTYPE_RISE,
+            EXTTRIGTYPE_FALL,
+            EXTTRIGTYPE_HIGH
         }
 
         /// <summary>

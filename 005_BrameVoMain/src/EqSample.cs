@@ -51,10 +51,10 @@ namespace BrameVoMain {
             csz.capture_timeout(1000);
 
             //トリガのエクスターナル
-            csz.exttrig_set(1, BrameVoHdr.EXTTRIGTYPE.EXTTRIG_EDGE);
+            csz.exttrig_set(1, BrameVo.EXTTRIGTYPE.EXTTRIGTYPE_RISE);
 
             for (int ch = 0; ch < csz.adc_maxch(); ch++) {
-                csz.trig_set(ch + 1, BrameVoHdr.TRIGTYPE.TRIG_OFF, 0);
+                csz.trig_set(ch + 1, BrameVo.TRIGTYPE.TRIGTYPE_OFF, 0);
             }
 
         }
@@ -122,7 +122,7 @@ namespace BrameVoMain {
             wave.SetTimeRange(0, (long)(TrigbasePeriod * (wave.length)));
             wave.additionalInfo.trigPos = 0; //元の設定
 
-            wave.additionalInfo.waveStat = RawWaves.AdditionalInfo.WaveStatus.Normal; //waveStat
+            wave.additionalInfo.waveStat = RawWaves.AdditionalInfo.WaveStatus.EQSAMPLE; //waveStat
 
             return wave;
         }
@@ -199,7 +199,7 @@ namespace BrameVoMain {
                 wave.SetTimeRange(0, (long)(TrigbasePeriod * (wave.length) + jisa * (maxiter)));
                 wave.additionalInfo.trigPos = 0; //元の設定
 
-                wave.additionalInfo.waveStat = RawWaves.AdditionalInfo.WaveStatus.Normal; //waveStat
+                wave.additionalInfo.waveStat = RawWaves.AdditionalInfo.WaveStatus.EQSAMPLE; //waveStat
 
             }
             wave.length = maxiter * lMag * len;

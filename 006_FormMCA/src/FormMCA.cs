@@ -1404,6 +1404,59 @@ namespace FormMCA
             return SaveMCA();
         }
 
+        /// <summary>
+        /// ファイルに保存 (LoadMCAInfoCoreが読む形式)
+        /// </summary>
+        private bool SaveMCA()
+        {
+            if (prev.data == null) return false;
+            if (saveFileDialogMCA.ShowDialog() != DialogResult.OK) return false;
+
+            XmlWriterSettings settings = new XmlWriterSettings();
+            settings.Indent = true;
+            using (XmlWriter xw = XmlWriter.Create(saveFileDialogMCA.FileName, settings))
+            {
+                xw.WriteStartElement("BrameVoDataFile");
+                xw.WriteElementString("FileType", "MCA");
+                xw.WriteElementString("Version", "0.1");
+                xw.WriteStartElement("MCA");
+                xw.WriteElementString("MaxChannels", prev.maxch.ToString());
+                xw.WriteElementString("Length", prev.length.ToString());
+                xw.WriteElementString("StartTime", prev.StartTime.ToString());
+                xw.WriteElementString("EndTime", prev.EndTime.ToString());
+                xw.WriteElementString("ElapsedTime", prev.ElapsedTime.ToString());
+                xw.WriteElementString("ElapsedMode", prev.elapsed_mode.ToString());
+                xw.WriteElementString("UppMode", prev.upp_mode.ToString());
+                xw.WriteElementString("Comment", Comment ?? "");
+                xw.WriteElementString("TotalCount", (((ulong)prev.totalcount_h << 32) | prev.totalcount_l).ToString());
+                for (int ch = 0; ch < prev.maxch; ch++)
+                {
+                    xw.WriteStartElement("ChannelData");
+                    xw.WriteAttributeString("ch", (ch + 1).ToString());
+                    xw.WriteAttributeString("encode", "decimal");
+                    StringBuilder sb = new StringBuilder();
+                    for (int i = 0; i < prev.resolution; i++)
+                    {
+                        sb.Append(prev.data[ch * prev.resolution + i]).Append(',');
+                    }
+                    xw.WriteString(sb.ToString());
+                    xw.WriteEndElement();
+                }
+                foreach (EnergyPoint ep in ListEP)
+                {
+                    xw.WriteStartElement("EnergyPoint");
+                    xw.WriteElementString("adc", ep.adc.ToString());
+                    xw.WriteElementString("keV", ep.keV.ToString());
+                    xw.WriteElementString("label", ep.label ?? "");
+                    xw.WriteEndElement();
+                }
+                xw.WriteEndElement();
+                xw.WriteEndElement();
+            }
+            FileName = saveFileDialogMCA.FileName;
+            return true;
+        }
+
         private void toolStripMenuItemVireRef_Click(object sender, EventArgs e)
         {
             RefMode = !RefMode;

@@ -125,7 +125,6 @@ namespace RawWaves
         {
             CHUNKHEAD_CSZRAW ch = new CHUNKHEAD_CSZRAW();
             int len = Marshal.SizeOf(ch);
-            additionalInfo.temperature = ((double)ch.xadc1 * 503.975) / 4096.0 - 273.15;
             int sam = GetSamplingRateFromAdccmd(fh.adccommand);
             int nch = 0;
             for (int i = 0; i < 32; i++)
@@ -146,6 +145,7 @@ namespace RawWaves
                 {
                     break;
                 }
+                additionalInfo.temperature = ((double)ch.xadc1 * 503.975) / 4096.0 - 273.15;
                 length = (int)ch.length;
                 maxch = fh.n_boards * 8;
                 //フルスケール設定
@@ -213,7 +213,6 @@ namespace RawWaves
         {
             CHUNKHEAD_CSZPLS ch = new CHUNKHEAD_CSZPLS();
             int len = Marshal.SizeOf(ch);
-            additionalInfo.temperature = ((double)ch.xadc1 * 503.975) / 4096.0 - 273.15;
             int sam = GetSamplingRateFromAdccmd(fh.adccommand);
             maxch = fh.n_boards * 8;
             MemoryStream[] msd = new MemoryStream[maxch];
@@ -251,6 +250,7 @@ namespace RawWaves
                 {
                     break;
                 }
+                additionalInfo.temperature = ((double)ch.xadc1 * 503.975) / 4096.0 - 273.15;
                 length = (int)ch.length;
                 //フルスケール設定
                 int fullscale = 0xfff;
@@ -378,6 +378,38 @@ namespace RawWaves
                 mst[i].Dispose();
                 bwd[i].Dispose();
                 bwt[i].Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Reads a digitizer data file: a CSZRAW wave file or a CSZPLL pulse list. Returns null when the
+        /// file is not one of them.
+        /// </summary>
+        public static RawWaves ImportFromBrameVoDataFile(string fileName)
+        {
+            using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read))
+            {
+                int len = Marshal.SizeOf(typeof(FILEHEAD_CSZRAW));
+                byte[] b = new byte[len];
+                if (fs.Read(b, 0, len) != len)
+                    return null;
+                IntPtr p = Marshal.AllocHGlobal(len);
+                Marshal.Copy(b, 0, p, len);
+                FILEHEAD_CSZRAW fh = (FILEHEAD_CSZRAW)Marshal.PtrToStructure(p, typeof(FILEHEAD_CSZRAW));
+                Marshal.FreeHGlobal(p);
+
+                RawWaves rw = new RawWaves();
+                rw.additionalInfo.samplingFreqMHz = GetSamplingRateFromAdccmd(fh.adccommand);
+                rw.additionalInfo.capturedDateTime = DateTimeOffset.FromUnixTimeSeconds(fh.start_unixtime).LocalDateTime;
+                rw.additionalInfo.comment = Encoding.UTF8.GetString(b, (int)Marshal.OffsetOf(typeof(FILEHEAD_CSZRAW), "comment"), 64).Split('\0')[0];
+                if (fh.magic_number == (int)MAGIC_NUMBER.CSZRAW)
+                    rw.LoadBramevoRaw(fs, fh);
+                else if (fh.magic_number == (int)MAGIC_NUMBER.CSZPLL)
+                    rw.LoadBramevoPlsLow(fs, fh);
+                else
+                    return null;
+                rw.additionalInfo.waveStat = AdditionalInfo.WaveStatus.FILEWAVE;
+                return rw;
             }
         }
 

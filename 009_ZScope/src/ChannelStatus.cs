@@ -1,7 +1,5 @@
 using System.Windows.Forms;
 
-using CSZUtils;
-using ST2Lib;
 
 namespace ZScope
 {

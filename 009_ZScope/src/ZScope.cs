@@ -651,7 +651,7 @@ namespace ZScope
             // NOWAVE label.
             switch (addInfo.waveStat)
             {
-                case AdditionalInfo.WaveStatus.ReadError:
+                case AdditionalInfo.WaveStatus.CAPTERR:
                     msg = "CAPTERR";
                     if ((dt.Second & 1) == 0)
                     {
@@ -664,24 +664,24 @@ namespace ZScope
                         g.DrawString(msg, bigf, new SolidBrush(Palette.BackGround), px, 0);
                     }
                     break;
-                case AdditionalInfo.WaveStatus.FileWave:
+                case AdditionalInfo.WaveStatus.FILEWAVE:
                     msg = "FILEWAVE";
                     g.DrawString(msg, bigf, new SolidBrush(Color.SkyBlue), px, 0);
                     break;
-                case AdditionalInfo.WaveStatus.Running:
+                case AdditionalInfo.WaveStatus.RUN:
                     msg = "RUN";
                     g.DrawString(msg, bigf, new SolidBrush(Palette.SuccessRun), px, 0);
                     break;
-                case AdditionalInfo.WaveStatus.Triggered:
+                case AdditionalInfo.WaveStatus.TRIGGERED:
                     msg = "TRIGGERD";
                     g.DrawString(msg, bigf, new SolidBrush(Palette.SuccessRun), px, 0);
                     break;
-                case AdditionalInfo.WaveStatus.Stop:
+                case AdditionalInfo.WaveStatus.STOP:
                     msg = "●STOP";
                     g.DrawString(msg, bigf, new SolidBrush(Palette.ErrorStop), px, 0);
                     sz = g.MeasureString(msg, bigf);
                     break;
-                case AdditionalInfo.WaveStatus.FuturePast:
+                case AdditionalInfo.WaveStatus.TRIGWAIT:
                     msg = "TRIGWAIT";
                     if ((dt.Second & 1) == 0)
                     {
@@ -694,15 +694,15 @@ namespace ZScope
                         g.DrawString(msg, bigf, new SolidBrush(Palette.BackGround), px, 0);
                     }
                     break;
-                case AdditionalInfo.WaveStatus.TestWave:
+                case AdditionalInfo.WaveStatus.TESTWAVE:
                     msg = "TESTWAVE";
                     g.DrawString(msg,bigf, new SolidBrush(Color.SkyBlue), px, 0);
                     break;
-                case AdditionalInfo.WaveStatus.RequestEquivalentSampling:
+                case AdditionalInfo.WaveStatus.EQSAMPLE:
                     msg = "EQSAMPLE";
                     g.DrawString(msg, bigf, new SolidBrush(Palette.SuccessRun), px, 0);
                     break;
-                case AdditionalInfo.WaveStatus.HardwareRunning:
+                case AdditionalInfo.WaveStatus.ANOTHER:
                     msg = "ANOTHER RUN";
                     if ((dt.Second & 1) == 0)
                     {
@@ -3073,6 +3073,42 @@ namespace ZScope
             DrawWave();
 
 
+        }
+
+        /// <summary>
+        /// Builds a pulse-height histogram (2048 bins per channel) from the pulse heights of the
+        /// shown waves (RawWave.plsh, filled by the pulse-list import) and hands it to
+        /// delegateMCAInfoGenerated.
+        /// </summary>
+        private void toolStripMenuItemMCA_Click(object sender, EventArgs e)
+        {
+            if (viewdata == null || delegateMCAInfoGenerated == null) return;
+
+            MCAInfo info = new MCAInfo();
+            info.maxch = (uint)viewdata.maxch;
+            info.resolution = 2048;
+            info.data = new uint[info.maxch * info.resolution];
+            ulong total = 0;
+            for (int ch = 0; ch < viewdata.maxch; ch++)
+            {
+                if (viewdata.ch[ch].data == null || viewdata.ch[ch].plsh == null) continue;
+                foreach (int h in viewdata.ch[ch].plsh)
+                {
+                    if (h < 0 || h >= info.resolution) continue;
+                    info.data[ch * info.resolution + h]++;
+                    total++;
+                }
+            }
+            info.totalcount_h = (uint)(total >> 32);
+            info.totalcount_l = (uint)total;
+            info.StartTime = BrameVo.ToUnixTime32(viewdata.additionalInfo.capturedDateTime);
+            info.ElapsedTime = (uint)Math.Max(1, (viewdata.EndTime - viewdata.StartTime) / 1000000000000L);
+            info.elapsed_mode = 1;
+            info.EndTime = info.ElapsedTime;
+            info.CurrentTime = info.StartTime + info.ElapsedTime;
+            info.mcaStatus = MCAStatus.COMPLETED;
+            info.Comment = viewdata.additionalInfo.comment;
+            delegateMCAInfoGenerated(info);
         }
 
         /// <summary>

@@ -37,7 +37,7 @@ namespace BrameVoMain
             TrigNormal = false;
             Eqsample = false;
             TrigOr = false;
-            waveStat = RawWaves.AdditionalInfo.WaveStatus.NORMAL;
+            waveStat = RawWaves.AdditionalInfo.WaveStatus.TRIGGERED;
             Hosts = new List<string>();
             Hosts.Add("bramevo");
             Hosts.Add("cszmini");

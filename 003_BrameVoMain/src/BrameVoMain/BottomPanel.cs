@@ -203,22 +203,22 @@ namespace BrameVoMain
                 return;
             if (cmd == "vdiv")
             {
-                VControl(BrameVo.VCONTROL_TYPE.VTYPE_VDIV, BrameVo.VCONTROL_ACTION.VACTION_SET, num - 1, 0);
+                VControl(BrameVo.VCONTROL_TYPE.VCONTROL_VDIV, BrameVo.VCONTROL_ACTION.VCONTROL_PRESS, num - 1, 0);
             }
 
             if (cmd == "offs")
             {
-                VControl(BrameVo.VCONTROL_TYPE.VTYPE_OFFS, BrameVo.VCONTROL_ACTION.VACTION_SET, num - 1, 0);
+                VControl(BrameVo.VCONTROL_TYPE.VCONTROL_OFFSET, BrameVo.VCONTROL_ACTION.VCONTROL_PRESS, num - 1, 0);
             }
 
             if (cmd == "trgt")
             {
-                VControl(BrameVo.VCONTROL_TYPE.VTYPE_TRGT, BrameVo.VCONTROL_ACTION.VACTION_SET, num - 1, 0);
+                VControl(BrameVo.VCONTROL_TYPE.VCONTROL_TRIGTYPE, BrameVo.VCONTROL_ACTION.VCONTROL_PRESS, num - 1, 0);
             }
 
             if (cmd == "trgl")
             {
-                VControl(BrameVo.VCONTROL_TYPE.VTYPE_TRGL, BrameVo.VCONTROL_ACTION.VACTION_SET, num - 1, 0);
+                VControl(BrameVo.VCONTROL_TYPE.VCONTROL_TRIGLEVEL, BrameVo.VCONTROL_ACTION.VCONTROL_PRESS, num - 1, 0);
             }
         }
 
@@ -245,22 +245,22 @@ namespace BrameVoMain
                 return;
             if (cmd == "vdiv")
             {
-                VControl(BrameVo.VCONTROL_TYPE.VTYPE_VDIV, BrameVo.VCONTROL_ACTION.VACTION_WHEEL, num - 1, e.Delta);
+                VControl(BrameVo.VCONTROL_TYPE.VCONTROL_VDIV, BrameVo.VCONTROL_ACTION.VCONTROL_TURN, num - 1, e.Delta);
             }
 
             if (cmd == "offs")
             {
-                VControl(BrameVo.VCONTROL_TYPE.VTYPE_OFFS, BrameVo.VCONTROL_ACTION.VACTION_WHEEL, num - 1, e.Delta);
+                VControl(BrameVo.VCONTROL_TYPE.VCONTROL_OFFSET, BrameVo.VCONTROL_ACTION.VCONTROL_TURN, num - 1, e.Delta);
             }
 
             if (cmd == "trgt")
             {
-                VControl(BrameVo.VCONTROL_TYPE.VTYPE_TRGT, BrameVo.VCONTROL_ACTION.VACTION_WHEEL, num - 1, e.Delta);
+                VControl(BrameVo.VCONTROL_TYPE.VCONTROL_TRIGTYPE, BrameVo.VCONTROL_ACTION.VCONTROL_TURN, num - 1, e.Delta);
             }
 
             if (cmd == "trgl")
             {
-                VControl(BrameVo.VCONTROL_TYPE.VTYPE_TRGL, BrameVo.VCONTROL_ACTION.VACTION_WHEEL, num - 1, e.Delta);
+                VControl(BrameVo.VCONTROL_TYPE.VCONTROL_TRIGLEVEL, BrameVo.VCONTROL_ACTION.VCONTROL_TURN, num - 1, e.Delta);
             }
         }
 

@@ -287,22 +287,22 @@ namespace BrameVoMain
 
             if (info.result == CAPTURE_RESULT.TIMEOUT)
             {
-                rw.additionalInfo.waveStat = RawWaves.AdditionalInfo.WaveStatus.Timeout;
+                rw.additionalInfo.waveStat = RawWaves.AdditionalInfo.WaveStatus.TRIGWAIT;
                 success = false;
             }
             else if (info.result == CAPTURE_RESULT.ABORTED)
             {
-                rw.additionalInfo.waveStat = RawWaves.AdditionalInfo.WaveStatus.Aborted;
+                rw.additionalInfo.waveStat = RawWaves.AdditionalInfo.WaveStatus.STOP;
                 success = false;
             }
             else if (info.result != CAPTURE_RESULT.OK)
             {
-                rw.additionalInfo.waveStat = RawWaves.AdditionalInfo.WaveStatus.Error;
+                rw.additionalInfo.waveStat = RawWaves.AdditionalInfo.WaveStatus.CAPTERR;
                 success = false;
             }
             else
             {
-                rw.additionalInfo.waveStat = RawWaves.AdditionalInfo.WaveStatus.Captured;
+                rw.additionalInfo.waveStat = RawWaves.AdditionalInfo.WaveStatus.TRIGGERED;
             }
 
             if (success)
@@ -340,22 +340,22 @@ namespace BrameVoMain
 
             if (info.result == CAPTURE_RESULT.TIMEOUT)
             {
-                rw.additionalInfo.waveStat = RawWaves.AdditionalInfo.WaveStatus.Timeout;
+                rw.additionalInfo.waveStat = RawWaves.AdditionalInfo.WaveStatus.TRIGWAIT;
                 success = false;
             }
             else if (info.result == CAPTURE_RESULT.ABORTED)
             {
-                rw.additionalInfo.waveStat = RawWaves.AdditionalInfo.WaveStatus.Aborted;
+                rw.additionalInfo.waveStat = RawWaves.AdditionalInfo.WaveStatus.STOP;
                 success = false;
             }
             else if (info.result != CAPTURE_RESULT.OK)
             {
-                rw.additionalInfo.waveStat = RawWaves.AdditionalInfo.WaveStatus.Error;
+                rw.additionalInfo.waveStat = RawWaves.AdditionalInfo.WaveStatus.CAPTERR;
                 success = false;
             }
             else
             {
-                rw.additionalInfo.waveStat = RawWaves.AdditionalInfo.WaveStatus.Captured;
+                rw.additionalInfo.waveStat = RawWaves.AdditionalInfo.WaveStatus.TRIGGERED;
             }
 
             if (success)
@@ -645,6 +645,65 @@ namespace BrameVoMain
         {
             appSet.Run = false;
             UpdateButtonRunStatus();
+        }
+
+        RawWaves.RawWaves capturedWave;
+
+        /// <summary>
+        /// キャプチャスレッド: captures into CaptureView while appSet.Run is set. The text commands
+        /// queued meanwhile run between the captures.
+        /// </summary>
+        private void ThreadCapture()
+        {
+            while (appSet.Run && appSet.Connected)
+            {
+                csz.FlushCommands();
+
+                int maxch = csz.adc_maxch();
+                uint chmask = bottomPanel1.GetChMask();
+                if (maxch < 32)
+                    chmask &= (1u << maxch) - 1;
+
+                RawWaves.RawWaves rw;
+                if (measMode == MeasMode.EqSample)
+                {
+                    rw = eq.CaptureEqSample(maxch, appSet.Length, chmask);
+                }
+                else
+                {
+                    rw = CaptureOscillo(maxch, appSet.Length, chmask);
+                    rw.trigpos = appSet.Pretrig;
+                }
+
+                if (!appSet.Run)
+                    break;
+                capturedWave = rw;
+                Invoke(new DeligateDraw(DrawCapturedWave));
+
+                var stat = rw.additionalInfo.waveStat;
+                if (appSet.SingleShot && (stat == RawWaves.AdditionalInfo.WaveStatus.TRIGGERED || stat == RawWaves.AdditionalInfo.WaveStatus.EQSAMPLE))
+                    appSet.Run = false;
+            }
+            appSet.Run = false;
+            csz.FlushCommands();
+            Invoke(new DeligateUpdateButton(UpdateButtonRunStatus));
+        }
+
+        /// <summary>
+        /// Shows the captured wave in the capture window; a capture that failed keeps the last wave and
+        /// shows its status.
+        /// </summary>
+        private void DrawCapturedWave()
+        {
+            if (CaptureView == null || CaptureView.IsDisposed)
+                return;
+            var stat = capturedWave.additionalInfo.waveStat;
+            if (stat == RawWaves.AdditionalInfo.WaveStatus.TRIGGERED || stat == RawWaves.AdditionalInfo.WaveStatus.EQSAMPLE
+                || CaptureView.GetRawWaves() == null)
+                CaptureView.SetRawWaves(capturedWave);
+            else
+                CaptureView.SetWaveStat(stat);
+            CaptureView.DrawWave();
         }
 
         private void ButtonRun_Click(object sender, EventArgs e)
@@ -1099,7 +1158,7 @@ namespace BrameVoMain
                     rw.ch[c].time = null;
                 }
             }
-            rw.additionalInfo.waveStat = RawWaves.AdditionalInfo.WaveStatus.Generated;
+            rw.additionalInfo.waveStat = RawWaves.AdditionalInfo.WaveStatus.TESTWAVE;
         }
 
         void CreateTestWave3(RawWaves.RawWaves rw)
@@ -1132,7 +1191,7 @@ namespace BrameVoMain
                     rw.ch[c].time = null;
                 }
             }
-            rw.additionalInfo.waveStat = RawWaves.AdditionalInfo.WaveStatus.Generated;
+            rw.additionalInfo.waveStat = RawWaves.AdditionalInfo.WaveStatus.TESTWAVE;
         }
         #endregion
 
@@ -1769,7 +1828,7 @@ namespace BrameVoMain
         #region MCA
         public void UpdateMCAControlPanel(MCAInfo info)
         {
-            if (info.mcaStatus == MCAStatus.Idle)
+            if (info.mcaStatus == MCAStatus.ERASED)
             {
                 textBoxMCAStatus.BackColor = Color.LightBlue;
                 textBoxMCAStatus.Text = "消去済";
@@ -1777,7 +1836,7 @@ namespace BrameVoMain
                 buttonMCAend.Enabled = false;
                 buttonMCAclear.Enabled = false;
             }
-            else if (info.mcaStatus == MCAStatus.Stop)
+            else if (info.mcaStatus == MCAStatus.COMPLETED)
             {
                 textBoxMCAStatus.BackColor = Color.LightGreen;
                 textBoxMCAStatus.Text = "計測完了";
@@ -1785,7 +1844,7 @@ namespace BrameVoMain
                 buttonMCAend.Enabled = false;
                 buttonMCAclear.Enabled = true;
             }
-            else if (info.mcaStatus == MCAStatus.Measure)
+            else if (info.mcaStatus == MCAStatus.RUNNING)
             {
                 textBoxMCAStatus.BackColor = Color.LightPink;
                 textBoxMCAStatus.Text = "計測中";
@@ -1793,7 +1852,7 @@ namespace BrameVoMain
                 buttonMCAend.Enabled = true;
                 buttonMCAclear.Enabled = false;
             }
-            else if (info.mcaStatus == MCAStatus.Abort)
+            else if (info.mcaStatus == MCAStatus.STOPPED)
             {
                 textBoxMCAStatus.BackColor = Color.DeepPink;
                 textBoxMCAStatus.Text = "計測停止";

@@ -151,7 +151,7 @@ namespace BrameVoMain
             string fname = rw.additionalInfo.capturedDateTime.ToString("yyyyMMdd-HHmmss") + ".csd";
             SaveOption so = new SaveOption(fpath, fname);
             so.Comment = rw.additionalInfo.comment;
-            RawWaves.SaveDataEncodeType encType = SaveDataEncodeType.SaveAsIndividualChannelGige;
+            RawWaves.SaveDataEncodeType encType = SaveDataEncodeType.DEFLATE;
             if (so.ShowDialog() != DialogResult.OK) return false;
 
             rw.additionalInfo.comment = so.Comment;
@@ -159,19 +159,19 @@ namespace BrameVoMain
             switch (so.GetEncodeType())
             {
                 case 0:
-                    encType = SaveDataEncodeType.ContinuousCAEN;
+                    encType = SaveDataEncodeType.DECIMAL;
                     break;
                 case 1:
-                    encType = SaveDataEncodeType.SaveAsIndividualChannelCAEN;
+                    encType = SaveDataEncodeType.HEX;
                     break;
                 case 2:
-                    encType = SaveDataEncodeType.ContinuousGige;
+                    encType = SaveDataEncodeType.BASE64;
                     break;
                 case 3:
-                    encType = SaveDataEncodeType.SaveAsIndividualChannelGige;
+                    encType = SaveDataEncodeType.DEFLATE;
                     break;
                 default:
-                    encType = SaveDataEncodeType.SaveAsIndividualChannelGige;
+                    encType = SaveDataEncodeType.DEFLATE;
                     break;
             }
             rw.SaveToFile(filename, encType);

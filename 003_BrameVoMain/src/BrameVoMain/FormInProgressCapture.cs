@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace BrameVoMain
+{
+    public class FormInProgressCapture : Form
+    {
+    }
+}
