@@ -109,7 +109,7 @@ namespace BrameVoMain {
                     for (int k = 0; k < lMag; k++) {
                         for (int j = 0; j < len; j++) {
                             wave.ch[i].time[j * lMag + k] = (long)(j * basePeriod + tEff);
-                            wave.ch[i].data[j * lMag + k][0] = data[i][j + len * k];
+                            wave.ch[i].data[0][j * lMag + k] = data[i][j + len * k];
                         }
                         tEff += Sampling * 672 / lMag;//拡大サンプリング取得*平均比倍率
                     }
@@ -120,7 +120,7 @@ namespace BrameVoMain {
             double TrigbasePeriod = 1000000 / wave.additionalInfo.samplingFreqMHz;
 
             wave.SetTimeRange(0, (long)(TrigbasePeriod * (wave.length)));
-            wave.additionalInfo.trigPos = 0; //元の設定
+            wave.trigpos = 0; //元の設定
 
             wave.additionalInfo.waveStat = RawWaves.AdditionalInfo.WaveStatus.EQSAMPLE; //waveStat
 
@@ -197,7 +197,7 @@ namespace BrameVoMain {
                 double TrigbasePeriod = 1000000 / wave.additionalInfo.samplingFreqMHz;
 
                 wave.SetTimeRange(0, (long)(TrigbasePeriod * (wave.length) + jisa * (maxiter)));
-                wave.additionalInfo.trigPos = 0; //元の設定
+                wave.trigpos = 0; //元の設定
 
                 wave.additionalInfo.waveStat = RawWaves.AdditionalInfo.WaveStatus.EQSAMPLE; //waveStat
 

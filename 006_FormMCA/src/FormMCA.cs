@@ -1596,7 +1596,7 @@ namespace FormMCA
             sw.WriteLine(String.Format("#Resolution,{0}", prev.resolution));
             sw.WriteLine("#StartTime," + StartTime);
             sw.WriteLine(String.Format("#ElapsedTime[s],{0}", prev.ElapsedTime));
-            sw.WriteLine("#Comment," + prev.Comment);
+            sw.WriteLine("#Comment," + Comment);
             string s;
             s = "";
             s += "ADCVAL,";
@@ -1658,7 +1658,7 @@ namespace FormMCA
                 SetCell(ws2, 4, "Resolution", prev.resolution);
                 SetCell(ws2, 5, "StartTime", StartTime);
                 SetCell(ws2, 6, "ElapsedTime[s]", prev.ElapsedTime);
-                SetCell(ws2, 8, "Comment", prev.Comment);
+                SetCell(ws2, 8, "Comment", Comment);
 
                 // Sheetを追加
                 sheets2.Add(After: sheets2[1]);

@@ -429,7 +429,7 @@ namespace RawWaves
             sw.WriteLine(string.Format("#Temperature,{0:f1}", additionalInfo.temperature));
             sw.WriteLine(string.Format("#SamplingFreq,{0}", sf));
             sw.WriteLine(string.Format("#hPos,{0}", additionalInfo.hPos));
-            sw.WriteLine(string.Format("#TrigPos,{0}", additionalInfo.trigPos));
+            sw.WriteLine(string.Format("#TrigPos,{0}", trigpos));
             sw.WriteLine(string.Format("#WaveStatus,{0}", additionalInfo.waveStat));
             if (eqmode)
             {
@@ -449,7 +449,7 @@ namespace RawWaves
 
             for (int i = 0; i < length; i++)
             {
-                if (ch[0].time != null)
+                if (ch[0].time != null && !ch[0].periodic)
                 {
                     if (i >= ch[0].time.Length) break;
                     sl = string.Format("{0}", ch[0].time[i] / 1000.0);
@@ -509,7 +509,7 @@ namespace RawWaves
                 SetCell(ws, 11, "Temperature", string.Format("{0:f1}", additionalInfo.temperature));
                 SetCell(ws, 12, "SamplingFreq", string.Format("{0}", sf));
                 SetCell(ws, 13, "hPos", additionalInfo.hPos);
-                SetCell(ws, 14, "TrigPos", additionalInfo.trigPos);
+                SetCell(ws, 14, "TrigPos", trigpos);
                 SetCell(ws, 15, "WaveStatus", additionalInfo.waveStat);
                 if (eqmode)
                 {
@@ -534,7 +534,7 @@ namespace RawWaves
                 }
                 for (int i = 0; i < length; i++)
                 {
-                    if (ch[0].time != null)
+                    if (ch[0].time != null && !ch[0].periodic)
                     {
                         datas[i + 1, 0] = string.Format("{0}", ch[0].time[i] / 1000.0);
                     }
@@ -819,6 +819,42 @@ namespace RawWaves
             return data;
         }
 
+        ushort[] LoadDataAsBase64(XmlReader xr, int length)
+        {
+            byte[] buf = new byte[length * 2];
+            int total = xr.ReadElementContentAsBase64(buf, 0, buf.Length);
+            ushort[] data = new ushort[length];
+            for (int i = 0; i < total / 2; i++)
+            {
+                data[i] = (ushort)(buf[i * 2] + (buf[i * 2 + 1] << 8));
+            }
+            return data;
+        }
+
+        long[] LoadTimeAsBase64(XmlReader xr, int length)
+        {
+            byte[] buf = new byte[length * 8];
+            int total = xr.ReadElementContentAsBase64(buf, 0, buf.Length);
+            long[] data = new long[length];
+            for (int i = 0; i < total / 8; i++)
+            {
+                data[i] = BitConverter.ToInt64(buf, i * 8);
+            }
+            return data;
+        }
+
+        long[] LoadTimeAsHex(XmlReader xr, int length)
+        {
+            string ws = xr.ReadString();
+            long[] data = new long[length];
+            int len2 = Math.Min(ws.Length / 16, length);
+            for (int i = 0; i < len2; i++)
+            {
+                data[i] = (long)htoi64(ws.Substring(i * 16, 16));
+            }
+            return data;
+        }
+
         long[] LoadTimeAsDecimal(XmlReader xr, int length)
         {
             string ws = xr.ReadString();
@@ -913,7 +949,7 @@ namespace RawWaves
                         }
                         if (state == ReadingState.Whole && xr.Name == "TrigPos")
                         {
-                            rw.additionalInfo.trigPos = atoi(xr.ReadString());
+                            rw.trigpos = atoi(xr.ReadString());
                         }
                         if (state == ReadingState.Whole && xr.Name == "WaveStatus")
                         {
@@ -979,7 +1015,7 @@ namespace RawWaves
                                 }
                                 else if (em == "base64")
                                 {
-
+                                    rw.ch[nch].data[0] = rw.LoadDataAsBase64(xr, rw.ch[nch].length);
                                 }
                                 else if (em == "hex")
                                 {
@@ -992,6 +1028,7 @@ namespace RawWaves
                             }
                             else if (xr.Name == "Time")
                             {
+                                rw.ch[nch].periodic = false;
                                 string em = xr.GetAttribute("encode");
                                 if (em == "deflate")
                                 {
@@ -999,11 +1036,11 @@ namespace RawWaves
                                 }
                                 else if (em == "base64")
                                 {
-
+                                    rw.ch[nch].time = rw.LoadTimeAsBase64(xr, rw.ch[nch].length);
                                 }
                                 else if (em == "hex")
                                 {
-
+                                    rw.ch[nch].time = rw.LoadTimeAsHex(xr, rw.ch[nch].length);
                                 }
                                 else
                                 {
@@ -1119,7 +1156,7 @@ namespace RawWaves
             xw.WriteEndAttribute();
             for (int i = 0; i < time.Length; i++)
             {
-                xw.WriteString(time[i].ToString("x8"));
+                xw.WriteString(time[i].ToString("x16"));
             }
             xw.WriteEndElement();
             xw.WriteWhitespace("\n");
@@ -1213,7 +1250,7 @@ namespace RawWaves
             xw.WriteWhitespace("\n    ");
             xw.WriteElementString("hPos", string.Format("{0}", additionalInfo.hPos));
             xw.WriteWhitespace("\n    ");
-            xw.WriteElementString("TrigPos", string.Format("{0}", additionalInfo.trigPos));
+            xw.WriteElementString("TrigPos", string.Format("{0}", trigpos));
             xw.WriteWhitespace("\n    ");
             xw.WriteElementString("WaveStatus", string.Format("{0}", additionalInfo.waveStat));
             xw.WriteWhitespace("\n    ");

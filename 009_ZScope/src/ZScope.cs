@@ -2537,8 +2537,8 @@ namespace ZScope
                         udp = dpc + 1;
                     }
                     if (udp < 0) udp = 0;
-                    if (udp >= viewdata.ch[i].data.Length) udp = viewdata.ch[i].data.Length - 1;
-                    ushort adc = viewdata.ch[i].data[udp][0];
+                    if (udp >= viewdata.ch[i].data[0].Length) udp = viewdata.ch[i].data[0].Length - 1;
+                    ushort adc = viewdata.ch[i].data[0][udp];
 
                     double fsmag = BrameVo.Map(adc, 0, viewdata.ch[i].fullscale,
                     viewdata.ch[i].minvolt, viewdata.ch[i].maxvolt) +
@@ -2693,7 +2693,7 @@ namespace ZScope
             if (ViewStart < viewdata.StartTime)
             {
                 ViewStart = viewdata.StartTime;
-                ViewEnd = xDiv * 10;
+                ViewEnd = viewdata.StartTime + xDiv * 10;
             }
 
             if (notifyXViewChange != null) notifyXViewChange(viewdata.StartTime, viewdata.EndTime, ViewStart, ViewEnd);
@@ -3068,6 +3068,7 @@ namespace ZScope
             ToolStripMenuItem tmi = sender as ToolStripMenuItem;
             if (tmi == null) return;
             int n = tmi.Text == "OR" ? 1 : 0;
+            OrTrig = n == 1;
             string cmd = String.Format("ortrig {0}", n);
             BrameVoHdr.BrameVoWrapper.HardwareCommand(cmd, null);
             DrawWave();
@@ -3094,8 +3095,10 @@ namespace ZScope
                 if (viewdata.ch[ch].data == null || viewdata.ch[ch].plsh == null) continue;
                 foreach (int h in viewdata.ch[ch].plsh)
                 {
-                    if (h < 0 || h >= info.resolution) continue;
-                    info.data[ch * info.resolution + h]++;
+                    // the bins span the channel's full scale
+                    long bin = (long)h * info.resolution / (viewdata.ch[ch].fullscale + 1);
+                    if (bin < 0 || bin >= info.resolution) continue;
+                    info.data[ch * info.resolution + bin]++;
                     total++;
                 }
             }

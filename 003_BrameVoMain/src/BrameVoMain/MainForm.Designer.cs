@@ -1371,6 +1371,7 @@ namespace BrameVoMain
             this.trackBarMag.Name = "trackBarMag";
             this.trackBarMag.Size = new System.Drawing.Size(237, 45);
             this.trackBarMag.TabIndex = 19;
+            this.trackBarMag.Scroll += new System.EventHandler(this.trackBarMag_Scroll);
             // 
             // groupBox1
             // 

@@ -487,7 +487,7 @@ namespace BrameVoMain
             string s = "";
             s += string.Format("Firmware version {0:x8}\r\n", csz.firmware_version());
             s += string.Format("Firmware date {0:x8}\r\n", csz.firmware_date());
-            s += string.Format("Driver version {0:x8}\r\n", csz.firmware_version());
+            s += string.Format("Driver version {0:x8}\r\n", csz.driver_version());
             s += string.Format("FPGA version {0:x8}\r\n", csz.fpga_version());
             s += string.Format("Time {0:x16}\r\n", csz.time48());
             s += string.Format("Temperature {0:f}\r\n", csz.xadc_tempe());
@@ -891,7 +891,8 @@ namespace BrameVoMain
             }
             sr.Close();
 
-            appSet.Hosts = a.Hosts;
+            // XmlSerializer adds the saved hosts after the default hosts of AppSetting's constructor
+            appSet.Hosts = a.Hosts.GetRange(appSet.Hosts.Count, a.Hosts.Count - appSet.Hosts.Count);
 
             appSet.Run = false;
             appSet.SingleShot = a.SingleShot;
@@ -1136,6 +1137,7 @@ namespace BrameVoMain
                 {
                     rw.ch[c].data[0] = new ushort[rw.length];
                     rw.ch[c].time = new long[rw.length];
+                    rw.ch[c].periodic = false;
                     for (int i = 0; i < rw.length; i++)
                     {
                         rw.ch[c].data[0][i] = (ushort)((i & 15) + 2048);
@@ -1179,6 +1181,7 @@ namespace BrameVoMain
                 {
                     rw.ch[c].data[0] = new ushort[rw.length];
                     rw.ch[c].time = new long[rw.length];
+                    rw.ch[c].periodic = false;
                     for (int i = 0; i < samples.Length; i++)
                     {
                         rw.ch[c].data[0][i] = samples[i];
@@ -1379,7 +1382,7 @@ namespace BrameVoMain
                 ExportFileDialog.InitialDirectory = path;
             }
 
-            var v = rw.additionalInfo.capturedDateTime.ToString("mca-yyyyMMdd-HHmmss");
+            var v = rw.additionalInfo.capturedDateTime.ToString("'mca-'yyyyMMdd-HHmmss");
             ExportFileDialog.FileName = v + ".xlsx";
 
             ExportFileDialog.Filter = "Excel File(*.xlsx)| *.xlsx";

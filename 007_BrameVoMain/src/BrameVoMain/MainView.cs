@@ -41,7 +41,7 @@ namespace BrameVoMain
             RawWaves.RawWaves rw = zs.GetRawWaves();
             zs.MagAutoX();
         }
-        public void SetChannelEnabled(bool[] enabled)
+        public override void SetChannelEnabled(bool[] enabled)
         {
             zs.SetChannelEnabled(enabled);
         }
