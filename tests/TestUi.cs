@@ -1,12 +1,96 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using BrameVoMain;
 
 namespace BrameVoScope.Tests
 {
-    /// <summary>Reaches the program's controls and handlers the way a user's click or wheel does.</summary>
+    /// <summary>Reaches the program's windows, controls and handlers the way a user's click or wheel does.</summary>
     static class TestUi
     {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        public static string SettingsFile
+        {
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "CSZScope", "cszscope.xml"); }
+        }
+
+        /// <summary>Texts of the message boxes shown so far; each box is answered with its default button.</summary>
+        public static readonly List<string> Messages = new List<string>();
+
+        static bool answering;
+
+        /// <summary>
+        /// Opens the main window as the program does, without saved settings, and a new empty wave
+        /// window in it (File > New > Empty wave).
+        /// </summary>
+        public static MainForm OpenMainForm()
+        {
+            if (!answering)
+            {
+                answering = true;
+                Application.Idle += (s, e) =>
+                {
+                    foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Visible).ToList())
+                    {
+                        Messages.Add(Field<string>(box, "msgbox_text"));
+                        box.Close();
+                    }
+                };
+            }
+            Messages.Clear();
+            File.Delete(SettingsFile);
+            var main = new MainForm();
+            main.Show();
+            Application.DoEvents();
+            Call(main, "CreateEmptyWave", null, EventArgs.Empty);
+            Application.DoEvents();
+            return main;
+        }
+
+        /// <summary>Closes the main window and drops the settings it saved.</summary>
+        public static void Close(Form main)
+        {
+            main.Close();
+            main.Dispose();
+            File.Delete(SettingsFile);
+        }
+
+        /// <summary>
+        /// Runs act on the first window whose type name is typeName once it is open, e.g. a modal
+        /// dialog that the code under test shows; act answers and closes it.
+        /// </summary>
+        public static void WhenShown(string typeName, Action<Form> act)
+        {
+            EventHandler idle = null;
+            idle = (s, e) =>
+            {
+                var f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.GetType().Name == typeName && x.Visible);
+                if (f == null)
+                    return;
+                Application.Idle -= idle;
+                act(f);
+            };
+            Application.Idle += idle;
+        }
+
+        /// <summary>Pumps the message queue until cond holds or the time is up.</summary>
+        public static bool WaitFor(Func<bool> cond, int ms = 5000)
+        {
+            var end = DateTime.Now.AddMilliseconds(ms);
+            while (!cond())
+            {
+                if (DateTime.Now > end)
+                    return false;
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+            return true;
+        }
+
         public static IEnumerable<Control> All(Control root)
         {
             foreach (Control c in root.Controls)
@@ -19,12 +103,34 @@ namespace BrameVoScope.Tests
 
         public static T Field<T>(object o, string name)
         {
-            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+            return (T)FindField(o.GetType(), name).GetValue(o);
+        }
+
+        public static void SetField(object o, string name, object value)
+        {
+            FindField(o.GetType(), name).SetValue(o, value);
         }
 
         public static object Call(object o, string name, params object[] args)
         {
-            return o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
+            for (var t = o.GetType(); t != null; t = t.BaseType)
+            {
+                var m = t.GetMethods(Any | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args.Length);
+                if (m != null)
+                    return m.Invoke(o, args);
+            }
+            throw new MissingMethodException(o.GetType().Name, name);
+        }
+
+        static FieldInfo FindField(Type t, string name)
+        {
+            for (; t != null; t = t.BaseType)
+            {
+                var f = t.GetField(name, Any | BindingFlags.DeclaredOnly);
+                if (f != null)
+                    return f;
+            }
+            throw new MissingFieldException(name);
         }
     }
 }
