@@ -199,7 +199,7 @@ namespace ZScope
         private int CursorX, CursorY;
 
         /// <summary>
-        /// Each channel starts at index 4, the 20000 entry (20 mV/div). VDivUp and VDivDown step
+        /// Each channel starts at index 6, the 100000 entry (100 mV/div). VDivUp and VDivDown step
         /// from here, and FixVDiv re-syncs it to voltdiv after voltdiv is set directly.
         /// </summary>
         private int[] pVDivScale;
@@ -257,12 +257,12 @@ namespace ZScope
             // the wheel handler and before any drawing.
             InitializeComponent();
             Palette = BrameVo.CurrentPalette;
-            // All 32 channels start at index 4 of VDivScale, matching the initial scale shown by
-            // the wheel steps.
+            // All 32 channels start at index 6 of VDivScale (100000), matching the initial scale
+            // ChannelStatus shows, so the wheel steps from it.
             pVDivScale = new int[32];
             for (int i = 0; i < 32; i++)
             {
-                pVDivScale[i] = 4;
+                pVDivScale[i] = 6;
             }
             ViewStart = 0;
             ViewEnd = 0;
