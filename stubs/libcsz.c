@@ -320,8 +320,8 @@ void csz_close(void) { pthread_mutex_lock(&mu); close_locked(); pthread_mutex_un
 void csz_disconnected_from_target(void (*cb)(void)) { pthread_mutex_lock(&mu); g_disc_cb = cb; pthread_mutex_unlock(&mu); }
 uint32_t csz_remote_version(void) { return REMOTE_VERSION; }
 uint32_t csz_firmware_version(void) { return 0x00010000u; }   /* stand-in identities */
-uint32_t csz_fpga_version(void) { return 0x00010000u; }
-uint32_t csz_driver_version(void) { return 0x00010000u; }
+uint32_t csz_fpga_version(void) { return 0x00020000u; }
+uint32_t csz_driver_version(void) { return 0x00030000u; }
 uint32_t csz_firmware_date(void) {               /* BCD 0xYYYYMMDD of this build */
     static const char *mon = "JanFebMarAprMayJunJulAugSepOctNovDec";
     const char *d = __DATE__;                   /* "Mmm dd yyyy" */
