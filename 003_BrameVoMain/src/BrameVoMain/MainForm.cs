@@ -503,8 +503,6 @@ namespace BrameVoMain
         private void EnableEqSample()
         {
 
-            var saveRun = appSet.Run;
-            appSet.Run = false;
             appSet.Eqsample = true;
             if (measMode != MeasMode.EqSample)
             {
@@ -514,8 +512,6 @@ namespace BrameVoMain
             eq.Mag = appSet.EqMag;
             eq.TrigDelay = appSet.EqTrigDelay;
             this.Text = titleBase + "EQSample";
-
-            appSet.Run = saveRun;
         }
     
         private void ToolStripEqSample_Click(object sender, EventArgs e)
@@ -658,6 +654,7 @@ namespace BrameVoMain
             while (appSet.Run && appSet.Connected)
             {
                 csz.FlushCommands();
+                int pretrig = appSet.Pretrig;   // what the device now has
 
                 int maxch = csz.adc_maxch();
                 uint chmask = bottomPanel1.GetChMask();
@@ -672,7 +669,7 @@ namespace BrameVoMain
                 else
                 {
                     rw = CaptureOscillo(maxch, appSet.Length, chmask);
-                    rw.trigpos = appSet.Pretrig;
+                    rw.trigpos = pretrig;
                 }
 
                 if (!appSet.Run)
