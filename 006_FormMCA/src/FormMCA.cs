@@ -883,6 +883,7 @@ namespace FormMCA
             if (frm.ShowDialog() == DialogResult.OK)
             {
                 Comment = frm.GetComment();
+                Draw(prev);
             }
         }
 
