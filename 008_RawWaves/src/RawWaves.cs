@@ -1277,7 +1277,7 @@ namespace RawWaves
                     case SaveDataEncodeType.DEFLATE: SaveArrayDeflate(xw, "Data", ch[i].data[0]); break;
                     default: SaveArrayDecimal(xw, "Data", ch[i].data[0]); break;
                 }
-                if (ch[i].time != null)
+                if (ch[i].time != null && !ch[i].periodic)
                 {
                     switch (et)
                     {

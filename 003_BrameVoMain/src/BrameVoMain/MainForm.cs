@@ -1040,6 +1040,7 @@ namespace BrameVoMain
             for (int i = 0; i < 8; i++)
             {
                 rw.ch[i].data[0] = new ushort[1000];
+                rw.ch[i].length = 1000;
             }
             rw.SetTimeRange(0L, 1000000L);
             f.SetRawWaves(rw);
@@ -1098,6 +1099,7 @@ namespace BrameVoMain
             for (int c = 0; c < rw.maxch; c++)
             {
                 rw.ch[c].fullscale = 4095;
+                rw.ch[c].length = rw.length;
                 rw.ch[c].data[0] = new ushort[rw.length];
                 for (int i = 0; i < rw.length; i++)
                 {
