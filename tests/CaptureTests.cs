@@ -33,12 +33,7 @@ namespace BrameVoScope.Tests
                 csz.trig_set(ch, BrameVo.TRIGTYPE.TRIGTYPE_OFF, 0);
             for (int ext = 1; ext <= 4; ext++)
                 csz.exttrig_set(ext, ext == 1 ? ext1 : BrameVo.EXTTRIGTYPE.EXTTRIGTYPE_OFF);
-            TestUi.WhenShown("InputBoxHostname", f =>
-            {
-                TestUi.All(f).OfType<ComboBox>().Single().Text = "scope-test";
-                f.DialogResult = DialogResult.OK;
-            });
-            TestUi.Call(main, "ConnectLAN_Click", null, EventArgs.Empty);
+            TestUi.Connect(main);
             Assert.True(appSet.Connected);
         }
 
@@ -46,8 +41,7 @@ namespace BrameVoScope.Tests
         {
             if (main == null)
                 return;
-            appSet.Run = false;
-            TestUi.WaitFor(() => !ThreadAlive);
+            TestUi.StopRun(main);
             TestUi.Call(main, "Disconnect_Click", null, EventArgs.Empty);
             TestUi.Close(main);
         }

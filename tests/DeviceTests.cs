@@ -216,16 +216,16 @@ namespace BrameVoScope.Tests
                 var cs = main.GetActiveView().GetChannelStatus()[1];
                 Assert.Equal(100000, cs.voltdiv);                 // shown as 100mV/Div
 
-                Wheel(vdiv, 120);                                 // one table step from what is shown
+                TestUi.Wheel(vdiv, 120);                                 // one table step from what is shown
                 Assert.Equal(50000, cs.voltdiv);
-                Wheel(vdiv, -120);
-                Wheel(vdiv, -120);
+                TestUi.Wheel(vdiv, -120);
+                TestUi.Wheel(vdiv, -120);
                 Assert.Equal(200000, cs.voltdiv);
 
-                Wheel(offs, 120);
-                Wheel(offs, 120);
+                TestUi.Wheel(offs, 120);
+                TestUi.Wheel(offs, 120);
                 Assert.Equal(2 * (cs.voltdiv / 10), cs.offset);
-                Wheel(offs, -120);
+                TestUi.Wheel(offs, -120);
                 Assert.Equal(cs.voltdiv / 10, cs.offset);
                 TestUi.Call(offs, "OnClick", EventArgs.Empty);
                 Assert.Equal(0, cs.offset);
@@ -234,12 +234,6 @@ namespace BrameVoScope.Tests
             {
                 TestUi.Close(main);
             }
-        }
-
-        static void Wheel(Dial.Dial d, int delta)
-        {
-            TestUi.Call(d, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 0, 0, delta));
-            Application.DoEvents();
         }
     }
 }

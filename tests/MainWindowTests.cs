@@ -42,7 +42,7 @@ namespace BrameVoScope.Tests
             var main = TestUi.OpenMainForm();
             try
             {
-                Connect(main, "");
+                TestUi.Connect(main, "");
 
                 Assert.False(TestUi.Field<AppSetting>(main, "appSet").Connected);
                 Assert.Equal(new[] { "'' に接続できません" }, TestUi.Messages);
@@ -66,7 +66,7 @@ namespace BrameVoScope.Tests
                 Assert.Contains("終了時刻   " + BrameVo.TimeString(rw.EndTime, true) + "\r\n", text);
                 Assert.Contains("コメント   hwin wave\r\n", text);
 
-                Connect(main);
+                TestUi.Connect(main);
                 var csz = TestUi.Field<BrameVoWrapper>(main, "csz");
                 text = InfoText(main, "ToolStripHWInfo_Click");
                 Assert.Contains(string.Format("Driver version {0:x8}\r\n", csz.driver_version()), text);
@@ -75,7 +75,7 @@ namespace BrameVoScope.Tests
             }
             finally
             {
-                StopRun(main);
+                TestUi.StopRun(main);
                 TestUi.Call(main, "Disconnect_Click", null, EventArgs.Empty);
                 TestUi.Close(main);
             }
@@ -117,7 +117,7 @@ namespace BrameVoScope.Tests
             Form upp = null;
             try
             {
-                Connect(main);
+                TestUi.Connect(main);
                 TestUi.Call(main, "ToolStripMenuItemUPP_Click", null, EventArgs.Empty);
                 upp = Application.OpenForms.Cast<Form>().Single(f => f.GetType().Name == "UPPControl");
                 var list = TestUi.All(upp).OfType<ListView>().Single();
@@ -135,7 +135,7 @@ namespace BrameVoScope.Tests
             finally
             {
                 upp?.Close();
-                StopRun(main);
+                TestUi.StopRun(main);
                 TestUi.Call(main, "Disconnect_Click", null, EventArgs.Empty);
                 TestUi.Close(main);
             }
@@ -147,8 +147,8 @@ namespace BrameVoScope.Tests
             var main = TestUi.OpenMainForm();
             try
             {
-                Connect(main);
-                StopRun(main);
+                TestUi.Connect(main);
+                TestUi.StopRun(main);
                 var appSet = TestUi.Field<AppSetting>(main, "appSet");
                 var view = main.GetActiveView();
                 var zs = TestUi.Field<ZScope.ZScope>(view, "zs");
@@ -187,8 +187,8 @@ namespace BrameVoScope.Tests
             var main = TestUi.OpenMainForm();
             try
             {
-                Connect(main);
-                StopRun(main);
+                TestUi.Connect(main);
+                TestUi.StopRun(main);
                 var panel = TestUi.Field<BottomPanel>(main, "bottomPanel1");
                 var trgT = TestUi.Field<Dial.Dial[]>(panel, "dialTrgT")[2];
                 var trgL = TestUi.Field<Dial.Dial[]>(panel, "dialTrgL")[2];
@@ -196,12 +196,12 @@ namespace BrameVoScope.Tests
                 var csz = TestUi.Field<BrameVoWrapper>(main, "csz");
 
                 var type = (BrameVo.TRIGTYPE)(((int)status.trigtype + 1) % 8);
-                Wheel(trgT, 120);
+                TestUi.Wheel(trgT, 120);
                 Assert.Equal(type, status.trigtype);
                 Assert.Equal(type, DeviceTrigger(csz, out _));
 
                 int level = status.triglevel;
-                Wheel(trgL, 120);
+                TestUi.Wheel(trgL, 120);
                 Assert.True(status.triglevel > level);
                 DeviceTrigger(csz, out int deviceLevel);
                 Assert.Equal(status.triglevel, deviceLevel);
@@ -228,8 +228,8 @@ namespace BrameVoScope.Tests
             MainForm again = null;
             try
             {
-                Connect(main, "restart-host");
-                StopRun(main);
+                TestUi.Connect(main, "restart-host");
+                TestUi.StopRun(main);
                 main.Close();                   // saves the settings, still connected
                 main.Dispose();
                 Assert.Contains("<Connected>true</Connected>", File.ReadAllText(TestUi.SettingsFile));
@@ -250,30 +250,10 @@ namespace BrameVoScope.Tests
             finally
             {
                 var open = again ?? main;
-                StopRun(open);
+                TestUi.StopRun(open);
                 TestUi.Call(open, "Disconnect_Click", null, EventArgs.Empty);
                 TestUi.Close(open);
             }
-        }
-
-        static void Connect(MainForm main, string host = "scope-test")
-        {
-            TestUi.WhenShown("InputBoxHostname", f =>
-            {
-                TestUi.All(f).OfType<ComboBox>().Single().Text = host;
-                f.DialogResult = DialogResult.OK;
-            });
-            TestUi.Call(main, "ConnectLAN_Click", null, EventArgs.Empty);
-        }
-
-        static void StopRun(MainForm main)
-        {
-            if (main.IsDisposed)
-                return;
-            if (TestUi.Field<AppSetting>(main, "appSet").Run)
-                TestUi.Call(main, "ButtonRun_Click", null, EventArgs.Empty);
-            var t = TestUi.Field<Thread>(main, "tCapture");
-            Assert.True(TestUi.WaitFor(() => t == null || !t.IsAlive));
         }
 
         // Trigger type and level of CH3 as the device reports them in its UPP block (ctrl, upper/lower discri).
@@ -298,13 +278,7 @@ namespace BrameVoScope.Tests
 
         static void Wheel(MainForm main, string dial, int delta)
         {
-            Wheel(TestUi.Field<Dial.Dial>(main, dial), delta);
-        }
-
-        // The way the mouse turns a dial: one wheel event, 120 per notch.
-        static void Wheel(Dial.Dial dial, int delta)
-        {
-            TestUi.Call(dial, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 5, 5, delta));
+            TestUi.Wheel(TestUi.Field<Dial.Dial>(main, dial), delta);
         }
     }
 }

@@ -90,7 +90,7 @@ namespace BrameVoScope.Tests
                 // drawn when the dialog closes, not only at the next poll: file views are not polled
                 Assert.True(Pixels(mca, new Rectangle(0, 0, 10000, 30), BrameVo.CurrentPalette.SuccessRun) > before);
 
-                Answer(TestUi.Field<SaveFileDialog>(mca, "ExportFileDialog"), csv);
+                TestUi.AnswerFileDialog(TestUi.Field<SaveFileDialog>(mca, "ExportFileDialog"), csv);
                 TestUi.Call(mca, "ToolStripMenuItemExport_Click", null, EventArgs.Empty);
                 Assert.Contains("#Comment,Cs-137 run A", File.ReadAllLines(csv));
             }
@@ -133,10 +133,10 @@ namespace BrameVoScope.Tests
                 SetComment(mca, "saved spectrum");
                 AddEnergyPoint(mca, 0.2, "100", "A");
                 AddEnergyPoint(mca, 0.6, "500", "B");
-                Answer(TestUi.Field<SaveFileDialog>(mca, "saveFileDialogMCA"), file);
+                TestUi.AnswerFileDialog(TestUi.Field<SaveFileDialog>(mca, "saveFileDialogMCA"), file);
                 TestUi.Call(mca, "ToolStripMenuItemSave_Click", null, EventArgs.Empty);
 
-                Answer(TestUi.Field<OpenFileDialog>(main, "openFileDialog1"), file);
+                TestUi.AnswerFileDialog(TestUi.Field<OpenFileDialog>(main, "openFileDialog1"), file);
                 TestUi.Call(main, "toolStripLoadWave_Click", null, EventArgs.Empty);
                 var opened = main.MdiChildren.OfType<Mca>().Single(f => f.FileMode);
 
@@ -164,11 +164,11 @@ namespace BrameVoScope.Tests
             try
             {
                 var mca = LiveSpectrum(main, 1100);   // at least 1 s: the subtraction scales by elapsed seconds
-                Answer(TestUi.Field<SaveFileDialog>(mca, "saveFileDialogMCA"), file);
+                TestUi.AnswerFileDialog(TestUi.Field<SaveFileDialog>(mca, "saveFileDialogMCA"), file);
                 Assert.True(mca.Save());
                 Assert.True(Plotted(mca) > 0);
 
-                Answer(TestUi.Field<OpenFileDialog>(mca, "openFileDialog1"), file);
+                TestUi.AnswerFileDialog(TestUi.Field<OpenFileDialog>(mca, "openFileDialog1"), file);
                 TestUi.Call(mca, "ToolStripMenuItemLoadRef_Click", null, EventArgs.Empty);
                 TestUi.Call(mca, "toolStripMenuItemDiffRef_Click", null, EventArgs.Empty);
                 Assert.Equal(0, Plotted(mca));        // the spectrum minus itself
@@ -198,7 +198,7 @@ namespace BrameVoScope.Tests
                 Assert.Empty(main.MdiChildren.OfType<Mca>());
 
                 WritePulseList(file, new[] { 0, 0, 0, 2 }, new[] { 100, 101, 1000, 4000 });
-                Answer(TestUi.Field<OpenFileDialog>(main, "openFileDialogImport"), file);
+                TestUi.AnswerFileDialog(TestUi.Field<OpenFileDialog>(main, "openFileDialogImport"), file);
                 TestUi.Call(main, "ToolStripImportBrameVoDataFile_Click", null, EventArgs.Empty);
                 var view = main.MdiChildren.OfType<MainView>().Single(v => v.Text == Path.GetFileName(file));
                 TestUi.Call(Zs(view), "toolStripMenuItemMCA_Click", null, EventArgs.Empty);
@@ -225,21 +225,14 @@ namespace BrameVoScope.Tests
         static MainForm OpenConnected()
         {
             var main = TestUi.OpenMainForm();
-            TestUi.WhenShown("InputBoxHostname", f =>
-            {
-                TestUi.All(f).OfType<ComboBox>().Single().Text = "mca-test";
-                f.DialogResult = DialogResult.OK;
-            });
-            TestUi.Call(main, "ConnectLAN_Click", null, EventArgs.Empty);
+            TestUi.Connect(main, "mca-test");
             return main;
         }
 
         /// <summary>Stops the capture run that LAN connect started, clears the MCA, disconnects and closes.</summary>
         static void Close(MainForm main)
         {
-            TestUi.Field<AppSetting>(main, "appSet").Run = false;
-            var t = TestUi.Field<System.Threading.Thread>(main, "tCapture");
-            TestUi.WaitFor(() => t == null || !t.IsAlive);
+            TestUi.StopRun(main);
             BrameVoWrapper.HardwareCommand("mca clear", null);
             TestUi.Call(main, "Disconnect_Click", null, EventArgs.Empty);
             TestUi.Close(main);
@@ -296,16 +289,6 @@ namespace BrameVoScope.Tests
         {
             return TestUi.Field<IList>(mca, "ListEP").Cast<object>()
                 .Select(p => TestUi.Field<int>(p, "adc") + "/" + TestUi.Field<double>(p, "keV") + "/" + TestUi.Field<string>(p, "label")).ToArray();
-        }
-
-        /// <summary>Answers the next file dialog (Mono shows it as a DialogForm): types path, clicks Open/Save.</summary>
-        static void Answer(FileDialog dialog, string path)
-        {
-            TestUi.WhenShown("DialogForm", f =>
-            {
-                TestUi.Field<ComboBox>(dialog, "fileNameComboBox").Text = path;
-                TestUi.Field<Button>(dialog, "openSaveButton").PerformClick();
-            });
         }
 
         static MCAInfo Prev(Mca mca)

@@ -77,6 +77,45 @@ namespace BrameVoScope.Tests
             Application.Idle += idle;
         }
 
+        /// <summary>Hardware > LAN connect to host through the program's host dialog.</summary>
+        public static void Connect(MainForm main, string host = "scope-test")
+        {
+            WhenShown("InputBoxHostname", f =>
+            {
+                All(f).OfType<ComboBox>().Single().Text = host;
+                f.DialogResult = DialogResult.OK;
+            });
+            Call(main, "ConnectLAN_Click", null, EventArgs.Empty);
+        }
+
+        /// <summary>Run/Stop if a run is on, then waits until the capture thread has ended.</summary>
+        public static void StopRun(MainForm main)
+        {
+            if (main.IsDisposed)
+                return;
+            if (Field<AppSetting>(main, "appSet").Run)
+                Call(main, "ButtonRun_Click", null, EventArgs.Empty);
+            var t = Field<System.Threading.Thread>(main, "tCapture");
+            Xunit.Assert.True(WaitFor(() => t == null || !t.IsAlive));
+        }
+
+        /// <summary>Answers the next file dialog (Mono shows it as a DialogForm): types path, clicks Open/Save.</summary>
+        public static void AnswerFileDialog(FileDialog dialog, string path)
+        {
+            WhenShown("DialogForm", f =>
+            {
+                Field<ComboBox>(dialog, "fileNameComboBox").Text = path;
+                Field<Button>(dialog, "openSaveButton").PerformClick();
+            });
+        }
+
+        /// <summary>The way the mouse turns a dial: one wheel event, 120 per notch.</summary>
+        public static void Wheel(Dial.Dial dial, int delta)
+        {
+            Call(dial, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 5, 5, delta));
+            Application.DoEvents();
+        }
+
         /// <summary>Pumps the message queue until cond holds or the time is up.</summary>
         public static bool WaitFor(Func<bool> cond, int ms = 5000)
         {

@@ -44,7 +44,7 @@ namespace BrameVoScope.Tests
                     f.DialogResult = DialogResult.OK;
                 });
                 TestUi.Call(main, "toolStripSaveWave_Click", null, EventArgs.Empty);
-                AnswerFileDialog(main, "openFileDialog1", file);
+                TestUi.AnswerFileDialog(TestUi.Field<FileDialog>(main, "openFileDialog1"), file);
                 TestUi.Call(main, "toolStripLoadWave_Click", null, EventArgs.Empty);
 
                 Waves a = saved.GetRawWaves(), b = ViewOf(main, "wave.csd").GetRawWaves();
@@ -73,7 +73,7 @@ namespace BrameVoScope.Tests
                     { 2, Samples(2, magic == 0x20C5 ? 200 : 6) },
                 };
                 string file = WriteDataFile(magic, expected);
-                AnswerFileDialog(main, "openFileDialogImport", file);
+                TestUi.AnswerFileDialog(TestUi.Field<FileDialog>(main, "openFileDialogImport"), file);
                 TestUi.Call(main, "ToolStripImportBrameVoDataFile_Click", null, EventArgs.Empty);
 
                 Waves rw = ViewOf(main, Path.GetFileName(file)).GetRawWaves();
@@ -100,7 +100,7 @@ namespace BrameVoScope.Tests
             {
                 string file = WriteDataFile(0x23C5, new Dictionary<int, ushort[]> { { 0, Samples(0, 200) } }); // an MCA file
                 int windows = main.MdiChildren.Length;
-                AnswerFileDialog(main, "openFileDialogImport", file);
+                TestUi.AnswerFileDialog(TestUi.Field<FileDialog>(main, "openFileDialogImport"), file);
                 TestUi.Call(main, "ToolStripImportBrameVoDataFile_Click", null, EventArgs.Empty);
 
                 Assert.Equal(windows, main.MdiChildren.Length);
@@ -122,12 +122,7 @@ namespace BrameVoScope.Tests
                 MainView view = main.GetActiveView();
                 if (captured)
                 {
-                    TestUi.WhenShown("InputBoxHostname", f =>
-                    {
-                        TestUi.All(f).OfType<ComboBox>().Single().Text = "scope-test";
-                        f.DialogResult = DialogResult.OK;
-                    });
-                    TestUi.Call(main, "ConnectLAN_Click", null, EventArgs.Empty);
+                    TestUi.Connect(main);
                     Assert.True(TestUi.WaitFor(() => view.GetRawWaves() != null
                         && view.GetRawWaves().additionalInfo.waveStat == RawWaves.AdditionalInfo.WaveStatus.TRIGGERED));
                     TestUi.Call(main, "ButtonRun_Click", null, EventArgs.Empty);
@@ -135,7 +130,7 @@ namespace BrameVoScope.Tests
                 }
                 Waves rw = view.GetRawWaves();
                 string file = Path.Combine(dir, "wave.csv");
-                AnswerFileDialog(main, "ExportFileDialog", file);
+                TestUi.AnswerFileDialog(TestUi.Field<FileDialog>(main, "ExportFileDialog"), file);
                 TestUi.Call(main, "exportCSV_Click", null, EventArgs.Empty);
 
                 var lines = File.ReadAllLines(file);
@@ -162,20 +157,6 @@ namespace BrameVoScope.Tests
                 TestUi.Call(main, "Disconnect_Click", null, EventArgs.Empty);
                 TestUi.Close(main);
             }
-        }
-
-        /// <summary>
-        /// Answers the next standard file dialog (Mono shows it as CommonDialog.DialogForm): types path
-        /// into its file name box and presses its Open/Save button.
-        /// </summary>
-        static void AnswerFileDialog(MainForm main, string dialogField, string path)
-        {
-            TestUi.WhenShown("DialogForm", f =>
-            {
-                var dialog = TestUi.Field<FileDialog>(main, dialogField);
-                TestUi.Field<ComboBox>(dialog, "fileNameComboBox").Text = path;
-                TestUi.Field<Button>(dialog, "openSaveButton").PerformClick();
-            });
         }
 
         static MainView ViewOf(MainForm main, string title)
