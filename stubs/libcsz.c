@@ -96,7 +96,7 @@ static double ped[MAXCH], tau[MAXCH], norm[MAXCH], prob[MAXCH], peak[MAXCH], pul
 static int64_t pulser_delay[MAXCH];
 
 /* settings (survive close/open) */
-static int g_freq = 100, g_pretrig = 0, g_timeout_ms = 1000, g_or = 1, g_phase = 0;
+static int g_freq = 100, g_pretrig = 0, g_timeout_ms = 1000, g_or = 0, g_phase = 0;
 static int g_trig_type[MAXCH], g_trig_level[MAXCH], g_ext[4];
 static uint32_t g_regs[256];
 static int32_t g_serial = 0, g_last_length = 1024;

@@ -8,6 +8,8 @@ namespace BrameVoMain
         [STAThread]
         static void Main()
         {
+            // A failed action is reported and the program goes on, as .NET does on Windows.
+            Application.ThreadException += (s, e) => MyMessage.Show(e.Exception.Message);
             Application.Run(new MainForm());
         }
     }

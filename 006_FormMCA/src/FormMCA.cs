@@ -1703,11 +1703,11 @@ namespace FormMCA
             finally
             {
                 // リリース
-                Marshal.ReleaseComObject(ws2);
-                Marshal.ReleaseComObject(sheets2);
-                Marshal.ReleaseComObject(book2);
-                Marshal.ReleaseComObject(books2);
-                Marshal.ReleaseComObject(app2);
+                if (Marshal.IsComObject(ws2)) Marshal.ReleaseComObject(ws2);
+                if (Marshal.IsComObject(sheets2)) Marshal.ReleaseComObject(sheets2);
+                if (Marshal.IsComObject(book2)) Marshal.ReleaseComObject(book2);
+                if (Marshal.IsComObject(books2)) Marshal.ReleaseComObject(books2);
+                if (Marshal.IsComObject(app2)) Marshal.ReleaseComObject(app2);
                 ws2 = null; // HACK: Excelのフリーズ対策
                 sheets2 = null; // HACK: Excelのフリーズ対策
                 book2 = null; // HACK: Excelのフリーズ対策
@@ -1738,7 +1738,7 @@ namespace FormMCA
             }
             finally
             {
-                Marshal.ReleaseComObject(cell);
+                if (Marshal.IsComObject(cell)) Marshal.ReleaseComObject(cell);
                 cell = null;
             }
             cell = cells[row, 2];
@@ -1748,10 +1748,10 @@ namespace FormMCA
             }
             finally
             {
-                Marshal.ReleaseComObject(cell);
+                if (Marshal.IsComObject(cell)) Marshal.ReleaseComObject(cell);
                 cell = null;
             }
-            Marshal.ReleaseComObject(cells);
+            if (Marshal.IsComObject(cells)) Marshal.ReleaseComObject(cells);
             cells = null;
         }
     }

@@ -573,11 +573,11 @@ namespace RawWaves
             }
             finally
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(ws);
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(wss);
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(wb);
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(wbs);
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(app);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(ws)) System.Runtime.InteropServices.Marshal.ReleaseComObject(ws);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(wss)) System.Runtime.InteropServices.Marshal.ReleaseComObject(wss);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(wb)) System.Runtime.InteropServices.Marshal.ReleaseComObject(wb);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(wbs)) System.Runtime.InteropServices.Marshal.ReleaseComObject(wbs);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(app)) System.Runtime.InteropServices.Marshal.ReleaseComObject(app);
                 ws = null;
                 wss = null;
                 wb = null;
@@ -600,7 +600,7 @@ namespace RawWaves
             }
             finally
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(cell);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(cell)) System.Runtime.InteropServices.Marshal.ReleaseComObject(cell);
                 cell = null;
             }
             cell = cells[row, 2];
@@ -610,10 +610,10 @@ namespace RawWaves
             }
             finally
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(cell);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(cell)) System.Runtime.InteropServices.Marshal.ReleaseComObject(cell);
                 cell = null;
             }
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(cells);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(cells)) System.Runtime.InteropServices.Marshal.ReleaseComObject(cells);
             cells = null;
         }
 
@@ -727,8 +727,7 @@ namespace RawWaves
 
         ushort[] LoadDataAsDeflate(XmlReader xr, int length)
         {
-            byte[] charbuf = new byte[length * 2];
-            xr.ReadElementContentAsBase64(charbuf, 0, length * 2);
+            byte[] charbuf = Convert.FromBase64String(xr.ReadString());
             byte[] buf = new byte[length * 2];
             int total = 0;
 
@@ -783,8 +782,7 @@ namespace RawWaves
         long[] LoadTimeAsDeflate(XmlReader xr, int length)
         {
 
-            byte[] charbuf = new byte[length * 8];
-            xr.ReadElementContentAsBase64(charbuf, 0, length * 8);
+            byte[] charbuf = Convert.FromBase64String(xr.ReadString());
             byte[] buf = new byte[length * 8];
             int total = 0;
 

@@ -1875,7 +1875,10 @@ namespace ZScope
         /// </summary>
         private void InitializeMouseControls()
         {
-            pictureBox1.MouseWheel += new MouseEventHandler(onMouseWheel);
+            // The wheel goes to ZScope: Windows hands the plot's wheel on to its parent, and Mono
+            // to the focused control, so ZScope takes the focus when the pointer enters the plot.
+            this.MouseWheel += new MouseEventHandler(onMouseWheel);
+            pictureBox1.MouseEnter += (s, e) => Focus();
             this.mouseOnChNumber = new Boolean[MAX_ADC * 4];
             this.mouseOnVdiv = new Boolean[MAX_ADC * 4];
             this.mouseOnOffset = new Boolean[MAX_ADC * 4];
@@ -1990,6 +1993,7 @@ namespace ZScope
                     xdp = 0;
                     while (XDivs[xdp] <= xDiv)
                         ++xdp;
+                    if (notifyXViewChange != null) notifyXViewChange(viewdata.StartTime, viewdata.EndTime, ViewStart, ViewEnd);
                     DrawWave();
                 }
             }

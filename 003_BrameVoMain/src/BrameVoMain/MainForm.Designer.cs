@@ -632,12 +632,14 @@ namespace BrameVoMain
             this.autoToolStripMenuItem.Name = "autoToolStripMenuItem";
             this.autoToolStripMenuItem.Size = new System.Drawing.Size(161, 22);
             this.autoToolStripMenuItem.Text = "自動(&A)";
+            this.autoToolStripMenuItem.Click += new System.EventHandler(this.ButtonAuto_Click);
             // 
             // normalToolStripMenuItem
             // 
             this.normalToolStripMenuItem.Name = "normalToolStripMenuItem";
             this.normalToolStripMenuItem.Size = new System.Drawing.Size(161, 22);
             this.normalToolStripMenuItem.Text = "ノーマル(&N)";
+            this.normalToolStripMenuItem.Click += new System.EventHandler(this.ButtonNormal_Click);
             // 
             // toolStripMenuItem5
             // 

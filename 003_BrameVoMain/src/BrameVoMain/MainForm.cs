@@ -546,7 +546,7 @@ namespace BrameVoMain
                 s += "コメント   " + rw.additionalInfo.comment + "\r\n";
                 for (int i = 0; i < rw.maxch; i++)
                 {
-                    string s2 = (rw.ch[i].time != null) ? ("あり") : ("なし");
+                    string s2 = (rw.ch[i].time != null && !rw.ch[i].periodic) ? ("あり") : ("なし");
                     s += string.Format("チャネル{0} , ", i + 1);
                     s += string.Format("フルスケール{0} , ", rw.ch[i].fullscale);
                     s += string.Format("電圧範囲({0} ～ {1}) , ", rw.ch[i].minvolt, rw.ch[i].maxvolt);
