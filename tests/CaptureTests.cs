@@ -114,7 +114,7 @@ namespace BrameVoScope.Tests
             {
                 Connect();
                 NewWave(null, Stat.TRIGGERED);
-                Click("ButtonNormal_Click");
+                TestUi.Field<ToolStripMenuItem>(main, "normalToolStripMenuItem").PerformClick();   // Trigger > Normal
                 Assert.True(TestUi.WaitFor(() => Wave.additionalInfo.waveStat == Stat.TRIGWAIT), "NORMAL without trigger did not time out");
                 // CH1 to UPPER at level 0: every pulse triggers
                 Dial(BrameVo.VCONTROL_TYPE.VCONTROL_TRIGTYPE, BrameVo.VCONTROL_ACTION.VCONTROL_TURN, 0, 120);
@@ -123,6 +123,8 @@ namespace BrameVoScope.Tests
                 Dial(BrameVo.VCONTROL_TYPE.VCONTROL_TRIGLEVEL, BrameVo.VCONTROL_ACTION.VCONTROL_PRESS, 0, 0);
                 Assert.True(TestUi.WaitFor(() => Wave.additionalInfo.waveStat == Stat.TRIGWAIT), "level change had no effect");
                 Assert.True(appSet.Run);
+                TestUi.Field<ToolStripMenuItem>(main, "autoToolStripMenuItem").PerformClick();     // Trigger > Auto
+                NewWave(Wave, Stat.TRIGGERED);
             }
             finally { Finish(); }
         }

@@ -65,6 +65,8 @@ namespace BrameVoScope.Tests
                 Assert.Contains("チャネル数 8\r\n波形長     1000\r\n", text);
                 Assert.Contains("終了時刻   " + BrameVo.TimeString(rw.EndTime, true) + "\r\n", text);
                 Assert.Contains("コメント   hwin wave\r\n", text);
+                Assert.Contains("長さ1000 , 時刻データなし\r\n", text);   // evenly sampled channels have no times
+                Assert.DoesNotContain("時刻データあり", text);
 
                 TestUi.Connect(main);
                 var csz = TestUi.Field<BrameVoWrapper>(main, "csz");

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -8,6 +9,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using BrameVoHdr;
 using BrameVoMain;
+using MiniExcelLibs;
 using Xunit;
 using Mca = FormMCA.FormMCA;
 
@@ -97,6 +99,37 @@ namespace BrameVoScope.Tests
             finally
             {
                 File.Delete(csv);
+                Close(main);
+            }
+        }
+
+        [Fact]
+        public void ExcelExportWritesFileInfoAndSpectrum()
+        {
+            var main = OpenConnected();
+            string xlsx = TempFile(".xlsx");
+            try
+            {
+                var mca = LiveSpectrum(main, 300);
+                SetComment(mca, "excel run");
+                TestUi.AnswerFileDialog(TestUi.Field<SaveFileDialog>(mca, "ExportFileDialog"), xlsx);
+                TestUi.Call(mca, "ToolStripMenuItemExport_Click", null, EventArgs.Empty);
+
+                var prev = Prev(mca);
+                var info = MiniExcel.Query(xlsx, sheetName: "FileInfo").Cast<IDictionary<string, object>>().ToList();
+                Assert.Equal(new object[] { "Resolution", (double)prev.resolution }, info[3].Values);
+                Assert.Equal(new object[] { "Comment", "excel run" }, info[7].Values);
+                var wave = MiniExcel.Query(xlsx, sheetName: "Wave1").Cast<IDictionary<string, object>>().ToList();
+                Assert.Equal((int)prev.resolution + 1, wave.Count);
+                Assert.Equal("CH8", wave[0]["I"]);
+                for (int ch = 0; ch < 8; ch++)
+                    Assert.Equal(prev.data.Skip(ch * (int)prev.resolution).Take((int)prev.resolution).Select(n => n.ToString()),
+                        wave.Skip(1).Select(r => (string)r.Values.ElementAt(ch + 1)));
+                Assert.True(prev.data.Any(n => n > 0));
+            }
+            finally
+            {
+                File.Delete(xlsx);
                 Close(main);
             }
         }

@@ -29,6 +29,18 @@ namespace BrameVoScope.Tests
         /// </summary>
         public static MainForm OpenMainForm()
         {
+            AnswerMessageBoxes();
+            var main = new MainForm();
+            main.Show();
+            Application.DoEvents();
+            Call(main, "CreateEmptyWave", null, EventArgs.Empty);
+            Application.DoEvents();
+            return main;
+        }
+
+        /// <summary>From now on answers each message box and records its text in Messages; starts without settings.</summary>
+        public static void AnswerMessageBoxes()
+        {
             if (!answering)
             {
                 answering = true;
@@ -43,12 +55,6 @@ namespace BrameVoScope.Tests
             }
             Messages.Clear();
             File.Delete(SettingsFile);
-            var main = new MainForm();
-            main.Show();
-            Application.DoEvents();
-            Call(main, "CreateEmptyWave", null, EventArgs.Empty);
-            Application.DoEvents();
-            return main;
         }
 
         /// <summary>Closes the main window and drops the settings it saved.</summary>
@@ -99,11 +105,15 @@ namespace BrameVoScope.Tests
             Xunit.Assert.True(WaitFor(() => t == null || !t.IsAlive));
         }
 
+        /// <summary>The file name the last answered file dialog came up with.</summary>
+        public static string DefaultName;
+
         /// <summary>Answers the next file dialog (Mono shows it as a DialogForm): types path, clicks Open/Save.</summary>
         public static void AnswerFileDialog(FileDialog dialog, string path)
         {
             WhenShown("DialogForm", f =>
             {
+                DefaultName = dialog.FileName;
                 Field<ComboBox>(dialog, "fileNameComboBox").Text = path;
                 Field<Button>(dialog, "openSaveButton").PerformClick();
             });
@@ -114,6 +124,31 @@ namespace BrameVoScope.Tests
         {
             Call(dial, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 5, 5, delta));
             Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Real X input through xdotool, e.g. "mousemove 10 20 click 4": Mono routes it as it routes a
+        /// user's mouse. Pumps messages while it runs and a little after.
+        /// </summary>
+        public static void Xdo(string args)
+        {
+            using (var p = XdoStart(args))
+                Xunit.Assert.True(WaitFor(() => p.HasExited));
+            WaitFor(() => false, 300);
+        }
+
+        /// <summary>Starts xdotool and returns at once: a dialog that the input opens then runs in the
+        /// program's own loop, where Idle answers it (DoEvents raises no Idle).</summary>
+        public static System.Diagnostics.Process XdoStart(string args)
+        {
+            return System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdotool", args) { UseShellExecute = false });
+        }
+
+        /// <summary>Screen position of the point (x, y) of c, as xdotool takes it.</summary>
+        public static string At(Control c, int x, int y)
+        {
+            var p = c.PointToScreen(new System.Drawing.Point(x, y));
+            return p.X + " " + p.Y;
         }
 
         /// <summary>Pumps the message queue until cond holds or the time is up.</summary>

@@ -11,7 +11,7 @@ using Waves = RawWaves.RawWaves;
 
 namespace BrameVoScope.Tests
 {
-    /// <summary>Wave files: .csd save and open, import of digitizer data files, CSV export.</summary>
+    /// <summary>Wave files: .csd save and open, import of digitizer data files, CSV and Excel export.</summary>
     public class WaveFileTests : IDisposable
     {
         readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "wavefiletests-" + Guid.NewGuid().ToString("N"))).FullName;
@@ -22,19 +22,20 @@ namespace BrameVoScope.Tests
         }
 
         [Theory]
-        [InlineData(0, true)]  // test wave 2 (timestamped CH1), decimal
-        [InlineData(1, true)]  // hex
-        [InlineData(2, true)]  // base64
-        [InlineData(3, true)]  // deflate
-        [InlineData(3, false)] // empty wave (periodic), deflate
-        public void SavedWaveReopensWithSamplesTimesAndTriggerMarker(int encoding, bool testWave2)
+        [InlineData(0, "ToolStripNewSampleWave2_Click")]  // test wave 2 (timestamped CH1), decimal
+        [InlineData(1, "ToolStripNewSampleWave2_Click")]  // hex
+        [InlineData(2, "ToolStripNewSampleWave2_Click")]  // base64
+        [InlineData(3, "ToolStripNewSampleWave2_Click")]  // deflate
+        [InlineData(3, "ToolStripNewSampleWave3_Click")]  // deflate of 20 noisy samples: packed larger than plain
+        [InlineData(3, null)]                             // empty wave (periodic), deflate
+        public void SavedWaveReopensWithSamplesTimesAndTriggerMarker(int encoding, string newWave)
         {
             var main = TestUi.OpenMainForm();
             try
             {
                 string file = Path.Combine(dir, "wave.csd");
-                if (testWave2)
-                    TestUi.Call(main, "ToolStripNewSampleWave2_Click", null, EventArgs.Empty);
+                if (newWave != null)
+                    TestUi.Call(main, newWave, null, EventArgs.Empty);
                 var saved = (MainView)main.ActiveMdiChild;
                 saved.SetPretrig(1234); // as the pretrigger dial does
                 TestUi.WhenShown("SaveOption", f =>
@@ -112,13 +113,15 @@ namespace BrameVoScope.Tests
         }
 
         [Theory]
-        [InlineData(false)] // the empty wave (periodic, 1000 samples) that TestUi opens
-        [InlineData(true)]  // captured: connect (starts a run), then stop
-        public void ExportCsvHasOneRowPerSample(bool captured)
+        [InlineData(false)] // test wave 3 (20 timestamped samples)
+        [InlineData(true)]  // captured (periodic): connect (starts a run), then stop
+        public void ExportCsvAndExcelHaveOneRowPerSample(bool captured)
         {
             var main = TestUi.OpenMainForm();
             try
             {
+                if (!captured)
+                    TestUi.Call(main, "ToolStripNewSampleWave3_Click", null, EventArgs.Empty);
                 MainView view = main.GetActiveView();
                 if (captured)
                 {
@@ -140,23 +143,32 @@ namespace BrameVoScope.Tests
                 Assert.True(double.Parse(first[0]) < double.Parse(second[0]));
                 Assert.Equal(rw.ch[0].data[0][rw.length - 1].ToString(), last[1]);
 
-                if (captured) // the Excel export's default file name, dialog cancelled
-                {
-                    string name = null;
-                    TestUi.WhenShown("DialogForm", f =>
-                    {
-                        name = TestUi.Field<SaveFileDialog>(main, "ExportFileDialog").FileName;
-                        f.DialogResult = DialogResult.Cancel;
-                    });
-                    TestUi.Call(main, "exportExcel_Click", null, EventArgs.Empty);
-                    Assert.Equal("mca-" + rw.additionalInfo.capturedDateTime.ToString("yyyyMMdd-HHmmss") + ".xlsx", Path.GetFileName(name));
-                }
+                file = Path.Combine(dir, "wave.xlsx");
+                TestUi.AnswerFileDialog(TestUi.Field<FileDialog>(main, "ExportFileDialog"), file);
+                TestUi.Call(main, "exportExcel_Click", null, EventArgs.Empty);
+
+                Assert.Equal("mca-" + rw.additionalInfo.capturedDateTime.ToString("yyyyMMdd-HHmmss") + ".xlsx", TestUi.DefaultName);
+                var info = Sheet(file, "FileInfo");
+                Assert.Equal(new object[] { "Length", (double)rw.length }, info[5].Values);
+                Assert.Equal(new object[] { "WaveStatus", rw.additionalInfo.waveStat.ToString() }, info[14].Values);
+                var wave = Sheet(file, "Wave1");
+                Assert.Equal(rw.length + 1, wave.Count);
+                Assert.Equal(new object[] { "Time[ns]", "CH1", "CH2", "CH3", "CH4", "CH5", "CH6", "CH7", "CH8" }, wave[0].Values);
+                Assert.Equal(last[0], wave[rw.length]["A"]);
+                var c = rw.ch[0];
+                Assert.Equal(string.Format("{0}", (double)c.data[0][rw.length - 1] / c.fullscale * (c.maxvolt - c.minvolt) + c.minvolt), wave[rw.length]["B"]);
             }
             finally
             {
                 TestUi.Call(main, "Disconnect_Click", null, EventArgs.Empty);
                 TestUi.Close(main);
             }
+        }
+
+        /// <summary>The rows of a sheet of an .xlsx file, each a column letter to value map.</summary>
+        static List<IDictionary<string, object>> Sheet(string file, string name)
+        {
+            return MiniExcelLibs.MiniExcel.Query(file, sheetName: name).Cast<IDictionary<string, object>>().ToList();
         }
 
         static MainView ViewOf(MainForm main, string title)

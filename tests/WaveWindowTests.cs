@@ -128,6 +128,44 @@ namespace BrameVoScope.Tests
             });
         }
 
+        [Fact]
+        public void AreaZoomMovesScrollBarToShownPart()
+        {
+            // test wave 1 spans -1..1 s; Zoom area, then a drag over the middle half of the plot
+            Run("ToolStripNewSampleWave1_Click", (main, view, zs) =>
+            {
+                TestUi.Field<ToolStripMenuItem>(zs, "toolStripMenuArea").PerformClick();
+                var pb = Pb(zs);
+                int w = pb.Width - zs.LeftMargin - zs.RightMargin;
+                TestUi.Call(pb, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, zs.LeftMargin + w / 4, 100, 0));
+                TestUi.Call(pb, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, zs.LeftMargin + w * 3 / 4, 200, 0));
+                TestUi.Call(pb, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, zs.LeftMargin + w * 3 / 4, 200, 0));
+
+                var bar = TestUi.Field<HScrollBar>(view, "hScrollBar1");
+                Assert.InRange(TestUi.Field<long>(zs, "ViewStart"), -510000000L, -490000000L);
+                Assert.InRange(bar.Value, 245000000, 255000000);
+                Assert.InRange(bar.LargeChange, 490000000, 510000000);
+            });
+        }
+
+        [Fact]
+        public void WheelOverPlotZoomsAfterPointerPassedADial()
+        {
+            Run("ToolStripNewSampleWave2_Click", (main, view, zs) =>
+            {
+                // Mono sends the wheel to the focused control, and a dial takes the focus when the pointer enters it
+                var dial = TestUi.All(main).OfType<Dial.Dial>().OrderBy(d => d.PointToScreen(Point.Empty).X).First();
+                var pb = Pb(zs);
+                TestUi.Xdo("mousemove " + TestUi.At(dial, dial.Width / 2, dial.Height / 2));
+                TestUi.Xdo("mousemove " + TestUi.At(pb, XOf(zs, 500000000), 100));
+                TestUi.Xdo("click 4");
+
+                Assert.Equal(100000000L, TestUi.Field<long>(zs, "xDiv"));   // one step in from 200 ms/div
+                Assert.InRange(TestUi.Field<long>(zs, "ViewStart"), -260000000L, -240000000L);
+                Assert.Equal(0, dial.Angle);
+            });
+        }
+
         static void Run(string newWave, Action<MainForm, MainView, Scope> test)
         {
             var main = TestUi.OpenMainForm();
