@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -134,6 +135,42 @@ namespace BrameVoScope.Tests
             {
                 csz.close();
             }
+        }
+
+        [Fact]
+        public void DeviceAtPowerOnAndsChannelTriggersAsWaveWindowShows()
+        {
+            Assert.False(new global::ZScope.ZScope().OrTrig);   // what a new wave window shows: AND
+            // The device keeps its settings while the driver is loaded. A copy of the program in a
+            // second domain loads its own copy of the driver: a device just powered on.
+            string dir = Path.Combine(Path.GetTempPath(), "poweron-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            foreach (var f in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
+                File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+            var domain = AppDomain.CreateDomain("power-on", null, new AppDomainSetup { ApplicationBase = dir });
+            try
+            {
+                domain.DoCallBack(CaptureAtPowerOn);
+                Assert.Equal(CAPTURE_RESULT.TIMEOUT, (CAPTURE_RESULT)domain.GetData("result"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                Directory.Delete(dir, true);
+            }
+        }
+
+        // CH1 fires, CH2 never does, and no ortrig is sent: a device that ANDs them times out.
+        static void CaptureAtPowerOn()
+        {
+            BrameVo.callbackIsRunning = null;
+            var csz = new BrameVoWrapper();
+            csz.open(INTERFACE_PORT.IF_LAN, "power-on");
+            BrameVoWrapper.HardwareCommand("settrig 1 RISE 1000");
+            BrameVoWrapper.HardwareCommand("settrig 2 RISE 4000");
+            csz.capture_timeout(300);
+            AppDomain.CurrentDomain.SetData("result", Capture(csz, CAPTURE_TRIGGER.NORMAL, new ushort[500]).result);
+            csz.close();
         }
 
         [Fact]

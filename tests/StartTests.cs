@@ -30,45 +30,45 @@ namespace BrameVoScope.Tests
         [Fact]
         public void FailedActionIsReportedAndProgramGoesOn()
         {
-            string file = Path.Combine(Path.GetTempPath(), "not-a-wave-" + Guid.NewGuid().ToString("N") + ".csd");
-            File.WriteAllText(file, "not a wave file");
-            bool goesOn = false;
-            int step = 0;
-            var end = DateTime.Now.AddSeconds(30);
+            // the program's start sets up the report of a failed action; its window closes at once
             EventHandler idle = null;
-            // File > Open of a file that is not XML, clicked as a user does: LoadFromFile throws in the
-            // menu's click. Each step runs when the program's loop is idle.
             idle = (s, e) =>
             {
-                var main = Application.OpenForms.OfType<MainForm>().Single();
-                var open = TestUi.Field<ToolStripMenuItem>(main, "toolStripLoadWave");
-                var item = step == 0 ? open.OwnerItem : open;
-                if (step < 2 && item.Owner.Visible)
-                {
-                    if (step++ == 1)
-                        TestUi.AnswerFileDialog(TestUi.Field<FileDialog>(main, "openFileDialog1"), file);
-                    TestUi.XdoStart("mousemove " + TestUi.At(item.Owner, item.Bounds.X + 10, item.Bounds.Y + item.Bounds.Height / 2) + " click 1").Dispose();
-                }
-                else if (TestUi.Messages.Count > 0 || DateTime.Now > end)
-                {
-                    Application.Idle -= idle;
-                    goesOn = main.Visible;
-                    main.Close();
-                }
+                Application.Idle -= idle;
+                Application.OpenForms.OfType<MainForm>().Last().Close();
             };
             Application.Idle += idle;
-            TestUi.AnswerMessageBoxes();
+            typeof(MainForm).Assembly.EntryPoint.Invoke(null, null);
+
+            string file = Path.Combine(Path.GetTempPath(), "not-a-wave-" + Guid.NewGuid().ToString("N") + ".csd");
+            File.WriteAllText(file, "not a wave file");
+            var main = TestUi.OpenMainForm();
+            // File > Open of a file that is not XML, clicked as a user does: LoadFromFile throws in the
+            // menu's click. The dialogs open inside DoEvents, which raises no Idle: a timer answers them.
+            var open = TestUi.Field<ToolStripMenuItem>(main, "toolStripLoadWave");
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                if (Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "DialogForm" && f.Visible))
+                    TestUi.AnswerShownFileDialog(TestUi.Field<FileDialog>(main, "openFileDialog1"), file);
+                TestUi.AnswerShownMessageBoxes();
+            };
+            timer.Start();
             try
             {
-                typeof(MainForm).Assembly.EntryPoint.Invoke(null, null);
+                TestUi.Xdo("mousemove " + TestUi.At(open.OwnerItem.Owner, open.OwnerItem.Bounds.X + 10, open.OwnerItem.Bounds.Y + 5) + " click 1");
+                TestUi.Xdo("mousemove " + TestUi.At(open.Owner, open.Bounds.X + 10, open.Bounds.Y + 5) + " click 1");
+                Assert.True(TestUi.WaitFor(() => TestUi.Messages.Count > 0));
+
+                Assert.True(main.Visible);
+                Assert.Contains(TestUi.Messages, m => m.Contains("Data at the root level is invalid"));
             }
             finally
             {
+                timer.Dispose();
                 File.Delete(file);
+                TestUi.Close(main);
             }
-
-            Assert.True(goesOn);
-            Assert.Contains(TestUi.Messages, m => m.Contains("Data at the root level is invalid"));
         }
     }
 }

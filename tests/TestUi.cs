@@ -44,17 +44,20 @@ namespace BrameVoScope.Tests
             if (!answering)
             {
                 answering = true;
-                Application.Idle += (s, e) =>
-                {
-                    foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Visible).ToList())
-                    {
-                        Messages.Add(Field<string>(box, "msgbox_text"));
-                        box.Close();
-                    }
-                };
+                Application.Idle += (s, e) => AnswerShownMessageBoxes();
             }
             Messages.Clear();
             File.Delete(SettingsFile);
+        }
+
+        /// <summary>Closes the message boxes on screen and records their texts in Messages.</summary>
+        public static void AnswerShownMessageBoxes()
+        {
+            foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Visible).ToList())
+            {
+                Messages.Add(Field<string>(box, "msgbox_text"));
+                box.Close();
+            }
         }
 
         /// <summary>Closes the main window and drops the settings it saved.</summary>
@@ -111,12 +114,15 @@ namespace BrameVoScope.Tests
         /// <summary>Answers the next file dialog (Mono shows it as a DialogForm): types path, clicks Open/Save.</summary>
         public static void AnswerFileDialog(FileDialog dialog, string path)
         {
-            WhenShown("DialogForm", f =>
-            {
-                DefaultName = dialog.FileName;
-                Field<ComboBox>(dialog, "fileNameComboBox").Text = path;
-                Field<Button>(dialog, "openSaveButton").PerformClick();
-            });
+            WhenShown("DialogForm", f => AnswerShownFileDialog(dialog, path));
+        }
+
+        /// <summary>Types path into the file dialog on screen and clicks Open/Save.</summary>
+        public static void AnswerShownFileDialog(FileDialog dialog, string path)
+        {
+            DefaultName = dialog.FileName;
+            Field<ComboBox>(dialog, "fileNameComboBox").Text = path;
+            Field<Button>(dialog, "openSaveButton").PerformClick();
         }
 
         /// <summary>The way the mouse turns a dial: one wheel event, 120 per notch.</summary>
@@ -137,8 +143,7 @@ namespace BrameVoScope.Tests
             WaitFor(() => false, 300);
         }
 
-        /// <summary>Starts xdotool and returns at once: a dialog that the input opens then runs in the
-        /// program's own loop, where Idle answers it (DoEvents raises no Idle).</summary>
+        /// <summary>Starts xdotool and returns at once.</summary>
         public static System.Diagnostics.Process XdoStart(string args)
         {
             return System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdotool", args) { UseShellExecute = false });
