@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -9,7 +8,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using BrameVoHdr;
 using BrameVoMain;
-using MiniExcelLibs;
 using Xunit;
 using Mca = FormMCA.FormMCA;
 
@@ -116,10 +114,10 @@ namespace BrameVoScope.Tests
                 TestUi.Call(mca, "ToolStripMenuItemExport_Click", null, EventArgs.Empty);
 
                 var prev = Prev(mca);
-                var info = MiniExcel.Query(xlsx, sheetName: "FileInfo").Cast<IDictionary<string, object>>().ToList();
+                var info = TestUi.Sheet(xlsx, "FileInfo");
                 Assert.Equal(new object[] { "Resolution", (double)prev.resolution }, info[3].Values);
                 Assert.Equal(new object[] { "Comment", "excel run" }, info[7].Values);
-                var wave = MiniExcel.Query(xlsx, sheetName: "Wave1").Cast<IDictionary<string, object>>().ToList();
+                var wave = TestUi.Sheet(xlsx, "Wave1");
                 Assert.Equal((int)prev.resolution + 1, wave.Count);
                 Assert.Equal("CH8", wave[0]["I"]);
                 for (int ch = 0; ch < 8; ch++)

@@ -156,6 +156,12 @@ namespace BrameVoScope.Tests
             return p.X + " " + p.Y;
         }
 
+        /// <summary>The rows of a sheet of an .xlsx file, each a column letter to value map.</summary>
+        public static List<IDictionary<string, object>> Sheet(string file, string name)
+        {
+            return MiniExcelLibs.MiniExcel.Query(file, sheetName: name).Cast<IDictionary<string, object>>().ToList();
+        }
+
         /// <summary>Pumps the message queue until cond holds or the time is up.</summary>
         public static bool WaitFor(Func<bool> cond, int ms = 5000)
         {

@@ -148,10 +148,10 @@ namespace BrameVoScope.Tests
                 TestUi.Call(main, "exportExcel_Click", null, EventArgs.Empty);
 
                 Assert.Equal("mca-" + rw.additionalInfo.capturedDateTime.ToString("yyyyMMdd-HHmmss") + ".xlsx", TestUi.DefaultName);
-                var info = Sheet(file, "FileInfo");
+                var info = TestUi.Sheet(file, "FileInfo");
                 Assert.Equal(new object[] { "Length", (double)rw.length }, info[5].Values);
                 Assert.Equal(new object[] { "WaveStatus", rw.additionalInfo.waveStat.ToString() }, info[14].Values);
-                var wave = Sheet(file, "Wave1");
+                var wave = TestUi.Sheet(file, "Wave1");
                 Assert.Equal(rw.length + 1, wave.Count);
                 Assert.Equal(new object[] { "Time[ns]", "CH1", "CH2", "CH3", "CH4", "CH5", "CH6", "CH7", "CH8" }, wave[0].Values);
                 Assert.Equal(last[0], wave[rw.length]["A"]);
@@ -163,12 +163,6 @@ namespace BrameVoScope.Tests
                 TestUi.Call(main, "Disconnect_Click", null, EventArgs.Empty);
                 TestUi.Close(main);
             }
-        }
-
-        /// <summary>The rows of a sheet of an .xlsx file, each a column letter to value map.</summary>
-        static List<IDictionary<string, object>> Sheet(string file, string name)
-        {
-            return MiniExcelLibs.MiniExcel.Query(file, sheetName: name).Cast<IDictionary<string, object>>().ToList();
         }
 
         static MainView ViewOf(MainForm main, string title)
