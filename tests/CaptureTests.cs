@@ -164,6 +164,9 @@ namespace BrameVoScope.Tests
                 Dial(BrameVo.VCONTROL_TYPE.VCONTROL_TRIGTYPE, BrameVo.VCONTROL_ACTION.VCONTROL_TURN, 0, 120);
 
                 Click("ButtonSingle_Click");
+                // shown at once, before the capture thread ends the run
+                Assert.Equal(Color.LightGreen, TestUi.Field<Button>(main, "ButtonRun").BackColor);
+                Assert.Equal(Color.LightCyan, TestUi.Field<Button>(main, "ButtonSingle").BackColor);
                 Assert.True(TestUi.WaitFor(() => !ThreadAlive), "single run did not end");
                 Application.DoEvents();
 

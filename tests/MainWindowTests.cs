@@ -61,9 +61,10 @@ namespace BrameVoScope.Tests
             {
                 var rw = main.GetActiveView().GetRawWaves();
                 rw.additionalInfo.comment = "hwin wave";
+                rw.SetTimeRange(0L, 1050000L);
                 var text = InfoText(main, "toolStripWaveInfo_Click");
                 Assert.Contains("チャネル数 8\r\n波形長     1000\r\n", text);
-                Assert.Contains("終了時刻   " + BrameVo.TimeString(rw.EndTime, true) + "\r\n", text);
+                Assert.Contains("終了時刻   1.05us\r\n", text);
                 Assert.Contains("コメント   hwin wave\r\n", text);
                 Assert.Contains("長さ1000 , 時刻データなし\r\n", text);   // evenly sampled channels have no times
                 Assert.DoesNotContain("時刻データあり", text);
@@ -79,6 +80,25 @@ namespace BrameVoScope.Tests
             {
                 TestUi.StopRun(main);
                 TestUi.Call(main, "Disconnect_Click", null, EventArgs.Empty);
+                TestUi.Close(main);
+            }
+        }
+
+        [Fact]
+        public void FloatWindowWithoutWaveWindowLeavesMainWindowAsItIs()
+        {
+            var main = TestUi.OpenMainForm();
+            try
+            {
+                main.GetActiveView().Close();
+                var border = main.FormBorderStyle;
+                TestUi.Field<ToolStripMenuItem>(main, "toolStripMenuItem26").PerformClick();   // Window > Float
+
+                Assert.Equal(border, main.FormBorderStyle);
+                Assert.Empty(main.MdiChildren);
+            }
+            finally
+            {
                 TestUi.Close(main);
             }
         }

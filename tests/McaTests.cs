@@ -142,6 +142,10 @@ namespace BrameVoScope.Tests
                 int adc1 = AddEnergyPoint(mca, 0.25, "122", "Co-57");
                 int adc2 = AddEnergyPoint(mca, 0.75, "662", "Cs-137");
                 Assert.True(adc1 > 0 && adc2 > adc1);
+                // dragged on into the right margin: the cursor stops at the last channel shown
+                var pb = TestUi.Field<PictureBox>(mca, "pictureBox1");
+                TestUi.Call(mca, "pictureBox1_MouseMove", pb, new MouseEventArgs(MouseButtons.Left, 0, pb.Image.Width - 20, 100, 0));
+                Assert.Equal(TestUi.Field<int>(mca, "ViewEnd"), TestUi.Field<int>(mca, "Cursor1"));
 
                 double slope = 540.0 / (adc2 - adc1);
                 Assert.Equal(slope, TestUi.Field<double>(mca, "Slope"), 9);
@@ -220,6 +224,10 @@ namespace BrameVoScope.Tests
         [Fact]
         public void PulseListHistogramOpensMcaWindow()
         {
+            // a time zone east of UTC: the file's start time comes back as the same unix time
+            string tz = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "Asia/Tokyo");
+            TimeZoneInfo.ClearCachedData();
             var main = TestUi.OpenMainForm();
             string file = TempFile(".dat");
             try
@@ -243,9 +251,12 @@ namespace BrameVoScope.Tests
                 Assert.Equal(1u, info.data[500]);
                 Assert.Equal(1u, info.data[2 * 2048 + 2000]);
                 Assert.Equal(4L, info.data.Sum(x => (long)x));
+                Assert.Equal(1700000000u, info.StartTime);
             }
             finally
             {
+                Environment.SetEnvironmentVariable("TZ", tz);
+                TimeZoneInfo.ClearCachedData();
                 File.Delete(file);
                 TestUi.Close(main);
             }

@@ -61,9 +61,10 @@ namespace BrameVoScope.Tests
         }
 
         [Theory]
-        [InlineData(0x20C5)] // raw wave file: 200 samples of CH1 and CH3
-        [InlineData(0x21C5)] // pulse list: one pulse of CH1 (5 samples) and one of CH3 (6 samples)
-        public void ImportShowsChannelsSamplingFrequencyAndTemperature(int magic)
+        [InlineData(0x20C5, 4)]   // raw wave file: 200 samples of CH1 and CH3, 125 MHz / 5
+        [InlineData(0x21C5, 4)]   // pulse list: one pulse of CH1 (5 samples) and one of CH3 (6 samples)
+        [InlineData(0x21C5, 255)] // pulse list at 125 MHz / 256, below 1 MHz
+        public void ImportShowsChannelsSamplingFrequencyAndTemperature(int magic, uint decimation)
         {
             var main = TestUi.OpenMainForm();
             try
@@ -73,7 +74,7 @@ namespace BrameVoScope.Tests
                     { 0, Samples(0, magic == 0x20C5 ? 200 : 5) },
                     { 2, Samples(2, magic == 0x20C5 ? 200 : 6) },
                 };
-                string file = WriteDataFile(magic, expected);
+                string file = WriteDataFile(magic, expected, decimation);
                 TestUi.AnswerFileDialog(TestUi.Field<FileDialog>(main, "openFileDialogImport"), file);
                 TestUi.Call(main, "ToolStripImportBrameVoDataFile_Click", null, EventArgs.Empty);
 
@@ -82,10 +83,20 @@ namespace BrameVoScope.Tests
                 Assert.Equal(expected[0], rw.ch[0].data[0]);
                 Assert.Equal(expected[2], rw.ch[2].data[0]);
                 Assert.Equal(0, rw.ch[1].length);
-                Assert.Equal(25, rw.additionalInfo.samplingFreqMHz); // 125 MHz / 5
+                Assert.Equal(magic == 0x20C5 ? 200 : 6, rw.length);        // the longest channel
+                Assert.Equal((int)(125.0 / (decimation + 1)), rw.additionalInfo.samplingFreqMHz);
                 Assert.InRange(rw.additionalInfo.temperature, 35.0, 35.2); // xadc1 2505
-                if (magic == 0x21C5) // pulse list: sample times from the event times (10 ns) and 40 ns per sample
-                    Assert.Equal(new[] { 2000000L, 2040000L, 2080000L }, rw.ch[2].time.Take(3));
+                if (magic == 0x21C5)
+                {
+                    // sample times from the event times (10 ns) and 8 ns per sample times the decimation
+                    long w = 8000L * (decimation + 1);
+                    Assert.Equal(new[] { 2000000L, 2000000L + w, 2000000L + 2 * w }, rw.ch[2].time.Take(3));
+                    // Excel export: one row per time of CH1, which has fewer samples than CH3
+                    string xlsx = Path.Combine(dir, "pulses.xlsx");
+                    TestUi.AnswerFileDialog(TestUi.Field<FileDialog>(main, "ExportFileDialog"), xlsx);
+                    TestUi.Call(main, "exportExcel_Click", null, EventArgs.Empty);
+                    Assert.Equal(string.Format("{0}", rw.ch[0].time[4] / 1000.0), TestUi.Sheet(xlsx, "Wave1")[5]["A"]);
+                }
             }
             finally
             {
@@ -176,10 +187,10 @@ namespace BrameVoScope.Tests
         }
 
         /// <summary>
-        /// A digitizer data file of one board (CH1..8) at 125 MHz / 5, channels of samples set in
+        /// A digitizer data file of one board (CH1..8) at 125 MHz / (decimation + 1), channels of samples set in
         /// chmask: the file header, one 128-byte chunk header and the data as the readers take them.
         /// </summary>
-        string WriteDataFile(int magic, Dictionary<int, ushort[]> samples)
+        string WriteDataFile(int magic, Dictionary<int, ushort[]> samples, uint decimation = 4)
         {
             string file = Path.Combine(dir, "data" + magic.ToString("x"));
             var fh = new Waves.FILEHEAD_CSZRAW
@@ -188,7 +199,7 @@ namespace BrameVoScope.Tests
                 n_boards = 1,
                 start_unixtime = 1700000000,
                 chmask = (uint)samples.Keys.Sum(c => 1 << c),
-                adccommand = (2u << 8) | (4u << 16), // 125 MHz, decimation 4 + 1
+                adccommand = (2u << 8) | (decimation << 16), // 125 MHz, decimation + 1
             };
             using (var w = new BinaryWriter(File.Create(file)))
             {

@@ -129,6 +129,40 @@ namespace BrameVoScope.Tests
         }
 
         [Fact]
+        public void WheelZoomFarFromCentreOfLongWaveKeepsTimeUnderPointer()
+        {
+            // test wave 1 over -100..100 ms: the pointer at 90 ms is 9e10 ps from the centre
+            Run("ToolStripNewSampleWave1_Click", (main, view, zs) =>
+            {
+                var rw = view.GetRawWaves();
+                rw.SetTimeRange(-100000000000L, 100000000000L);
+                zs.SetRawWaves(null);       // shown anew over its whole span
+                view.SetRawWaves(rw);
+                int x = XOf(zs, 90000000000L);
+                Wheel(zs, x, 100, 120);
+
+                Assert.Equal(10000000000L, TestUi.Field<long>(zs, "xDiv"));
+                Assert.InRange(XOf(zs, 90000000000L), x - 2, x + 2);
+            });
+        }
+
+        [Fact]
+        public void CursorInRightPartOfPlotIsDrawn()
+        {
+            // test wave 1 spans -1..1 ms: X1 at 0.97 ms is within the plot's last margin width
+            Run("ToolStripNewSampleWave1_Click", (main, view, zs) =>
+            {
+                int x = XOf(zs, 970000000L);
+                Assert.True(x > Pb(zs).Width - zs.RightMargin - zs.LeftMargin);
+                zs.CursorX1.Value = 970000000L;
+                int before = Count(zs, zs.Palette.Cursor, x, x);
+                TestUi.Call(main, "ToggleCursor1_Click", null, EventArgs.Empty);   // Cursor1 button
+
+                Assert.True(Count(zs, zs.Palette.Cursor, x, x) > before);
+            });
+        }
+
+        [Fact]
         public void AreaZoomMovesScrollBarToShownPart()
         {
             // test wave 1 spans -1..1 s; Zoom area, then a drag over the middle half of the plot

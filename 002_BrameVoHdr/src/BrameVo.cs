@@ -108,6 +108,7 @@ namespace BrameVoHdr
             string str = "";
             int index = 0;
             int Mod = 0;
+            int digits = 3;
             bool bNegative = false;
             if (time == 0)
             {
@@ -150,10 +151,11 @@ namespace BrameVoHdr
             while (Mod != 0 && (Mod % 10) == 0)
             {
                 Mod = Mod / 10;
+                digits--;
             }
             if (bNegative) str = "-";
             str += time.ToString();
-            if (Mod != 0) str += "." + Mod.ToString();
+            if (Mod != 0) str += "." + Mod.ToString().PadLeft(digits, '0');
             if (ShowUnit)
             {
                 str += divname[index];
@@ -184,7 +186,7 @@ namespace BrameVoHdr
         /// <returns></returns>
         public static UInt32 ToUnixTime32(DateTime dt)
         {
-            return (UInt32)(dt - new DateTime(1970, 1, 1)).TotalSeconds;
+            return (UInt32)new DateTimeOffset(dt).ToUnixTimeSeconds();
         }
 
         public static string GetDataFolderPath()

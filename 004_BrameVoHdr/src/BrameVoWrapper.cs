@@ -345,7 +345,7 @@ namespace BrameVoHdr
                 {
                     int extch = BrameVo.atoi(args[1]);
                     if (extch <= 0 || extch > 4)
-                        return;
+                        continue;
 
                     switch (args[2])
                     {
@@ -524,26 +524,30 @@ namespace BrameVoHdr
         public int mem_read(uint addr, int len, byte[] data)
         {
             // 8byte align
-            int adjust_len = (((data.Length + 7) / 8) * 8);
+            int adjust_len = (((len + 7) / 8) * 8);
+            byte[] buf = new byte[adjust_len];
             int retval = 0;
             unsafe
             {
-                fixed (byte* p = data)
+                fixed (byte* p = buf)
                 {
                     IntPtr obj = (IntPtr)p;
                     retval = csz_mem_read(addr, adjust_len, obj);
                 }
             }
+            Array.Copy(buf, data, len);
             return retval;
         }
         public int mem_write(uint addr, int len, byte[] data)
         {
             // 8byte align
-            int adjust_len = (((data.Length + 7) / 8) * 8);
+            int adjust_len = (((len + 7) / 8) * 8);
+            byte[] buf = new byte[adjust_len];
+            Array.Copy(data, buf, len);
             int retval;
             unsafe
             {
-                fixed (byte* p = data)
+                fixed (byte* p = buf)
                 {
                     IntPtr obj = (IntPtr)p;
                     retval = csz_mem_write(addr, adjust_len, obj);
@@ -608,7 +612,9 @@ namespace BrameVoHdr
             IntPtr obj = Marshal.AllocCoTaskMem(Marshal.SizeOf<ADC_INFO>(info2));
             Marshal.StructureToPtr(info2, obj, false);
 
-            csz_adc_getinfo(out obj);
+            IntPtr cinfo = obj;
+            csz_adc_getinfo(out cinfo);
+            info2 = Marshal.PtrToStructure<ADC_INFO>(cinfo);
 
             Marshal.FreeCoTaskMem(obj);
 

@@ -196,7 +196,7 @@ namespace BrameVoMain {
                 wave.additionalInfo.samplingFreqMHz = basefreqMHz * lMag;//サンプリングレートの更新
                 double TrigbasePeriod = 1000000 / wave.additionalInfo.samplingFreqMHz;
 
-                wave.SetTimeRange(0, (long)(TrigbasePeriod * (wave.length) + jisa * (maxiter)));
+                wave.SetTimeRange(0, (long)(TrigbasePeriod * (maxiter * lMag * len) + jisa * (maxiter)));
                 wave.trigpos = 0; //元の設定
 
                 wave.additionalInfo.waveStat = RawWaves.AdditionalInfo.WaveStatus.EQSAMPLE; //waveStat

@@ -466,7 +466,7 @@ namespace FormMCA
                 else
                 {
                     label = String.Format("{0}    開始時刻:{1:yyyy/M/d H:mm:ss}    経過時間:{2}/{3}[秒]    総カウント数:{4}",
-                    FileName,
+                    this.RefferenceFileName,
                     froms,
                     drawInfo.ElapsedTime, drawInfo.EndTime - drawInfo.StartTime, totalcount);
                 }
@@ -704,6 +704,10 @@ namespace FormMCA
                 g64.DrawString(s, SystemFonts.DefaultFont, new SolidBrush(cp.InfoPanel),
                     bmp.Width - LeftMargin - (int)sf.Width, bmp.Height - BottomMargin);
             }
+            g64.Dispose();
+            font.Dispose();
+            brush.Dispose();
+            pen.Dispose();
             // 入れ物にコピー
             this.backBMP = bmp;
             Bitmap bmp2 = new Bitmap(this.backBMP);
@@ -942,11 +946,13 @@ namespace FormMCA
                 Cursor1 = (int)BrameVo.Map(x, 0, w, ViewStart, ViewEnd);
 
                 if (Cursor1 < 0) Cursor1 = 0;
+                if (Cursor1 > ViewEnd) Cursor1 = ViewEnd;
 
                 // リアルタイム表示するときは再描画なしで・・。
                 Bitmap bmp2 = new Bitmap(backBMP);
                 DrawCounts(bmp2);
                 pictureBox1.Image = bmp2;
+                bmp.Dispose();
             }
             // MAGモードだったらカーソルBを動かす
             else if (mouseMode == MouseMode.MAG)
@@ -954,10 +960,12 @@ namespace FormMCA
                 Cursor2 = (int)BrameVo.Map(x, 0, w, ViewStart, ViewEnd);
 
                 if (Cursor2 < 0) Cursor2 = 0;
+                if (Cursor2 > ViewEnd) Cursor2 = ViewEnd;
                 // リアルタイム表示するときは再描画なしで・・。
                 Bitmap bmp2 = new Bitmap(backBMP);
                 DrawCursors(bmp2);
                 pictureBox1.Image = bmp2;
+                bmp.Dispose();
             }
             else if (mouseMode == MouseMode.ROI)
             {
@@ -1083,6 +1091,7 @@ namespace FormMCA
                 // 範囲制限
                 if (ViewStart < 0) ViewStart = 0;
                 if (ViewEnd >= prev.resolution) ViewEnd = (int)prev.resolution - 1;
+                if (ViewEnd <= ViewStart) { ViewStart = lastViewS; ViewEnd = lastViewE; }
                 Draw(prev);
             }
         }
@@ -1182,7 +1191,7 @@ namespace FormMCA
                 path = System.IO.Path.Combine(path, "CSZScope");
                 openFileDialog1.InitialDirectory = path;
             }
-            openFileDialog1.InitialDirectory = System.IO.Path.GetDirectoryName(openFileDialog1.FileName);
+            openFileDialog1.InitialDirectory = System.IO.Path.GetDirectoryName(System.IO.Path.Combine(openFileDialog1.InitialDirectory, openFileDialog1.FileName));
 
             DialogResult dr = openFileDialog1.ShowDialog();
             if (dr != DialogResult.OK) return;
@@ -1317,7 +1326,7 @@ namespace FormMCA
 
                         if (state == MCAReadingState.MCA && xmlr.Name == "TotalCount")
                         {
-                            ulong tc = (uint)(BrameVo.atoi64(xmlr.ReadString()));
+                            ulong tc = (ulong)(BrameVo.atoi64(xmlr.ReadString()));
                             _mcaInfo.totalcount_h = (uint)(tc >> 32);
                             _mcaInfo.totalcount_l = (uint)(tc & 0xffffffff);
                         }

@@ -46,11 +46,11 @@ namespace RawWaves
         {
             data[lastChunk] = _data;
             time[lastChunk] = _time;
-            length = data.Length;
+            length = _data.Length;
         }
         public void AddChunk()
         {
-            if (time.Length + 1 > allocated_chunks)
+            if (lastChunk + 1 >= allocated_chunks)
             {
                 int new_count;
                 if (allocated_chunks == 1)
@@ -65,6 +65,7 @@ namespace RawWaves
                 System.Array.Resize(ref data, new_count);
                 allocated_chunks = new_count;
             }
+            lastChunk++;
         }
     }
 }

@@ -21,9 +21,9 @@ namespace RawWaves
         public RawWave[] ch;
         public AdditionalInfo additionalInfo;
         public GetAdditionalInfo getAdditionalInfo;
-        static int GetSamplingRateFromAdccmd(uint adccmd)
+        static double GetSamplingRateFromAdccmd(uint adccmd)
         {
-            int sam;
+            double sam;
             switch ((int)((adccmd >> 8) & 0x3))
             {
                 case 0: sam = 80; break;
@@ -125,7 +125,7 @@ namespace RawWaves
         {
             CHUNKHEAD_CSZRAW ch = new CHUNKHEAD_CSZRAW();
             int len = Marshal.SizeOf(ch);
-            int sam = GetSamplingRateFromAdccmd(fh.adccommand);
+            double sam = GetSamplingRateFromAdccmd(fh.adccommand);
             int nch = 0;
             for (int i = 0; i < 32; i++)
                 if (((1 << i) & fh.chmask) != 0) nch++;
@@ -213,7 +213,7 @@ namespace RawWaves
         {
             CHUNKHEAD_CSZPLS ch = new CHUNKHEAD_CSZPLS();
             int len = Marshal.SizeOf(ch);
-            int sam = GetSamplingRateFromAdccmd(fh.adccommand);
+            double sam = GetSamplingRateFromAdccmd(fh.adccommand);
             maxch = fh.n_boards * 8;
             MemoryStream[] msd = new MemoryStream[maxch];
             MemoryStream[] mst = new MemoryStream[maxch];
@@ -298,7 +298,7 @@ namespace RawWaves
                     eh.pulse_sum = (uint)head[12] | ((uint)head[13] << 8)
                                  | ((uint)head[14] << 16) | ((uint)head[15] << 24);
                     eh.pedestal = (ushort)(head[16] | (head[17] << 8));
-                    eh.triglen = (ushort)(head[16] | (head[17] << 8));
+                    eh.triglen = (ushort)(head[18] | (head[19] << 8));
 
                     if (i == 0) stime0 = eh.start_time;
                     if ((eh.header & 0x0f) != (int)0x01) //データ不良
@@ -315,7 +315,7 @@ namespace RawWaves
                     
                     if (chn >= maxch) continue;
                     long ti = (long)(eh.start_time - stime0) * 1000 * 10;
-                    long timeWidth = 1000000 / sam;
+                    long timeWidth = (long)(1000000 / sam);
                     for (int j = 0; j < ush; j++)
                     {
                         bwd[chn].Write((ushort)(b2[j * 2] | (b2[j * 2 + 1] << 8)));
@@ -347,7 +347,7 @@ namespace RawWaves
                         this.ch[i].fullscale = fullscale;
                         this.ch[i].minvolt = -0.5;
                         this.ch[i].maxvolt = 0.5;
-                        length += (int)len2;
+                        length = Math.Max(length, (int)len2);
                         this.ch[i].plsh=new int[msph[i].Length/2];
                         msd[i].Position = 0;
                         mst[i].Position = 0;
@@ -399,7 +399,7 @@ namespace RawWaves
                 Marshal.FreeHGlobal(p);
 
                 RawWaves rw = new RawWaves();
-                rw.additionalInfo.samplingFreqMHz = GetSamplingRateFromAdccmd(fh.adccommand);
+                rw.additionalInfo.samplingFreqMHz = (int)GetSamplingRateFromAdccmd(fh.adccommand);
                 rw.additionalInfo.capturedDateTime = DateTimeOffset.FromUnixTimeSeconds(fh.start_unixtime).LocalDateTime;
                 rw.additionalInfo.comment = Encoding.UTF8.GetString(b, (int)Marshal.OffsetOf(typeof(FILEHEAD_CSZRAW), "comment"), 64).Split('\0')[0];
                 if (fh.magic_number == (int)MAGIC_NUMBER.CSZRAW)
@@ -536,6 +536,7 @@ namespace RawWaves
                 {
                     if (ch[0].time != null && !ch[0].periodic)
                     {
+                        if (i >= ch[0].time.Length) break;
                         datas[i + 1, 0] = string.Format("{0}", ch[0].time[i] / 1000.0);
                     }
                     else

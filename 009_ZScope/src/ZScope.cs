@@ -451,6 +451,7 @@ namespace ZScope
         /// </summary>
         private void TrigLevelChange(int ch, int delta)
         {
+            if (viewdata == null) return;
             // voltdiv is in microvolts, so this is volts for a tenth of a division: 20000 µV/div
             // gives 0.002 V.
             double vdv = (double)channelStatus[ch].voltdiv / 1000.0 / 1000.0 / 10.0;
@@ -793,7 +794,7 @@ namespace ZScope
             var printfont2 = new System.Drawing.Font("Arial", 10.0f);
 
             // Cursor times are mapped into control x coordinates spanning the plot, and the tests
-            // below compare those positions with 0..width.
+            // below compare those positions with the plot's span, LeftMargin..LeftMargin + width.
             var tx1 = (int)BrameVo.Map(CursorX1.Value, ViewStart, ViewEnd, LeftMargin, Width - RightMargin);
             var tx2 = (int)BrameVo.Map(CursorX2.Value, ViewStart, ViewEnd, LeftMargin, Width - RightMargin);
 
@@ -807,7 +808,7 @@ namespace ZScope
             var connector = new Pen(Color.LightGray);
             connector.Width = 2.0f;
             /* Cursor間時間 */
-            if ((tx1 >= 0 && tx1 <= width && tx2 >= 0 && tx2 <= width) &&
+            if ((tx1 >= LeftMargin && tx1 <= LeftMargin + width && tx2 >= LeftMargin && tx2 <= LeftMargin + width) &&
             CursorX1.Enable && CursorX2.Enable)
             {
                 // Math.Abs makes the readout the same whichever cursor is on the left: X1 = 3000
@@ -819,7 +820,7 @@ namespace ZScope
                 tx2, pictureBox1.Height - BottomMargin + 18 + (int)(sz.Height / 2));
 
             }
-            if (tx1 >= 0 && tx1 <= width && CursorX1.Enable)
+            if (tx1 >= LeftMargin && tx1 <= LeftMargin + width && CursorX1.Enable)
             {
                 g.DrawLine(Pen, tx1, TopMargin, tx1, pictureBox1.Height - BottomMargin + 18);
 
@@ -833,7 +834,7 @@ namespace ZScope
                 // The chevron on the right side of the X1 label points toward X2 only when X2 is
                 // also in range. It is placed at the label's right edge, half the label height
                 // down.
-                if (tx2 >= 0 && tx2 <= width)
+                if (tx2 >= LeftMargin && tx2 <= LeftMargin + width)
                 {
                     /* 固定側 */
                     g.DrawLine(connector,
@@ -845,7 +846,7 @@ namespace ZScope
                 }
 
             }
-            if (tx2 >= 0 && tx2 <= width && CursorX2.Enable)
+            if (tx2 >= LeftMargin && tx2 <= LeftMargin + width && CursorX2.Enable)
             {
                 g.DrawLine(Pen, tx2, TopMargin, tx2, pictureBox1.Height - BottomMargin + 18);
 
@@ -856,7 +857,7 @@ namespace ZScope
                 g.DrawRectangle(border, tx2 - sz.Width / 2, pictureBox1.Height - BottomMargin + 18, sz.Width, sz.Height);
                 g.DrawString(msg, printfont2, BackGround, tx2 - sz.Width / 2, pictureBox1.Height - BottomMargin + 18);
 
-                if (tx1 >= 0 && tx1 <= width)
+                if (tx1 >= LeftMargin && tx1 <= LeftMargin + width)
                 {
                     /* 固定側 */
                     g.DrawLine(connector,
@@ -871,7 +872,7 @@ namespace ZScope
             }
             // The difference label is drawn after both cursor labels, so it is not hidden by them.
             // It is centred on the midpoint of the two cursor positions.
-            if (tx1 >= 0 && tx1 <= width && tx2 >= 0 && tx2 <= width &&
+            if (tx1 >= LeftMargin && tx1 <= LeftMargin + width && tx2 >= LeftMargin && tx2 <= LeftMargin + width &&
             CursorX1.Enable && CursorX2.Enable)
             {
                 string s = BrameVo.TimeString(Math.Abs(CursorX1.Value - CursorX2.Value), true);
@@ -896,8 +897,8 @@ namespace ZScope
         /// </summary>
         private void DrawStatus(Bitmap backBmp)
         {
-            var g = Graphics.FromImage(backBmp);
             if (!EnableStatus) return;
+            var g = Graphics.FromImage(backBmp);
             var rect = new Rectangle(
             0, backBmp.Height - BottomMargin + StatusBase,
             backBmp.Width, BottomMargin - StatusBase);
@@ -2037,6 +2038,8 @@ namespace ZScope
             h = Math.Abs(MouseDownPos.Y - MousePrevPos.Y);
 
             g.DrawRectangle(p, x, y, w, h);
+            g.Dispose();
+            p.Dispose();
         }
         private ContextMenuStrip GetContextMenuStrip2()
         {
@@ -2689,7 +2692,7 @@ namespace ZScope
             prev /= xDiv;
             // At xdp 0 the ratio is 1 and n equals the full distance from the centre, so the view
             // stays where it was.
-            var n = (int)((CenterPos - (ViewEnd + ViewStart) / 2) / prev);
+            var n = (long)((CenterPos - (ViewEnd + ViewStart) / 2) / prev);
             CenterPos -= n;
             ViewStart = CenterPos - xDiv * 5;
             ViewEnd = CenterPos + xDiv * 5;
@@ -2724,7 +2727,7 @@ namespace ZScope
             prev /= xDiv;
             // Here the ratio is below 1 (10000 to 20000 gives 0.5), so n is twice the pointer's
             // distance from the centre and the pointer time stays put.
-            var n = (int)((CenterPos - (ViewEnd + ViewStart) / 2) / prev);
+            var n = (long)((CenterPos - (ViewEnd + ViewStart) / 2) / prev);
             CenterPos -= n;
             ViewStart = CenterPos - xDiv * 5;
             ViewEnd = CenterPos + xDiv * 5;

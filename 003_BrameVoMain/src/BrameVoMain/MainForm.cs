@@ -212,7 +212,7 @@ namespace BrameVoMain
                 {
                     var s = f.GetHostnameAndPort();
                     var p = appSet.Hosts.IndexOf(s);
-                    if (p > 0)
+                    if (p >= 0)
                     {
                         appSet.Hosts.Remove(s);
                     }
@@ -572,7 +572,7 @@ namespace BrameVoMain
                 openFileDialog1.InitialDirectory = path;
             }
 
-            openFileDialog1.InitialDirectory = System.IO.Path.GetDirectoryName(openFileDialog1.FileName);
+            openFileDialog1.InitialDirectory = System.IO.Path.GetDirectoryName(System.IO.Path.Combine(openFileDialog1.InitialDirectory, openFileDialog1.FileName));
             DialogResult dlr = openFileDialog1.ShowDialog();
             if (dlr != DialogResult.OK)
                 return;
@@ -623,6 +623,8 @@ namespace BrameVoMain
             }
             else
             {
+                if (CaptureView != null)
+                    (CaptureView as Form).FormClosing -= MainViewClosing;
                 CaptureView = view;
                 (CaptureView as Form).FormClosing += MainViewClosing;
                 if (appSet.Run == false)
@@ -760,9 +762,9 @@ namespace BrameVoMain
 
         private void ButtonSingle_Click(object sender, EventArgs e)
         {
-            UpdateButtonRunStatus();
             appSet.TrigNormal = true;
             StartRun(true);
+            UpdateButtonRunStatus();
         }
 
         private void ButtonReset_Click(object sender, EventArgs e)
@@ -1809,10 +1811,12 @@ namespace BrameVoMain
         #region doggingfloat
         private void toolStripMenuItem26_Click(object sender, EventArgs e)
         {
-            var f = ActiveMdiChild.MdiParent;
+            var f = ActiveMdiChild;
+            if (f == null)
+                return;
 
-            ActiveMdiChild.MdiParent.FormBorderStyle = FormBorderStyle.Sizable;
-            ActiveMdiChild.MdiParent = null;
+            f.FormBorderStyle = FormBorderStyle.Sizable;
+            f.MdiParent = null;
 
         }
         #endregion

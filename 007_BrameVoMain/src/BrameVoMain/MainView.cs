@@ -126,7 +126,7 @@ namespace BrameVoMain
         }
         private void hScrollBar1_Scroll(object sender, ScrollEventArgs e)
         {
-            zs.SetXView((long)BrameVoHdr.BrameVo.Map(hScrollBar1.Value, hScrollBar1.Minimum, hScrollBar1.Maximum, DataStartTime, DataEndTime));
+            zs.SetXView((long)BrameVoHdr.BrameVo.Map(e.NewValue, hScrollBar1.Minimum, hScrollBar1.Maximum, DataStartTime, DataEndTime));
 
             zs.DrawWave();
         }
@@ -152,7 +152,7 @@ namespace BrameVoMain
             SaveOption so = new SaveOption(fpath, fname);
             so.Comment = rw.additionalInfo.comment;
             RawWaves.SaveDataEncodeType encType = SaveDataEncodeType.DEFLATE;
-            if (so.ShowDialog() != DialogResult.OK) return false;
+            if (so.ShowDialog() != DialogResult.OK) { so.Dispose(); return false; }
 
             rw.additionalInfo.comment = so.Comment;
             string filename = so.GetFileName();
@@ -174,8 +174,8 @@ namespace BrameVoMain
                     encType = SaveDataEncodeType.DEFLATE;
                     break;
             }
-            rw.SaveToFile(filename, encType);
             so.Dispose();
+            rw.SaveToFile(filename, encType);
             return true;
         }
     }
