@@ -158,6 +158,29 @@ namespace BrameVoScope.Tests
         }
 
         [Fact]
+        public void CtrlWheelOverSpectrumZoomsInAroundPointer()
+        {
+            var main = OpenConnected();
+            try
+            {
+                var mca = LiveSpectrum(main, 300);
+                var pb = TestUi.Field<PictureBox>(mca, "pictureBox1");
+                int x = 60 + (pb.Image.Width - 120) / 2;   // ADC channel 1023 of 0..2047
+                // real X input: Mono sends the wheel to the focused control
+                TestUi.Xdo("mousemove " + TestUi.At(pb, x, 100));
+                TestUi.Xdo("keydown ctrl click 4 click 4 keyup ctrl");
+
+                int start = TestUi.Field<int>(mca, "ViewStart"), end = TestUi.Field<int>(mca, "ViewEnd");
+                Assert.InRange(end - start, 1600, 1750);      // two steps of 10/11
+                Assert.InRange(start, 150, 250);
+            }
+            finally
+            {
+                Close(main);
+            }
+        }
+
+        [Fact]
         public void SavedMcaFileOpensWithSameCountsCommentAndEnergyPoints()
         {
             var main = OpenConnected();

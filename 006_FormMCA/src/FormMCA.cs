@@ -120,9 +120,11 @@ namespace FormMCA
 
             callbackMCAReceived = new CallbackMCAReceived(MCAReceivedCore);
 
-            // set up to receive wheel events
+            // set up to receive wheel events: Windows hands the plot's wheel on to the form, and Mono
+            // to the focused control, so the form takes the focus when the pointer enters the plot
 
-            pictureBox1.MouseWheel += new MouseEventHandler(onMouseWheel);
+            this.MouseWheel += new MouseEventHandler(onMouseWheel);
+            pictureBox1.MouseEnter += (s, e) => Focus();
             KeyPreview = true;
             ViewStart = 0;
             ViewEnd = 2048 - 1;
