@@ -605,7 +605,7 @@ namespace BrameVoMain
 
         private void toolStripSaveWave_Click(object sender, EventArgs e)
         {
-            DordaTia f = ActiveMdiChild as DordaTia;
+            DataForm f = ActiveMdiChild as DataForm;
             if (f != null)
                 f.Save();
         }
@@ -1310,7 +1310,7 @@ namespace BrameVoMain
         {
             if (e.KeyData == (Keys.C | Keys.Control))
             {
-                DordaTia f = ActiveMdiChild as DordaTia;
+                DataForm f = ActiveMdiChild as DataForm;
                 if (f == null)
                     return;
 
@@ -1723,7 +1723,7 @@ namespace BrameVoMain
             if (ActiveMdiChild == null)
                 return;
 
-            var f = ActiveMdiChild as DordaTia;
+            var f = ActiveMdiChild as DataForm;
             if (f == null)
                 return;
 

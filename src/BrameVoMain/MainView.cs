@@ -7,7 +7,7 @@ using TalmeVo;
 
 namespace BrameVoMain
 {
-    public partial class MainView : DordaTia
+    public partial class MainView : DataForm
     {
         long DataStartTime;
         long DataEndTime;

@@ -16,7 +16,7 @@ namespace FormMCA
     /// <summary>
     /// MCA波形を表示する
     /// </summary>
-    public partial class FormMCA : DordaTia
+    public partial class FormMCA : DataForm
     {
         /// <summary>
         /// Viewの左のマージン

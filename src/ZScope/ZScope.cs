@@ -165,7 +165,7 @@ namespace ZScope
         public BrameVo.EXTTRIGTYPE[] exttrigStatus;
         public bool OrTrig = false;
         /// <summary>
-        /// Must be a TalmeVo.DordaTia for the save menu item, which casts it and calls Save.
+        /// Must be a TalmeVo.DataForm for the save menu item, which casts it and calls Save.
         /// </summary>
         public Form Owner;
         /// <summary>
@@ -3127,7 +3127,7 @@ namespace ZScope
         /// </summary>
         private void toolStripMenuItemSaveWave_Click(object sender, EventArgs e)
         {
-            var mf = Owner as TalmeVo.DordaTia;
+            var mf = Owner as TalmeVo.DataForm;
             mf.Save();
         }
 

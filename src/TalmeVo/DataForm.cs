@@ -1,6 +1,6 @@
 namespace TalmeVo
 {
-    public class DordaTia : System.Windows.Forms.Form
+    public class DataForm : System.Windows.Forms.Form
     {
         /// <summary>
         ///     Sets the enabled state of spectra in the form.
