@@ -28,7 +28,7 @@ namespace RawWaves
             time[0] = 0;
             plsh = new int[1];
             plsh[0] = 0;
-            samplingfreq = (long)100000000;
+            samplingfreq = 100000000;
             length = 0;
             allocated_chunks = 1;
             lastChunk = 0;

@@ -301,7 +301,7 @@ namespace RawWaves
                     eh.triglen = (ushort)(head[18] | (head[19] << 8));
 
                     if (i == 0) stime0 = eh.start_time;
-                    if ((eh.header & 0x0f) != (int)0x01) //データ不良
+                    if ((eh.header & 0x0f) != 0x01) //データ不良
                     {
                         break;
                     }
@@ -921,12 +921,12 @@ namespace RawWaves
                         }
                         if (state == ReadingState.Whole && xr.Name == "StartTime")
                         {
-                            rw.startTime = (long)atoi64(xr.ReadString());
+                            rw.startTime = atoi64(xr.ReadString());
                         }
 
                         if (state == ReadingState.Whole && xr.Name == "EndTime")
                         {
-                            rw.endTime = (long)atoi64(xr.ReadString());
+                            rw.endTime = atoi64(xr.ReadString());
                         }
 
 
