@@ -123,8 +123,8 @@ namespace RawWaves
         };
         void LoadBramevoRaw(FileStream fs, FILEHEAD_CSZRAW fh)
         {
-            CHUNKHEAD_CSZRAW ch = new CHUNKHEAD_CSZRAW();
-            int len = Marshal.SizeOf(ch);
+            CHUNKHEAD_CSZRAW chunkHead = new CHUNKHEAD_CSZRAW();
+            int len = Marshal.SizeOf(chunkHead);
             double sam = GetSamplingRateFromAdccmd(fh.adccommand);
             int nch = 0;
             for (int i = 0; i < 32; i++)
@@ -139,14 +139,14 @@ namespace RawWaves
                     return;
                 IntPtr p = Marshal.AllocHGlobal(len);
                 Marshal.Copy(b, 0, p, len);
-                ch = (CHUNKHEAD_CSZRAW)Marshal.PtrToStructure(p, typeof(CHUNKHEAD_CSZRAW));
+                chunkHead = (CHUNKHEAD_CSZRAW)Marshal.PtrToStructure(p, typeof(CHUNKHEAD_CSZRAW));
                 Marshal.FreeHGlobal(p);
-                if (ch.magic_number != (int)MAGIC_NUMBER.CHUNKRAW)
+                if (chunkHead.magic_number != (int)MAGIC_NUMBER.CHUNKRAW)
                 {
                     break;
                 }
-                additionalInfo.temperature = ((double)ch.xadc1 * 503.975) / 4096.0 - 273.15;
-                length = (int)ch.length;
+                additionalInfo.temperature = ((double)chunkHead.xadc1 * 503.975) / 4096.0 - 273.15;
+                length = (int)chunkHead.length;
                 maxch = fh.n_boards * 8;
                 //フルスケール設定
                 int fullscale = 0xfff;
@@ -211,8 +211,8 @@ namespace RawWaves
 
         void LoadBramevoPlsLow(FileStream fs, FILEHEAD_CSZRAW fh)
         {
-            CHUNKHEAD_CSZPLS ch = new CHUNKHEAD_CSZPLS();
-            int len = Marshal.SizeOf(ch);
+            CHUNKHEAD_CSZPLS chunkHead = new CHUNKHEAD_CSZPLS();
+            int len = Marshal.SizeOf(chunkHead);
             double sam = GetSamplingRateFromAdccmd(fh.adccommand);
             maxch = fh.n_boards * 8;
             MemoryStream[] msd = new MemoryStream[maxch];
@@ -244,14 +244,14 @@ namespace RawWaves
                 }
                 IntPtr p = Marshal.AllocHGlobal(len);
                 Marshal.Copy(b, 0, p, len);
-                ch = (CHUNKHEAD_CSZPLS)Marshal.PtrToStructure(p, typeof(CHUNKHEAD_CSZPLS));
+                chunkHead = (CHUNKHEAD_CSZPLS)Marshal.PtrToStructure(p, typeof(CHUNKHEAD_CSZPLS));
                 Marshal.FreeHGlobal(p);
-                if (ch.magic_number != (int)MAGIC_NUMBER.CHUNKRAW)
+                if (chunkHead.magic_number != (int)MAGIC_NUMBER.CHUNKRAW)
                 {
                     break;
                 }
-                additionalInfo.temperature = ((double)ch.xadc1 * 503.975) / 4096.0 - 273.15;
-                length = (int)ch.length;
+                additionalInfo.temperature = ((double)chunkHead.xadc1 * 503.975) / 4096.0 - 273.15;
+                length = (int)chunkHead.length;
                 //フルスケール設定
                 int fullscale = 0xfff;
                 switch ((int)((fh.adccommand >> 27) & 0x03))
@@ -274,7 +274,7 @@ namespace RawWaves
                 {
                     this.ch[i] = new RawWave();
                 }
-                uint eventnumber = ch.eventcount;
+                uint eventnumber = chunkHead.eventcount;
                 byte[] head = new byte[24]; //Event Header
                 ulong stime0 = 0;
                 long lasttime = 0;
