@@ -124,7 +124,7 @@ namespace BrameVoMain
                 this.enableCh[i].Text = "CH" + (i + 1).ToString();
                 this.enableCh[i].TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
                 this.enableCh[i].Appearance = Appearance.Button;
-                this.enableCh[i].CheckedChanged += new System.EventHandler(this.ChannelEnbleChanged);
+                this.enableCh[i].CheckedChanged += new System.EventHandler(this.ChannelEnableChanged);
                 if (cp.ChannelColor != null)
                     this.enableCh[i].BackColor = cp.ChannelColor[i];
                 this.enableCh[i].FlatStyle = FlatStyle.Popup;
@@ -264,7 +264,7 @@ namespace BrameVoMain
             }
         }
 
-        private void ChannelEnbleChanged(object sender, EventArgs e)
+        private void ChannelEnableChanged(object sender, EventArgs e)
         {
             if (e == null)
                 return;
