@@ -29,7 +29,7 @@ namespace BrameVoMain
         MainForm.DelegateVControl VControl;
         MainForm.DelegateChangeChannelEnables ChangeChannelEnabled;
 
-        bool toShow = true;
+        bool expanded = true;
 
         public BottomPanel()
         {
@@ -152,7 +152,7 @@ namespace BrameVoMain
             labelTrig.Location = new Point(0, 110);
             this.Controls.Add(labelTrig);
 
-            this.button1.ImageIndex = toShow?1:0;
+            this.button1.ImageIndex = expanded?1:0;
         }
 
         /// <summary>
@@ -304,7 +304,7 @@ namespace BrameVoMain
 
         private void button1_Click(object sender, EventArgs e)
         {
-            if (this.toShow)
+            if (this.expanded)
             {
                 while (this.Height > TopMargin)
                 {
@@ -319,7 +319,7 @@ namespace BrameVoMain
                 }
 
                 this.button1.ImageIndex = 0;
-                this.toShow = false;
+                this.expanded = false;
             }
             else
             {
@@ -334,7 +334,7 @@ namespace BrameVoMain
                     this.Refresh();
                 }
                 this.button1.ImageIndex = 1;
-                this.toShow = true;
+                this.expanded = true;
             }
         }
     }
