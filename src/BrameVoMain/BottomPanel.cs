@@ -198,27 +198,27 @@ namespace BrameVoMain
             Debug.WriteLine("ChannelDialClicked");
             Dial.Dial dialsender = (Dial.Dial)sender;
             string cmd = dialsender.Name.Substring(0, 4);
-            int num = int.Parse(dialsender.Name.Substring(4));
-            if (num <= 0 || num > 32)
+            int chNo = int.Parse(dialsender.Name.Substring(4));
+            if (chNo <= 0 || chNo > 32)
                 return;
             if (cmd == "vdiv")
             {
-                VControl(BrameVo.VCONTROL_TYPE.VCONTROL_VDIV, BrameVo.VCONTROL_ACTION.VCONTROL_PRESS, num - 1, 0);
+                VControl(BrameVo.VCONTROL_TYPE.VCONTROL_VDIV, BrameVo.VCONTROL_ACTION.VCONTROL_PRESS, chNo - 1, 0);
             }
 
             if (cmd == "offs")
             {
-                VControl(BrameVo.VCONTROL_TYPE.VCONTROL_OFFSET, BrameVo.VCONTROL_ACTION.VCONTROL_PRESS, num - 1, 0);
+                VControl(BrameVo.VCONTROL_TYPE.VCONTROL_OFFSET, BrameVo.VCONTROL_ACTION.VCONTROL_PRESS, chNo - 1, 0);
             }
 
             if (cmd == "trgt")
             {
-                VControl(BrameVo.VCONTROL_TYPE.VCONTROL_TRIGTYPE, BrameVo.VCONTROL_ACTION.VCONTROL_PRESS, num - 1, 0);
+                VControl(BrameVo.VCONTROL_TYPE.VCONTROL_TRIGTYPE, BrameVo.VCONTROL_ACTION.VCONTROL_PRESS, chNo - 1, 0);
             }
 
             if (cmd == "trgl")
             {
-                VControl(BrameVo.VCONTROL_TYPE.VCONTROL_TRIGLEVEL, BrameVo.VCONTROL_ACTION.VCONTROL_PRESS, num - 1, 0);
+                VControl(BrameVo.VCONTROL_TYPE.VCONTROL_TRIGLEVEL, BrameVo.VCONTROL_ACTION.VCONTROL_PRESS, chNo - 1, 0);
             }
         }
 
@@ -240,27 +240,27 @@ namespace BrameVoMain
 
             Dial.Dial dialsender = (Dial.Dial)sender;
             string cmd = dialsender.Name.Substring(0, 4);
-            int num = int.Parse(dialsender.Name.Substring(4));
-            if (num <= 0 || num > 32)
+            int chNo = int.Parse(dialsender.Name.Substring(4));
+            if (chNo <= 0 || chNo > 32)
                 return;
             if (cmd == "vdiv")
             {
-                VControl(BrameVo.VCONTROL_TYPE.VCONTROL_VDIV, BrameVo.VCONTROL_ACTION.VCONTROL_TURN, num - 1, e.Delta);
+                VControl(BrameVo.VCONTROL_TYPE.VCONTROL_VDIV, BrameVo.VCONTROL_ACTION.VCONTROL_TURN, chNo - 1, e.Delta);
             }
 
             if (cmd == "offs")
             {
-                VControl(BrameVo.VCONTROL_TYPE.VCONTROL_OFFSET, BrameVo.VCONTROL_ACTION.VCONTROL_TURN, num - 1, e.Delta);
+                VControl(BrameVo.VCONTROL_TYPE.VCONTROL_OFFSET, BrameVo.VCONTROL_ACTION.VCONTROL_TURN, chNo - 1, e.Delta);
             }
 
             if (cmd == "trgt")
             {
-                VControl(BrameVo.VCONTROL_TYPE.VCONTROL_TRIGTYPE, BrameVo.VCONTROL_ACTION.VCONTROL_TURN, num - 1, e.Delta);
+                VControl(BrameVo.VCONTROL_TYPE.VCONTROL_TRIGTYPE, BrameVo.VCONTROL_ACTION.VCONTROL_TURN, chNo - 1, e.Delta);
             }
 
             if (cmd == "trgl")
             {
-                VControl(BrameVo.VCONTROL_TYPE.VCONTROL_TRIGLEVEL, BrameVo.VCONTROL_ACTION.VCONTROL_TURN, num - 1, e.Delta);
+                VControl(BrameVo.VCONTROL_TYPE.VCONTROL_TRIGLEVEL, BrameVo.VCONTROL_ACTION.VCONTROL_TURN, chNo - 1, e.Delta);
             }
         }
 
@@ -270,25 +270,25 @@ namespace BrameVoMain
                 return;
             Debug.WriteLine("EnableChanged");
 
-            CheckBox n = (CheckBox)sender;
-            string cmd = n.Name.Substring(0, 4);
-            int num = int.Parse(n.Name.Substring(4));
-            if (num <= 0 || num > 8)
+            CheckBox checkBox = (CheckBox)sender;
+            string cmd = checkBox.Name.Substring(0, 4);
+            int chNo = int.Parse(checkBox.Name.Substring(4));
+            if (chNo <= 0 || chNo > 8)
                 return;
 
-            if (n.Checked)
+            if (checkBox.Checked)
             {
                 BrameVo.ColorPalette cp = BrameVo.CurrentPalette;
-                n.ForeColor = System.Drawing.SystemColors.ControlText;
+                checkBox.ForeColor = System.Drawing.SystemColors.ControlText;
                 if (cp.ChannelColor != null)
-                    n.BackColor = cp.ChannelColor[num - 1];
+                    checkBox.BackColor = cp.ChannelColor[chNo - 1];
             }
             else
             {
-                n.BackColor = System.Drawing.SystemColors.Control;
+                checkBox.BackColor = System.Drawing.SystemColors.Control;
             }
 
-            ChannelEnabled[num - 1] = n.Checked;
+            ChannelEnabled[chNo - 1] = checkBox.Checked;
             ChangeChannelEnabled(this.ChannelEnabled);
 
             if (DrawWave != null)
