@@ -46,23 +46,23 @@ namespace BrameVoMain
 
         private void InitializeChannelControls()
         {
-            this.ChannelEnabled = new bool[32];
-            this.dialVdiv = new Dial.Dial[32];
-            this.dialOffs = new Dial.Dial[32];
-            this.dialTrgT = new Dial.Dial[32];
-            this.dialTrgL = new Dial.Dial[32];
-            this.enableCh = new CheckBox[32];
+            this.ChannelEnabled = new bool[BrameVo.MAX_CHANNELS];
+            this.dialVdiv = new Dial.Dial[BrameVo.MAX_CHANNELS];
+            this.dialOffs = new Dial.Dial[BrameVo.MAX_CHANNELS];
+            this.dialTrgT = new Dial.Dial[BrameVo.MAX_CHANNELS];
+            this.dialTrgL = new Dial.Dial[BrameVo.MAX_CHANNELS];
+            this.enableCh = new CheckBox[BrameVo.MAX_CHANNELS];
            
            int width = (this.Width - LeftMargin - RightMargin) / 10;
 
             BrameVo.ColorPalette cp = BrameVo.CurrentPalette;
 
-            for (int i = 0; i < 32; i++)
+            for (int i = 0; i < BrameVo.MAX_CHANNELS; i++)
             {
                 this.ChannelEnabled[i] = true;
             }
 
-            for ( int i = 0; i < 32; i++ )
+            for ( int i = 0; i < BrameVo.MAX_CHANNELS; i++ )
             {
                 this.dialVdiv[i] = new Dial.Dial();
                 this.dialVdiv[i].Angle = 0;
@@ -161,7 +161,7 @@ namespace BrameVoMain
         public uint GetChMask()
         {
             uint mask = 0;
-            for (int i = 0; i < 32; i++)
+            for (int i = 0; i < BrameVo.MAX_CHANNELS; i++)
             {
                 if (ChannelEnabled[i])
                     mask |= 1u<<i;
@@ -172,7 +172,7 @@ namespace BrameVoMain
         public void SetChMask(uint chmask)
         {
             int i;
-            for (i = 0; i < 32; i++)
+            for (i = 0; i < BrameVo.MAX_CHANNELS; i++)
             {
                 if ((((1 << i) & chmask)) == 0)
                 {
@@ -199,7 +199,7 @@ namespace BrameVoMain
             Dial.Dial dialsender = (Dial.Dial)sender;
             string cmd = dialsender.Name.Substring(0, 4);
             int chNo = int.Parse(dialsender.Name.Substring(4));
-            if (chNo <= 0 || chNo > 32)
+            if (chNo <= 0 || chNo > BrameVo.MAX_CHANNELS)
                 return;
             if (cmd == "vdiv")
             {
@@ -241,7 +241,7 @@ namespace BrameVoMain
             Dial.Dial dialsender = (Dial.Dial)sender;
             string cmd = dialsender.Name.Substring(0, 4);
             int chNo = int.Parse(dialsender.Name.Substring(4));
-            if (chNo <= 0 || chNo > 32)
+            if (chNo <= 0 || chNo > BrameVo.MAX_CHANNELS)
                 return;
             if (cmd == "vdiv")
             {

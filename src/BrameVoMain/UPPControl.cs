@@ -46,7 +46,7 @@ namespace BrameVoMain
         private void ShowStatus(UPPStatus2 upp)
         {
             labelSummary.Text = string.Format("Freq {0} MHz    Length {1}    Max channels {2}", upp.freq, upp.length, upp.maxch);
-            int nch = Math.Max(0, Math.Min(upp.maxch, 32));
+            int nch = Math.Max(0, Math.Min(upp.maxch, BrameVo.MAX_CHANNELS));
             listViewParams.BeginUpdate();
             listViewParams.Columns.Clear();
             listViewParams.Items.Clear();
