@@ -53,8 +53,7 @@ public class MyStopWatch
         sw.Stop();
 
         // 計測した時間を10^-6sにして返す
-        double t = (double)sw.ElapsedTicks / (double)lpFrequency * 1000000;
-        return t;
+        return (double)sw.ElapsedTicks / lpFrequency * 1000000;
     }
 
     /// <summary>
