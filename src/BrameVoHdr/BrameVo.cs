@@ -163,7 +163,7 @@ namespace BrameVoHdr
             return str;
         }
 
-        public static Boolean IsRunnig()
+        public static Boolean IsRunning()
         {
             if (callbackIsRunning != null) return callbackIsRunning();
             return false;

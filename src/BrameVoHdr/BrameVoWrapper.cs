@@ -281,7 +281,7 @@ namespace BrameVoHdr
              * ループ中 == ループ中に呼ばれた場合は自動でフラッシュされるので
              * ループ外なら新規にスレッドを起動
              * */
-            if (BrameVo.IsRunnig() == false)
+            if (BrameVo.IsRunning() == false)
             {
                 if (self != null)
                     self.ExecuteLoop();
