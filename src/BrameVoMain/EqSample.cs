@@ -34,7 +34,7 @@ namespace BrameVoMain {
         public EqSample(BrameVoHdr.BrameVoWrapper csz) {
             this.csz = csz;
             pulse.delay = 4;                //パルスのプレトリガ_伝達マッチ調整　4
-            pulse.frameperiod = (byte)(100); // (10ms) x 100 = 1 second
+            pulse.frameperiod = 100; // (10ms) x 100 = 1 second
             pulse.period = 15000;
             pulse.txfreq = 150E6;
             pulse.rxfreq = 100E6;
@@ -95,7 +95,7 @@ namespace BrameVoMain {
             cap = csz.capture_execute(chmask, (len * lMag), BrameVoHdr.CAPTURE_TRIGGER.CAPTURE_TRIGGER_HARD, 1);
 
             for (int i = 0; i < maxch; i++) {
-                (wave.ch[i].fullscale) = (1 << (int)cap.resolution) - 1;
+                (wave.ch[i].fullscale) = (1 << cap.resolution) - 1;
             }
 
             //
@@ -161,7 +161,7 @@ namespace BrameVoMain {
             cap = csz.capture_execute(chmask, (len * lMag) * (maxiter), BrameVoHdr.CAPTURE_TRIGGER.CAPTURE_TRIGGER_HARD, 1);
 
             for (int i = 0; i < maxch; i++) {
-                (wave.ch[i].fullscale) = (1 << (int)cap.resolution) - 1;
+                (wave.ch[i].fullscale) = (1 << cap.resolution) - 1;
             }
 
             long jisa = (long)(separate * 1e12);
