@@ -26,7 +26,7 @@ namespace BrameVoMain {
 
 
         //プログレスコールバック
-        public delegate void NotifyProgress(string text, int parcent); // デリゲートの宣言
+        public delegate void NotifyProgress(string text, int percent); // デリゲートの宣言
         NotifyProgress notifyProgress = null;
 
         private int MaxIter = 1;
