@@ -5,7 +5,7 @@ namespace BrameVoMain
     partial class MainView
     {
 
-        private delegate void DeligateScrollBar();
+        private delegate void DelegateScrollBar();
 
         /// <summary>
         /// Required designer variable.

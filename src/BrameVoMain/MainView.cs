@@ -88,7 +88,7 @@ namespace BrameVoMain
             this.DataEndTime = DataEndTime;
             this.ViewStartTime = ViewStartTime;
             this.ViewEndTime = ViewEndTime;
-            Invoke(new DeligateScrollBar(ScrollBarChangeFromOtherThread));
+            Invoke(new DelegateScrollBar(ScrollBarChangeFromOtherThread));
         }
         public void SetWaveStat(RawWaves.AdditionalInfo.WaveStatus status)
         {
