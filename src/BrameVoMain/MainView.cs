@@ -38,7 +38,6 @@ namespace BrameVoMain
         }
         public void MagAutoX()
         {
-            RawWaves.RawWaves rw = zs.GetRawWaves();
             zs.MagAutoX();
         }
         public override void SetChannelEnabled(bool[] enabled)
