@@ -110,7 +110,7 @@ namespace BrameVoHdr
         public double gain;
     }
 
-    public class ChannelTriger
+    public class ChannelTrigger
     {
         public BrameVo.TRIGTYPE trigType;
         public int trigLevel;
@@ -124,7 +124,7 @@ namespace BrameVoHdr
     {
         public int maxch;
         public ANALOG_CH_INFO[] analogChInfo;
-        public ChannelTriger[] channelTrigger;
+        public ChannelTrigger[] channelTrigger;
         public bool OrTrig;
         public int pretrig;
         public int posttrig;

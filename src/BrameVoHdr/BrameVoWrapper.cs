@@ -209,11 +209,11 @@ namespace BrameVoHdr
 
             ret.maxch = adc_maxch();
             ret.analogChInfo = new ANALOG_CH_INFO[ret.maxch];
-            ret.channelTrigger = new ChannelTriger[ret.maxch];
+            ret.channelTrigger = new ChannelTrigger[ret.maxch];
             for (int i = 0; i < ret.maxch; ++i)
             {
                 ret.analogChInfo[i] = new ANALOG_CH_INFO();
-                ret.channelTrigger[i] = new ChannelTriger();
+                ret.channelTrigger[i] = new ChannelTrigger();
                 ret.analogChInfo[i].input_min_voltage = -0.5;
                 ret.analogChInfo[i].input_max_voltage = 0.5;
                 ret.analogChInfo[i].filter_fc = 50.0;
