@@ -257,7 +257,7 @@ namespace BrameVoHdr
                 default: rate = 100; break;
             }
 
-            int average = (int)((adccmd >> REGOFS_CAPTLEN) & 0xff) + 1;
+            int average = (int)((adccmd >> 16) & 0xff) + 1;
             return rate / average;
         }
         //! コマンドをリストにつめ込む
