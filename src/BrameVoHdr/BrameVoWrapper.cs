@@ -333,9 +333,8 @@ namespace BrameVoHdr
                         default: type = BrameVo.TRIGTYPE.TRIGTYPE_OFF; break;
                     }
 
-                    int level = BrameVo.atoi(args[2]);
-                    int decay = BrameVo.atoi(args[3]);
-                    trig_set(ch, type, decay);
+                    int level = BrameVo.atoi(args[3]);
+                    trig_set(ch, type, level);
 
                 }
                 /*
