@@ -380,8 +380,7 @@ namespace BrameVoHdr
                 if (args[0] == "ortrig")
                 {
                     int val = BrameVo.atoi(args[1]);
-                    int tmp = (val == 0) ? 0 : 1;
-                    trig_ortrig(tmp != 0);
+                    trig_ortrig(val != 0);
                 }
                 /*
                  * プレトリガー
