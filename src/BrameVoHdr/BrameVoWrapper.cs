@@ -115,7 +115,7 @@ namespace BrameVoHdr
         [DllImport("libcsz.dll")] protected static extern void csz_pretrig_type(bool extend);
         [DllImport("libcsz.dll")] protected static extern int csz_pretrig_get();
         [DllImport("libcsz.dll")] protected static extern int csz_pretrig_max();
-        [DllImport("libcsz.dll")] protected static extern bool csz_posttrig_set(int pre);
+        [DllImport("libcsz.dll")] protected static extern bool csz_posttrig_set(int post);
         [DllImport("libcsz.dll")] protected static extern int csz_posttrig_get();
         [DllImport("libcsz.dll")] protected static extern void csz_posttrig_fixed(bool fix);
         [DllImport("libcsz.dll")] protected static extern bool csz_posttrig_is_fixed();
@@ -634,9 +634,9 @@ namespace BrameVoHdr
         {
             return csz_pretrig_max();
         }
-        public bool posttrig_set(int pre)
+        public bool posttrig_set(int post)
         {
-            return csz_posttrig_set(pre);
+            return csz_posttrig_set(post);
         }
         public int posttrig_get()
         {
