@@ -150,7 +150,7 @@ namespace BrameVoHdr
         public int length;
         public int maxch;
         public int freq;
-        public uint[,] param = new uint[18, 32];    // [parameter, channel]
+        public uint[,] param = new uint[18, BrameVo.MAX_CHANNELS];    // [parameter, channel]
     }
 
     public partial class BrameVoWrapper
@@ -163,8 +163,8 @@ namespace BrameVoHdr
             upp.maxch = s.maxch;
             upp.freq = s.freq;
             uint* p = s.ctrl;               // the 18 arrays follow each other
-            for (int i = 0; i < 18 * 32; i++)
-                upp.param[i / 32, i % 32] = p[i];
+            for (int i = 0; i < 18 * BrameVo.MAX_CHANNELS; i++)
+                upp.param[i / BrameVo.MAX_CHANNELS, i % BrameVo.MAX_CHANNELS] = p[i];
             return upp;
         }
     }
