@@ -67,7 +67,7 @@ namespace BrameVoMain
         public delegate void DelegateDrawWave();
         public delegate bool[] DelegateGetChannelEnabled();
         public delegate void DelegateVControl(BrameVoHdr.BrameVo.VCONTROL_TYPE ct, BrameVoHdr.BrameVo.VCONTROL_ACTION ca, int ch, int val);
-        public delegate void DeligateDraw();
+        public delegate void DelegateDraw();
         #endregion
 
         private enum MeasMode
@@ -378,7 +378,7 @@ namespace BrameVoMain
             return rw;
         }
 
-        private delegate void DeligateDisconnectedFromTarget();
+        private delegate void DelegateDisconnectedFromTarget();
 
         private void DisconnectedFromTarget()
         {
@@ -413,7 +413,7 @@ namespace BrameVoMain
 
             callbackDisconnected = () => 
             {
-                this.Invoke(new DeligateDisconnectedFromTarget(DisconnectedFromTarget));
+                this.Invoke(new DelegateDisconnectedFromTarget(DisconnectedFromTarget));
             };
             csz.disconnected_from_target(callbackDisconnected);
 
@@ -677,7 +677,7 @@ namespace BrameVoMain
                 if (!appSet.Run)
                     break;
                 capturedWave = rw;
-                Invoke(new DeligateDraw(DrawCapturedWave));
+                Invoke(new DelegateDraw(DrawCapturedWave));
 
                 var stat = rw.additionalInfo.waveStat;
                 if (appSet.SingleShot && (stat == RawWaves.AdditionalInfo.WaveStatus.TRIGGERED || stat == RawWaves.AdditionalInfo.WaveStatus.EQSAMPLE))
@@ -685,7 +685,7 @@ namespace BrameVoMain
             }
             appSet.Run = false;
             csz.FlushCommands();
-            Invoke(new DeligateUpdateButton(UpdateButtonRunStatus));
+            Invoke(new DelegateUpdateButton(UpdateButtonRunStatus));
         }
 
         /// <summary>
@@ -1644,7 +1644,7 @@ namespace BrameVoMain
             ToolStripEqSample.PerformClick();
         }
 
-        private delegate void DeligateUpdateButton();
+        private delegate void DelegateUpdateButton();
 
         private void buttonEqsLongCap_Click(object sender, EventArgs e)
         {
@@ -1669,7 +1669,7 @@ namespace BrameVoMain
             eq.LongCapAbort();
         }
 
-        private delegate void DeligateEqLong();
+        private delegate void DelegateEqLong();
 
         private void ThreadEqLongcap()
         {
@@ -1679,7 +1679,7 @@ namespace BrameVoMain
             {
                 Thread.Sleep(100);
                 EqLongcapElapsedMs += 100;
-                Invoke(new DeligateEqLong(EqLongCapProgressOtherThread));
+                Invoke(new DelegateEqLong(EqLongCapProgressOtherThread));
             }
         }
 
