@@ -325,7 +325,7 @@ namespace BrameVoMain
                 }
             }
 
-            rw.additionalInfo.samplingFreqMHz = (int)info.sampling_rate;
+            rw.additionalInfo.samplingFreqMHz = info.sampling_rate;
             rw.SetTimeRange(0L, (long)(1000000.0 / (double)info.sampling_rate * rw.length));
             return rw;
         }
@@ -624,9 +624,9 @@ namespace BrameVoMain
             else
             {
                 if (CaptureView != null)
-                    (CaptureView as Form).FormClosing -= MainViewClosing;
+                    CaptureView.FormClosing -= MainViewClosing;
                 CaptureView = view;
-                (CaptureView as Form).FormClosing += MainViewClosing;
+                CaptureView.FormClosing += MainViewClosing;
                 if (appSet.Run == false)
                 {
                     appSet.Run = true;
@@ -1359,7 +1359,7 @@ namespace BrameVoMain
         {
             var f = ActiveMdiChild;
 
-            if (f != null && f.Name.ToString() == "FormMCA")
+            if (f != null && f.Name == "FormMCA")
             {
                 var bf = f as FormMCA.FormMCA;
                 bf.Export("EXCEL");
@@ -1402,7 +1402,7 @@ namespace BrameVoMain
         {
             var f = ActiveMdiChild;
 
-            if (f != null && f.Name.ToString() == "FormMCA")
+            if (f != null && f.Name == "FormMCA")
             {
                 var bf = f as FormMCA.FormMCA;
                 bf.Export("CSV");
@@ -1605,7 +1605,7 @@ namespace BrameVoMain
             {
                 if (csz.adc_getfreq() != (freq/1000))
                 {
-                    csz.adc_freq((int)(freq/1000));
+                    csz.adc_freq(freq/1000);
                 }
             }
 
