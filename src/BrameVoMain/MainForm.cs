@@ -123,7 +123,7 @@ namespace BrameVoMain
         void InitializeColors()
         {
             BrameVo.ColorPalette dark = new BrameVo.ColorPalette();
-            dark.ChannelColor = new Color[32];
+            dark.ChannelColor = new Color[BrameVo.MAX_CHANNELS];
             dark.ChannelColor[0] = Color.FromArgb(255, 181, 105, 79);
             dark.ChannelColor[1] = Color.Red;
             dark.ChannelColor[2] = Color.Orange;
@@ -133,7 +133,7 @@ namespace BrameVoMain
             dark.ChannelColor[6] = Color.Violet;
             dark.ChannelColor[7] = Color.Gray;
             Random random = new Random();
-            for (int i = 8; i < 32; i++)
+            for (int i = 8; i < BrameVo.MAX_CHANNELS; i++)
             {
                 dark.ChannelColor[i] = Color.FromArgb(255, random.Next(255), random.Next(255), random.Next(255));
             }
@@ -152,7 +152,7 @@ namespace BrameVoMain
             BrameVo.DarkPalette = dark;
 
             BrameVo.ColorPalette light = new BrameVo.ColorPalette();
-            light.ChannelColor = new Color[32];
+            light.ChannelColor = new Color[BrameVo.MAX_CHANNELS];
             light.ChannelColor[0] = Color.FromArgb(255, 170, 68, 68);
             light.ChannelColor[1] = Color.FromArgb(255, 255, 0, 51);
             light.ChannelColor[2] = Color.FromArgb(255, 255, 119, 0);
@@ -161,7 +161,7 @@ namespace BrameVoMain
             light.ChannelColor[5] = Color.FromArgb(255, 0, 153, 255);
             light.ChannelColor[6] = Color.FromArgb(255, 238, 0, 238);
             light.ChannelColor[7] = Color.FromArgb(255, 136, 136, 136);
-            for (int i = 8; i < 32; i++)
+            for (int i = 8; i < BrameVo.MAX_CHANNELS; i++)
             {
                 light.ChannelColor[i] = Color.FromArgb(255, random.Next(255), random.Next(255), random.Next(255));
             }
@@ -1770,9 +1770,9 @@ namespace BrameVoMain
             FormMCA.FormMCA f = new FormMCA.FormMCA(UpdateMCAControlPanel);
             f.Text = "MCA";
             f.MdiParent = this;
-            bool[] b = new bool[32];
+            bool[] b = new bool[BrameVo.MAX_CHANNELS];
             uint mask = bottomPanel1.GetChMask();
-            for (int i = 0; i < 32; i++)
+            for (int i = 0; i < BrameVo.MAX_CHANNELS; i++)
             {
                 if ((mask & (1L << i)) != 0)
                     b[i] = true;
@@ -1793,9 +1793,9 @@ namespace BrameVoMain
             f.MdiParent = this;
             f.Show();
             f.FileMode = true; // 呼び出したMCAウィンドウはファイルから作られていないのでファイルモードとする
-            bool[] b = new bool[32];
+            bool[] b = new bool[BrameVo.MAX_CHANNELS];
             uint mask = bottomPanel1.GetChMask();
-            for (int i = 0; i < 32; i++)
+            for (int i = 0; i < BrameVo.MAX_CHANNELS; i++)
             {
                 if ((mask & (1L << i)) != 0)
                     b[i] = true;
