@@ -431,10 +431,10 @@ namespace BrameVoMain
                     MeasmodeOscillo();
                 }
 
-                bool tmp = appSet.TrigNormal;
+                bool trigNormal = appSet.TrigNormal;
                 appSet.TrigNormal = false;
                 StartRun(false);
-                appSet.TrigNormal = tmp;
+                appSet.TrigNormal = trigNormal;
             }
 
             return true;
@@ -457,16 +457,16 @@ namespace BrameVoMain
 
         private bool CanStartNewCapture()
         {
-            var s = csz.capture_status();
-            if (s == CAPTURE_STATUS.EMPTY)
+            var status = csz.capture_status();
+            if (status == CAPTURE_STATUS.EMPTY)
             {
                 return true;
             }
-            else if (s == CAPTURE_STATUS.WAIT_TRIGGER)
+            else if (status == CAPTURE_STATUS.WAIT_TRIGGER)
             {
-                var a = "別のキャプチャが実行中でトリガ待ち状態です。\n中止して新しいキャプチャを開始しますか？";
+                var message = "別のキャプチャが実行中でトリガ待ち状態です。\n中止して新しいキャプチャを開始しますか？";
 
-                if (MessageBox.Show(a, "前のキャプチャを中止しますか？", MessageBoxButtons.YesNo) == DialogResult.Yes)
+                if (MessageBox.Show(message, "前のキャプチャを中止しますか？", MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
                     csz.capture_abort();
                     return true;
@@ -474,7 +474,7 @@ namespace BrameVoMain
                 else
                     return false;
             }
-            else if (s == CAPTURE_STATUS.NOT_ALLOCATED)
+            else if (status == CAPTURE_STATUS.NOT_ALLOCATED)
             {
                 return false;
             }
@@ -546,12 +546,12 @@ namespace BrameVoMain
                 s += "コメント   " + rw.additionalInfo.comment + "\r\n";
                 for (int i = 0; i < rw.maxch; i++)
                 {
-                    string s2 = (rw.ch[i].time != null && !rw.ch[i].periodic) ? ("あり") : ("なし");
+                    string timeData = (rw.ch[i].time != null && !rw.ch[i].periodic) ? ("あり") : ("なし");
                     s += string.Format("チャネル{0} , ", i + 1);
                     s += string.Format("フルスケール{0} , ", rw.ch[i].fullscale);
                     s += string.Format("電圧範囲({0} ～ {1}) , ", rw.ch[i].minvolt, rw.ch[i].maxvolt);
                     s += string.Format("長さ{0} , ", rw.ch[i].length);
-                    s += "時刻データ" + s2 + "\r\n";
+                    s += "時刻データ" + timeData + "\r\n";
                 }
             }
             var f = new DialogInfo(s);
@@ -852,9 +852,9 @@ namespace BrameVoMain
                 System.IO.Directory.CreateDirectory(folder);
             }
             var s = System.IO.Path.Combine(folder, "cszscope.xml");
-            var sr = new System.Xml.Serialization.XmlSerializer(appSet.GetType());
+            var xs = new System.Xml.Serialization.XmlSerializer(appSet.GetType());
             var sw = new System.IO.StreamWriter(s, false, new System.Text.UTF8Encoding(false));
-            sr.Serialize(sw, appSet);      //シリアル化し、XMLファイルに保存する
+            xs.Serialize(sw, appSet);      //シリアル化し、XMLファイルに保存する
             sw.Close();
         }
 
@@ -878,10 +878,10 @@ namespace BrameVoMain
             {
                 return;
             }
-            AppSetting a;
+            AppSetting saved;
 
             try {
-                a = (AppSetting)xs.Deserialize(sr);
+                saved = (AppSetting)xs.Deserialize(sr);
             }
             catch(Exception)
             {
@@ -891,21 +891,21 @@ namespace BrameVoMain
             sr.Close();
 
             // XmlSerializer adds the saved hosts after the default hosts of AppSetting's constructor
-            appSet.Hosts = a.Hosts.GetRange(appSet.Hosts.Count, a.Hosts.Count - appSet.Hosts.Count);
+            appSet.Hosts = saved.Hosts.GetRange(appSet.Hosts.Count, saved.Hosts.Count - appSet.Hosts.Count);
 
             appSet.Run = false;
-            appSet.SingleShot = a.SingleShot;
-            appSet.Connected = a.Connected;
-            appSet.TargetHost = a.TargetHost;
-            appSet.TrigNormal = a.TrigNormal;
-            appSet.TrigOr = a.TrigOr;
-            appSet.chmask = a.chmask;
-            appSet.Length = a.Length;
-            appSet.SamplingFreq = a.SamplingFreq;
-            appSet.Eqsample = a.Eqsample;
+            appSet.SingleShot = saved.SingleShot;
+            appSet.Connected = saved.Connected;
+            appSet.TargetHost = saved.TargetHost;
+            appSet.TrigNormal = saved.TrigNormal;
+            appSet.TrigOr = saved.TrigOr;
+            appSet.chmask = saved.chmask;
+            appSet.Length = saved.Length;
+            appSet.SamplingFreq = saved.SamplingFreq;
+            appSet.Eqsample = saved.Eqsample;
              SetFreqAndCaptureLength( appSet.SamplingFreq, appSet.Length);
-            appSet.EqMag = a.EqMag;
-            switch( a.EqMag)
+            appSet.EqMag = saved.EqMag;
+            switch( saved.EqMag)
             {
                 case 1: trackBarMag.Value = 0; break;
                 case 2: trackBarMag.Value = 1; break;
@@ -920,12 +920,12 @@ namespace BrameVoMain
 
             labelMag.Text = appSet.EqMag.ToString();
 
-            appSet.EqTrigDelay = a.EqTrigDelay;
-            appSet.Pretrig = a.Pretrig;
-            appSet.ViewStartTime = a.ViewStartTime;
-            appSet.ViewEndTime = a.ViewEndTime;
+            appSet.EqTrigDelay = saved.EqTrigDelay;
+            appSet.Pretrig = saved.Pretrig;
+            appSet.ViewStartTime = saved.ViewStartTime;
+            appSet.ViewEndTime = saved.ViewEndTime;
 
-            bottomPanel1.SetChMask(a.chmask);
+            bottomPanel1.SetChMask(saved.chmask);
 
             CreateEmptyWave(null, null);
         }
@@ -1254,15 +1254,15 @@ namespace BrameVoMain
                 return;
 
             int p = view.GetPretrig();
-            int num = System.Math.Abs(e.Delta) / 120;
+            int step = System.Math.Abs(e.Delta) / 120;
 
-            if (num >= 2)
+            if (step >= 2)
             {
-                num = (int)System.Math.Pow(2, num+1);
+                step = (int)System.Math.Pow(2, step+1);
             }
             if (dialPretrig.ChangeType == Dial.Dial.DialChangeType.Minus)
             {
-                p += num;
+                p += step;
                 EqsDelay--;
                 if (EqsDelay < 0)
                     EqsDelay = 0;
@@ -1271,7 +1271,7 @@ namespace BrameVoMain
             }
             if (dialPretrig.ChangeType == Dial.Dial.DialChangeType.Plus)
             {
-                p -= num;
+                p -= step;
                 if (p <= 0)
                     p = 0;
                 EqsDelay++;
@@ -1475,19 +1475,19 @@ namespace BrameVoMain
             if (e == null)
                 return;
 
-            int num = System.Math.Abs(e.Delta) / 120;
+            int step = System.Math.Abs(e.Delta) / 120;
 
-            if (num >= 2)
+            if (step >= 2)
             {
-                num = (int)System.Math.Pow(2, num+1);
+                step = (int)System.Math.Pow(2, step+1);
             }
             if (dialClkPhase.ChangeType == Dial.Dial.DialChangeType.Minus)
             {
-                BrameVoWrapper.HardwareCommand(string.Format("clkphase {0}" , num),null);
+                BrameVoWrapper.HardwareCommand(string.Format("clkphase {0}" , step),null);
             }
             if (dialClkPhase.ChangeType == Dial.Dial.DialChangeType.Plus)
             {
-                BrameVoWrapper.HardwareCommand(string.Format("clkphase -{0}" , num ), null);
+                BrameVoWrapper.HardwareCommand(string.Format("clkphase -{0}" , step ), null);
             }
         }
 
@@ -1770,16 +1770,16 @@ namespace BrameVoMain
             FormMCA.FormMCA f = new FormMCA.FormMCA(UpdateMCAControlPanel);
             f.Text = "MCA";
             f.MdiParent = this;
-            bool[] b = new bool[BrameVo.MAX_CHANNELS];
+            bool[] enables = new bool[BrameVo.MAX_CHANNELS];
             uint mask = bottomPanel1.GetChMask();
             for (int i = 0; i < BrameVo.MAX_CHANNELS; i++)
             {
                 if ((mask & (1L << i)) != 0)
-                    b[i] = true;
+                    enables[i] = true;
                 else
-                    b[i] = false;
+                    enables[i] = false;
             }
-            f.SetChannelEnabled(b);
+            f.SetChannelEnabled(enables);
             f.Show();
             f.ResizeWindow();
             tabControl1.SelectedIndex = 1;
@@ -1793,16 +1793,16 @@ namespace BrameVoMain
             f.MdiParent = this;
             f.Show();
             f.FileMode = true; // 呼び出したMCAウィンドウはファイルから作られていないのでファイルモードとする
-            bool[] b = new bool[BrameVo.MAX_CHANNELS];
+            bool[] enables = new bool[BrameVo.MAX_CHANNELS];
             uint mask = bottomPanel1.GetChMask();
             for (int i = 0; i < BrameVo.MAX_CHANNELS; i++)
             {
                 if ((mask & (1L << i)) != 0)
-                    b[i] = true;
+                    enables[i] = true;
                 else
-                    b[i] = false;
+                    enables[i] = false;
             }
-            f.SetChannelEnabled(b);
+            f.SetChannelEnabled(enables);
             f.ResizeWindow();
             f.Draw(info);
         }
@@ -1949,8 +1949,8 @@ namespace BrameVoMain
 
         private void toolStripMenuItemSetColorPalette_Click(object sender, EventArgs e)
         {
-            FormColorPalette FormColorPalette = new FormColorPalette();
-            FormColorPalette.ShowDialog();
+            FormColorPalette f = new FormColorPalette();
+            f.ShowDialog();
         }
     }
 }
