@@ -1808,7 +1808,7 @@ namespace BrameVoMain
         }
         #endregion
 
-        #region doggingfloat
+        #region dockingfloat
         private void toolStripMenuItem26_Click(object sender, EventArgs e)
         {
             var f = ActiveMdiChild;
