@@ -60,7 +60,7 @@ namespace BrameVoMain
             this.toolStripMenuItem7 = new System.Windows.Forms.ToolStripSeparator();
             this.ToolStripDisconnect = new System.Windows.Forms.ToolStripMenuItem();
             this.計測ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.MesmodeOsc = new System.Windows.Forms.ToolStripMenuItem();
+            this.MeasmodeOsc = new System.Windows.Forms.ToolStripMenuItem();
             this.fFTToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.ヒストグラムToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.リサージュToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -105,7 +105,7 @@ namespace BrameVoMain
             this.toolStripMenuItem29 = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator7 = new System.Windows.Forms.ToolStripSeparator();
             this.ToolStripWindowAlignHorizontal = new System.Windows.Forms.ToolStripMenuItem();
-            this.ToolStripWindowAlignVirtical = new System.Windows.Forms.ToolStripMenuItem();
+            this.ToolStripWindowAlignVertical = new System.Windows.Forms.ToolStripMenuItem();
             this.ToolStripWindowArrange = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem27 = new System.Windows.Forms.ToolStripSeparator();
             this.contextMenuStripFreqAndLength = new System.Windows.Forms.ContextMenuStrip(this.components);
@@ -457,7 +457,7 @@ namespace BrameVoMain
             // 計測ToolStripMenuItem
             // 
             this.計測ToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.MesmodeOsc,
+            this.MeasmodeOsc,
             this.fFTToolStripMenuItem,
             this.ヒストグラムToolStripMenuItem,
             this.リサージュToolStripMenuItem,
@@ -470,12 +470,12 @@ namespace BrameVoMain
             this.計測ToolStripMenuItem.Size = new System.Drawing.Size(62, 20);
             this.計測ToolStripMenuItem.Text = "計測(&M)";
             // 
-            // MesmodeOsc
+            // MeasmodeOsc
             // 
-            this.MesmodeOsc.Name = "MesmodeOsc";
-            this.MesmodeOsc.Size = new System.Drawing.Size(163, 22);
-            this.MesmodeOsc.Text = "オシロモード";
-            this.MesmodeOsc.Click += new System.EventHandler(this.MesmodeOsc_Click);
+            this.MeasmodeOsc.Name = "MeasmodeOsc";
+            this.MeasmodeOsc.Size = new System.Drawing.Size(163, 22);
+            this.MeasmodeOsc.Text = "オシロモード";
+            this.MeasmodeOsc.Click += new System.EventHandler(this.MeasmodeOsc_Click);
             // 
             // fFTToolStripMenuItem
             // 
@@ -750,7 +750,7 @@ namespace BrameVoMain
             this.toolStripMenuItem29,
             this.toolStripSeparator7,
             this.ToolStripWindowAlignHorizontal,
-            this.ToolStripWindowAlignVirtical,
+            this.ToolStripWindowAlignVertical,
             this.ToolStripWindowArrange,
             this.toolStripMenuItem27});
             this.ToolStripMenuItemWindow.Name = "ToolStripMenuItemWindow";
@@ -795,12 +795,12 @@ namespace BrameVoMain
             this.ToolStripWindowAlignHorizontal.TextImageRelation = System.Windows.Forms.TextImageRelation.TextBeforeImage;
             this.ToolStripWindowAlignHorizontal.Click += new System.EventHandler(this.ToolStripWindowAlignHorizontal_Click);
             // 
-            // ToolStripWindowAlignVirtical
+            // ToolStripWindowAlignVertical
             // 
-            this.ToolStripWindowAlignVirtical.Name = "ToolStripWindowAlignVirtical";
-            this.ToolStripWindowAlignVirtical.Size = new System.Drawing.Size(187, 22);
-            this.ToolStripWindowAlignVirtical.Text = "垂直に並べて表示(&V)";
-            this.ToolStripWindowAlignVirtical.Click += new System.EventHandler(this.ToolStripWindowAlignVirtical_Click);
+            this.ToolStripWindowAlignVertical.Name = "ToolStripWindowAlignVertical";
+            this.ToolStripWindowAlignVertical.Size = new System.Drawing.Size(187, 22);
+            this.ToolStripWindowAlignVertical.Text = "垂直に並べて表示(&V)";
+            this.ToolStripWindowAlignVertical.Click += new System.EventHandler(this.ToolStripWindowAlignVertical_Click);
             // 
             // ToolStripWindowArrange
             // 
@@ -1918,7 +1918,7 @@ namespace BrameVoMain
         private System.Windows.Forms.ToolStripSeparator toolStripMenuItem7;
         private System.Windows.Forms.ToolStripMenuItem ToolStripDisconnect;
         private System.Windows.Forms.ToolStripMenuItem 計測ToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem MesmodeOsc;
+        private System.Windows.Forms.ToolStripMenuItem MeasmodeOsc;
         private System.Windows.Forms.ToolStripMenuItem fFTToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem ヒストグラムToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem リサージュToolStripMenuItem;
@@ -1960,7 +1960,7 @@ namespace BrameVoMain
         private System.Windows.Forms.Splitter splitter2;
         private System.Windows.Forms.ToolStripMenuItem ToolStripMenuItemWindow;
         private System.Windows.Forms.ToolStripMenuItem ToolStripWindowAlignHorizontal;
-        private System.Windows.Forms.ToolStripMenuItem ToolStripWindowAlignVirtical;
+        private System.Windows.Forms.ToolStripMenuItem ToolStripWindowAlignVertical;
         private System.Windows.Forms.ToolStripMenuItem ToolStripWindowArrange;
         private System.Windows.Forms.ToolStripSeparator toolStripMenuItem27;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem28;

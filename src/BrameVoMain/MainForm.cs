@@ -1634,7 +1634,7 @@ namespace BrameVoMain
             this.Close();
         }
       
-        private void MesmodeOsc_Click(object sender, EventArgs e)
+        private void MeasmodeOsc_Click(object sender, EventArgs e)
         {
             MeasmodeOscillo();
         }
@@ -1688,7 +1688,7 @@ namespace BrameVoMain
             this.LayoutMdi(MdiLayout.TileHorizontal);
         }
 
-        private void ToolStripWindowAlignVirtical_Click(object sender, EventArgs e)
+        private void ToolStripWindowAlignVertical_Click(object sender, EventArgs e)
         {
             this.LayoutMdi(MdiLayout.TileVertical);
         }
