@@ -151,7 +151,7 @@ namespace ZScope
         /// Sized 32 and filled with true by the constructor. DrawWaveRaw skips the trace of a
         /// channel whose flag is false, but DrawStatus still shows that channel's column.
         /// </summary>
-        private bool[] ChannelEnabled = new bool[32];
+        private bool[] ChannelEnabled = new bool[BrameVo.MAX_CHANNELS];
         /// <summary>
         /// One entry per channel, 32 in all. voltdiv and offset are in microvolts, while triglevel
         /// and pedlevel are ADC counts in 0..fullscale that are converted to volts with the
@@ -259,16 +259,16 @@ namespace ZScope
             Palette = BrameVo.CurrentPalette;
             // All 32 channels start at index 6 of VDivScale (100000), matching the initial scale
             // ChannelStatus shows, so the wheel steps from it.
-            pVDivScale = new int[32];
-            for (int i = 0; i < 32; i++)
+            pVDivScale = new int[BrameVo.MAX_CHANNELS];
+            for (int i = 0; i < BrameVo.MAX_CHANNELS; i++)
             {
                 pVDivScale[i] = 6;
             }
             ViewStart = 0;
             ViewEnd = 0;
             notifyXViewChange = null;
-            channelStatus = new ChannelStatus[32];
-            for (int i = 0; i < 32; i++)
+            channelStatus = new ChannelStatus[BrameVo.MAX_CHANNELS];
+            for (int i = 0; i < BrameVo.MAX_CHANNELS; i++)
             {
                 channelStatus[i] = new ChannelStatus();
             }
@@ -2351,7 +2351,7 @@ namespace ZScope
         /// </summary>
         private void onMouseClick(object sender, MouseEventArgs e)
         {
-            if (this.mouseEventCh <= 0 || this.mouseEventCh > 32) return;
+            if (this.mouseEventCh <= 0 || this.mouseEventCh > BrameVo.MAX_CHANNELS) return;
             int ch = this.mouseEventCh - 1;
             if (e.Button == MouseButtons.Left)
             {
@@ -2397,7 +2397,7 @@ namespace ZScope
                 ExttrigChange(this.mouseEventExtCh - 1, e.Delta);
             }
             // Leaves here for the plot and external fields, where mouseEventCh is 0.
-            if (this.mouseEventCh <= 0 || this.mouseEventCh > 32) return;
+            if (this.mouseEventCh <= 0 || this.mouseEventCh > BrameVo.MAX_CHANNELS) return;
             int ch = this.mouseEventCh - 1;
             if (met == MouseEventInoutType.VDIV)
             {
@@ -2898,7 +2898,7 @@ namespace ZScope
         /// </summary>
         public void FixVDiv()
         {
-            for (int ch = 0; ch < 32; ch++)
+            for (int ch = 0; ch < BrameVo.MAX_CHANNELS; ch++)
                 for (int i = 0; i < VDivScale.Length; i++)
                 {
                     // The 0.95 factor means a value within 5 % below an entry goes to the next
@@ -2921,7 +2921,7 @@ namespace ZScope
         /// </summary>
         private void contextMenuStripTrigType_Opening(object sender, CancelEventArgs e)
         {
-            if (this.mouseEventCh <= 0 || this.mouseEventCh > 32) return;
+            if (this.mouseEventCh <= 0 || this.mouseEventCh > BrameVo.MAX_CHANNELS) return;
             BrameVo.TRIGTYPE triggertype = this.channelStatus[this.mouseEventCh - 1].trigtype;
             for (int i = 0; i < contextMenuStripTrigType.Items.Count; i++)
             {
@@ -2945,7 +2945,7 @@ namespace ZScope
         /// </summary>
         private void toolStripMenuItemTypeType_Click(object sender, EventArgs e)
         {
-            if (this.mouseEventCh <= 0 || this.mouseEventCh > 32) return;
+            if (this.mouseEventCh <= 0 || this.mouseEventCh > BrameVo.MAX_CHANNELS) return;
             int ch = this.mouseEventCh - 1;
             ToolStripMenuItem tmi = sender as ToolStripMenuItem;
             if (tmi == null) return;
