@@ -458,7 +458,7 @@ namespace ZScope
             int tt = (int)channelStatus[ch].trigtype;
             if (vdv < (viewdata.ch[ch].maxvolt - viewdata.ch[ch].minvolt) / viewdata.ch[ch].fullscale)
             {
-                vdv = (double)(viewdata.ch[ch].maxvolt - viewdata.ch[ch].minvolt) / viewdata.ch[ch].fullscale;
+                vdv = (viewdata.ch[ch].maxvolt - viewdata.ch[ch].minvolt) / viewdata.ch[ch].fullscale;
             }
             int de = (int)BrameVo.Map(vdv, 0, viewdata.ch[ch].maxvolt - viewdata.ch[ch].minvolt, 0, viewdata.ch[ch].fullscale);
 
@@ -1351,8 +1351,8 @@ namespace ZScope
                 0, viewdata.length,
                 viewdata.StartTime, viewdata.EndTime);
                 int sidepixel = backBmp.Width - RightMargin - LeftMargin;
-                int tppos = (int)BrameVo.Map((double)tptime,
-                (double)ViewStart, (double)ViewEnd,
+                int tppos = (int)BrameVo.Map(tptime,
+                ViewStart, ViewEnd,
                 0, sidepixel);
                 // The marker box sits 12 pixels above the plot top so that it stays clear of the
                 // traces.
@@ -1487,7 +1487,7 @@ namespace ZScope
                     {
                         /* 算出 dp,tx */
                         var tm = BrameVo.Map(
-                        (int)pixel,
+                        pixel,
                         0, sidepixel,
                         ViewStart, ViewEnd);
                         int dp = (int)BrameVo.Map(tm, STime, ETime,
@@ -1659,7 +1659,7 @@ namespace ZScope
                     {
                         /* 算出 dp */
                         var tm = BrameVo.Map(
-                        (int)pixel,
+                        pixel,
                         0, sidepixel,
                         ViewStart, ViewEnd);
                         // mi and ma start at the sample after prevdp, so a bar always includes the
@@ -1863,11 +1863,11 @@ namespace ZScope
         {
             if (num == 1)
             {
-                CursorX1.Value += (long)(step * XDivs[xdp] / 20);
+                CursorX1.Value += step * XDivs[xdp] / 20;
             }
             if (num == 2)
             {
-                CursorX2.Value += (long)(step * XDivs[xdp] / 20);
+                CursorX2.Value += step * XDivs[xdp] / 20;
             }
         }
         /// <summary>
