@@ -35,7 +35,7 @@ namespace ZScope
             this.toolStripMenuArea = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuX1 = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItemX2 = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripMenuMeasureTiime = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuMeasureTime = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripSeparator();
             this.toolStripMenuAutoVDiv = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
@@ -97,7 +97,7 @@ namespace ZScope
             this.toolStripMenuArea,
             this.toolStripMenuX1,
             this.toolStripMenuItemX2,
-            this.toolStripMenuMeasureTiime,
+            this.toolStripMenuMeasureTime,
             this.toolStripMenuItem1,
             this.toolStripMenuAutoVDiv,
             this.toolStripSeparator2,
@@ -141,12 +141,12 @@ namespace ZScope
             this.toolStripMenuItemX2.Text = "終点カーソルを設定";
             this.toolStripMenuItemX2.Click += new System.EventHandler(this.toolStripMenuItemX2_Click);
             // 
-            // toolStripMenuMeasureTiime
+            // toolStripMenuMeasureTime
             // 
-            this.toolStripMenuMeasureTiime.Name = "toolStripMenuMeasureTiime";
-            this.toolStripMenuMeasureTiime.Size = new System.Drawing.Size(238, 22);
-            this.toolStripMenuMeasureTiime.Text = "カーソルで時間を測定";
-            this.toolStripMenuMeasureTiime.Click += new System.EventHandler(this.toolStripMenuMeasureTiime_Click);
+            this.toolStripMenuMeasureTime.Name = "toolStripMenuMeasureTime";
+            this.toolStripMenuMeasureTime.Size = new System.Drawing.Size(238, 22);
+            this.toolStripMenuMeasureTime.Text = "カーソルで時間を測定";
+            this.toolStripMenuMeasureTime.Click += new System.EventHandler(this.toolStripMenuMeasureTime_Click);
             // 
             // toolStripMenuItem1
             // 
@@ -399,7 +399,7 @@ namespace ZScope
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuX1;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemX2;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuNone;
-        private System.Windows.Forms.ToolStripMenuItem toolStripMenuMeasureTiime;
+        private System.Windows.Forms.ToolStripMenuItem toolStripMenuMeasureTime;
         private System.Windows.Forms.ToolStripSeparator toolStripMenuItem1;
         private System.Windows.Forms.ToolStripMenuItem toolStripShowHZero;
         private System.Windows.Forms.ToolStripMenuItem toolStripShowAll;

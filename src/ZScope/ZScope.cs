@@ -2617,7 +2617,7 @@ namespace ZScope
             mouseMode = MouseMode.AREA;
         }
 
-        private void toolStripMenuMeasureTiime_Click(object sender, EventArgs e)
+        private void toolStripMenuMeasureTime_Click(object sender, EventArgs e)
         {
             mouseMode = MouseMode.MESTIME;
         }
