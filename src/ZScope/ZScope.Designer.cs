@@ -252,63 +252,63 @@ namespace ZScope
             this.toolStripMenuItemOff.Name = "toolStripMenuItemOff";
             this.toolStripMenuItemOff.Size = new System.Drawing.Size(121, 22);
             this.toolStripMenuItemOff.Text = "OFF";
-            this.toolStripMenuItemOff.Click += new System.EventHandler(this.toolStripMenuItemTypeType_Click);
+            this.toolStripMenuItemOff.Click += new System.EventHandler(this.toolStripMenuItemTrigType_Click);
             // 
             // toolStripMenuItemUpper
             // 
             this.toolStripMenuItemUpper.Name = "toolStripMenuItemUpper";
             this.toolStripMenuItemUpper.Size = new System.Drawing.Size(121, 22);
             this.toolStripMenuItemUpper.Text = "UPPER";
-            this.toolStripMenuItemUpper.Click += new System.EventHandler(this.toolStripMenuItemTypeType_Click);
+            this.toolStripMenuItemUpper.Click += new System.EventHandler(this.toolStripMenuItemTrigType_Click);
             // 
             // toolStripMenuItemLower
             // 
             this.toolStripMenuItemLower.Name = "toolStripMenuItemLower";
             this.toolStripMenuItemLower.Size = new System.Drawing.Size(121, 22);
             this.toolStripMenuItemLower.Text = "LOWER";
-            this.toolStripMenuItemLower.Click += new System.EventHandler(this.toolStripMenuItemTypeType_Click);
+            this.toolStripMenuItemLower.Click += new System.EventHandler(this.toolStripMenuItemTrigType_Click);
             // 
             // toolStripMenuItemCross
             // 
             this.toolStripMenuItemCross.Name = "toolStripMenuItemCross";
             this.toolStripMenuItemCross.Size = new System.Drawing.Size(121, 22);
             this.toolStripMenuItemCross.Text = "CROSS";
-            this.toolStripMenuItemCross.Click += new System.EventHandler(this.toolStripMenuItemTypeType_Click);
+            this.toolStripMenuItemCross.Click += new System.EventHandler(this.toolStripMenuItemTrigType_Click);
             // 
             // toolStripMenuItemDiscri
             // 
             this.toolStripMenuItemDiscri.Name = "toolStripMenuItemDiscri";
             this.toolStripMenuItemDiscri.Size = new System.Drawing.Size(121, 22);
             this.toolStripMenuItemDiscri.Text = "DISCRI";
-            this.toolStripMenuItemDiscri.Click += new System.EventHandler(this.toolStripMenuItemTypeType_Click);
+            this.toolStripMenuItemDiscri.Click += new System.EventHandler(this.toolStripMenuItemTrigType_Click);
             // 
             // toolStripMenuItemRise
             // 
             this.toolStripMenuItemRise.Name = "toolStripMenuItemRise";
             this.toolStripMenuItemRise.Size = new System.Drawing.Size(121, 22);
             this.toolStripMenuItemRise.Text = "RISE";
-            this.toolStripMenuItemRise.Click += new System.EventHandler(this.toolStripMenuItemTypeType_Click);
+            this.toolStripMenuItemRise.Click += new System.EventHandler(this.toolStripMenuItemTrigType_Click);
             // 
             // toolStripMenuItemFall
             // 
             this.toolStripMenuItemFall.Name = "toolStripMenuItemFall";
             this.toolStripMenuItemFall.Size = new System.Drawing.Size(121, 22);
             this.toolStripMenuItemFall.Text = "FALL";
-            this.toolStripMenuItemFall.Click += new System.EventHandler(this.toolStripMenuItemTypeType_Click);
+            this.toolStripMenuItemFall.Click += new System.EventHandler(this.toolStripMenuItemTrigType_Click);
             // 
             // toolStripMenuItemLinkage
             // 
             this.toolStripMenuItemLinkage.Name = "toolStripMenuItemLinkage";
             this.toolStripMenuItemLinkage.Size = new System.Drawing.Size(121, 22);
             this.toolStripMenuItemLinkage.Text = "LINKAGE";
-            this.toolStripMenuItemLinkage.Click += new System.EventHandler(this.toolStripMenuItemTypeType_Click);
+            this.toolStripMenuItemLinkage.Click += new System.EventHandler(this.toolStripMenuItemTrigType_Click);
             // 
             // toolStripMenuItemUser
             // 
             this.toolStripMenuItemUser.Name = "toolStripMenuItemUser";
             this.toolStripMenuItemUser.Size = new System.Drawing.Size(121, 22);
             this.toolStripMenuItemUser.Text = "USER";
-            this.toolStripMenuItemUser.Click += new System.EventHandler(this.toolStripMenuItemTypeType_Click);
+            this.toolStripMenuItemUser.Click += new System.EventHandler(this.toolStripMenuItemTrigType_Click);
             // 
             // contextMenuStripExtTrig
             // 

@@ -2943,7 +2943,7 @@ namespace ZScope
         /// Sets the channel's trigger type from the clicked item's text, with unknown text treated
         /// as OFF. It then sends the item text with the current level to the hardware.
         /// </summary>
-        private void toolStripMenuItemTypeType_Click(object sender, EventArgs e)
+        private void toolStripMenuItemTrigType_Click(object sender, EventArgs e)
         {
             if (this.mouseEventCh <= 0 || this.mouseEventCh > BrameVo.MAX_CHANNELS) return;
             int ch = this.mouseEventCh - 1;
