@@ -1500,7 +1500,7 @@ namespace ZScope
                         // sample in between is scanned and drawn as one vertical min-max bar.
                         // Short spikes then stay visible when many samples share a pixel. A bar of
                         // zero height is set as a single pixel.
-                        bool isPonted = false;
+                        bool isBarDrawn = false;
                         /* 最大値最小値のサーチ */
                         if ((dp - prevdp) > 2 && prevdp >= 0)
                         {
@@ -1545,7 +1545,7 @@ namespace ZScope
                                 g.DrawLine(ToC, new Point(pixel + LeftMargin, iminy),
                                 new Point(pixel + LeftMargin, imaxy));
                             }
-                            isPonted = true;
+                            isBarDrawn = true;
                         }
 
                         // The column's own sample is then converted counts → volts (+offset) → y,
@@ -1569,7 +1569,7 @@ namespace ZScope
                         {
                             // The line back to the previous column is drawn only when no bar was
                             // drawn for this column, because the bar already covers the span.
-                            if (!isPonted)
+                            if (!isBarDrawn)
                             {
                                 g.DrawLine(ToC, new Point(prevx, prevy),
                                 new Point(pixel + LeftMargin, y));
@@ -1720,7 +1720,7 @@ namespace ZScope
                         if (scn == 0)
                             continue;
 
-                        bool isPonted = false;
+                        bool isBarDrawn = false;
                         // A bar is drawn only when two or more new samples fall in this column.
                         // One sample is drawn as a plain point joined to the previous one.
                         if (scn >= 2)
@@ -1753,7 +1753,7 @@ namespace ZScope
                                 g.DrawLine(ToC, new Point(pixel + LeftMargin, iminy),
                                 new Point(pixel + LeftMargin, imaxy));
                             }
-                            isPonted = true;
+                            isBarDrawn = true;
                         }
 
                         data = indata[nth];
@@ -1793,7 +1793,7 @@ namespace ZScope
                         }
                         // A dot is added when the point is more than 5 pixels from the previous
                         // one and no bar was drawn, so isolated samples stay visible.
-                        if ((pixel + LeftMargin - prevx > 5) && !isPonted)
+                        if ((pixel + LeftMargin - prevx > 5) && !isBarDrawn)
                         {
                             g.FillRectangle(brush,
                             new Rectangle(
