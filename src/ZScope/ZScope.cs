@@ -1464,15 +1464,15 @@ namespace ZScope
                 {
                     /* 周期サンプルの場合
                     */
-                    int TimeWidthInPixle = (int)((double)(ViewEnd - ViewStart) / (double)(ETime - STime) * viewdata.length);
-                    // TimeWidthInPixle is the number of samples that fall in the view. A capture
+                    int samplesInView = (int)((double)(ViewEnd - ViewStart) / (double)(ETime - STime) * viewdata.length);
+                    // samplesInView is the number of samples that fall in the view. A capture
                     // from 0 to 10000 with 1000 samples and a 2000-wide view gives 200. With a
                     // 720-pixel plot, 720 / 200 = 3 allows no dots, while 100 samples gives 7 > 5
                     // and turns dots on.
-                    if (TimeWidthInPixle != 0)
+                    if (samplesInView != 0)
                     {
-                        int maxPeakPixel = sidepixel / TimeWidthInPixle;
-                        if (maxPeakPixel > 5)
+                        int pixelsPerSample = sidepixel / samplesInView;
+                        if (pixelsPerSample > 5)
                         {
                             pset = true;
                         }
