@@ -787,10 +787,6 @@ namespace ZScope
             int width = backBmp.Width - RightMargin - LeftMargin;
             var g = Graphics.FromImage(backBmp);
 
-            var rect = new Rectangle(
-            0, 0,
-            backBmp.Width, backBmp.Height - BottomMargin + StatusBase);
-            var ForeGroundColor = new SolidBrush(Palette.ForeGround);
             var printfont2 = new System.Drawing.Font("Arial", 10.0f);
 
             // Cursor times are mapped into control x coordinates spanning the plot, and the tests
@@ -1380,9 +1376,6 @@ namespace ZScope
         private void DrawWaveRaw(Bitmap backBmp)
         {
             if (viewdata == null) return;
-            var rect = new Rectangle(
-            0, 0,
-            backBmp.Width, backBmp.Height);
             Graphics g = Graphics.FromImage(backBmp);
             Brush brush;
             System.Drawing.Font font = new System.Drawing.Font("Couriel", 10.0f);
