@@ -82,9 +82,9 @@ namespace FormMCA
         private bool DiffMode = false;
         public bool FileMode = false;
         public string FileName = "";
-        public string RefferenceFileName = "";
+        public string ReferenceFileName = "";
         private MCAInfo prev;
-        private MCAInfo Refference = new MCAInfo();
+        private MCAInfo Reference = new MCAInfo();
 
         private List<EnergyPoint> ListEP = new List<EnergyPoint>();
 
@@ -178,7 +178,7 @@ namespace FormMCA
             MCAInfo drawInfo = info;
             if (this.RefMode)
             {
-                drawInfo = this.Refference;
+                drawInfo = this.Reference;
             }
 
             // ビットマップをもらう
@@ -290,7 +290,7 @@ namespace FormMCA
                     for (int i = ViewStart; i <= ViewEnd; i++)
                     {
                         uint v = drawInfo.data[ch * drawInfo.resolution + i];
-                        uint r = (uint)((double)Refference.data[ch * Refference.resolution + i] / (double)Refference.ElapsedTime * info.ElapsedTime);
+                        uint r = (uint)((double)Reference.data[ch * Reference.resolution + i] / (double)Reference.ElapsedTime * info.ElapsedTime);
                         uint d = 0;
                         if (v > r) d = v - r;
                         if (d > maxcounts) maxcounts = d;
@@ -461,14 +461,14 @@ namespace FormMCA
                 if (drawInfo.elapsed_mode != 0)
                 {
                     label = String.Format("{0}    開始時刻:{1:yyyy/M/d H:mm:ss}    経過時間:{2}/{3}[秒]     総カウント数:{4}",
-                        this.RefferenceFileName,
+                        this.ReferenceFileName,
                         froms,
                         drawInfo.ElapsedTime, drawInfo.EndTime, totalcount);
                 }
                 else
                 {
                     label = String.Format("{0}    開始時刻:{1:yyyy/M/d H:mm:ss}    経過時間:{2}/{3}[秒]    総カウント数:{4}",
-                    this.RefferenceFileName,
+                    this.ReferenceFileName,
                     froms,
                     drawInfo.ElapsedTime, drawInfo.EndTime - drawInfo.StartTime, totalcount);
                 }
@@ -601,7 +601,7 @@ namespace FormMCA
                     // 参照波形を引く
                     if (DiffMode)
                     {
-                        uint rs = (uint)((double)Refference.data[ch * Refference.resolution + i] / (double)Refference.ElapsedTime * info.ElapsedTime);
+                        uint rs = (uint)((double)Reference.data[ch * Reference.resolution + i] / (double)Reference.ElapsedTime * info.ElapsedTime);
                         if (cnts > rs) cnts -= rs;
                         else cnts = 0;
                     }
@@ -1198,8 +1198,8 @@ namespace FormMCA
             DialogResult dr = openFileDialog1.ShowDialog();
             if (dr != DialogResult.OK) return;
             List<EnergyPoint> TmpListEP;
-            Refference = LoadMCAInfoCore(openFileDialog1.FileName, out TmpListEP);
-            this.RefferenceFileName = openFileDialog1.FileName;
+            Reference = LoadMCAInfoCore(openFileDialog1.FileName, out TmpListEP);
+            this.ReferenceFileName = openFileDialog1.FileName;
 
             // エネルギーポイントの追加
             for (int pt = 0; pt < TmpListEP.Count; pt++)
