@@ -234,7 +234,7 @@ namespace BrameVoScope.Tests
 
                 Click(main, "buttonMCAclear_Click", "消去済");
                 Assert.True(TestUi.WaitFor(() => Plotted(mca) == 0));
-                TestUi.Call(mca, "toolStripMenuItemVireRef_Click", null, EventArgs.Empty);
+                TestUi.Call(mca, "toolStripMenuItemViewRef_Click", null, EventArgs.Empty);
                 Assert.True(Plotted(mca) > 0);        // the saved spectrum again
             }
             finally

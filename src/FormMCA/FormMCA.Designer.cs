@@ -35,7 +35,7 @@ namespace FormMCA
             this.toolStripMenuItemLoga = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
             this.ToolStripMenuItemLoadRef = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripMenuItemVireRef = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItemViewRef = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItemDiffRef = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator4 = new System.Windows.Forms.ToolStripSeparator();
             this.toolStripMenuItemROI = new System.Windows.Forms.ToolStripMenuItem();
@@ -78,7 +78,7 @@ namespace FormMCA
             this.toolStripMenuItemLoga,
             this.toolStripSeparator2,
             this.ToolStripMenuItemLoadRef,
-            this.toolStripMenuItemVireRef,
+            this.toolStripMenuItemViewRef,
             this.toolStripMenuItemDiffRef,
             this.toolStripSeparator4,
             this.toolStripMenuItemROI,
@@ -142,12 +142,12 @@ namespace FormMCA
             this.ToolStripMenuItemLoadRef.Text = "参照波形を読み込み(&O)";
             this.ToolStripMenuItemLoadRef.Click += new System.EventHandler(this.ToolStripMenuItemLoadRef_Click);
             // 
-            // toolStripMenuItemVireRef
+            // toolStripMenuItemViewRef
             // 
-            this.toolStripMenuItemVireRef.Name = "toolStripMenuItemVireRef";
-            this.toolStripMenuItemVireRef.Size = new System.Drawing.Size(202, 22);
-            this.toolStripMenuItemVireRef.Text = "参照波形を表示(F)";
-            this.toolStripMenuItemVireRef.Click += new System.EventHandler(this.toolStripMenuItemVireRef_Click);
+            this.toolStripMenuItemViewRef.Name = "toolStripMenuItemViewRef";
+            this.toolStripMenuItemViewRef.Size = new System.Drawing.Size(202, 22);
+            this.toolStripMenuItemViewRef.Text = "参照波形を表示(F)";
+            this.toolStripMenuItemViewRef.Click += new System.EventHandler(this.toolStripMenuItemViewRef_Click);
             // 
             // toolStripMenuItemDiffRef
             // 
@@ -269,7 +269,7 @@ namespace FormMCA
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemLoga;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
         private System.Windows.Forms.ToolStripMenuItem ToolStripMenuItemLoadRef;
-        private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemVireRef;
+        private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemViewRef;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemDiffRef;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator4;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemROI;

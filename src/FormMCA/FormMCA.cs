@@ -1172,7 +1172,7 @@ namespace FormMCA
             // CPS?
             toolStripMenuItemLoga.Checked = LogMode;
             toolStripMenuItemCPS.Checked = CPSMode;
-            toolStripMenuItemVireRef.Checked = RefMode;
+            toolStripMenuItemViewRef.Checked = RefMode;
             toolStripMenuItemDiffRef.Checked = DiffMode;
 
         }
@@ -1469,7 +1469,7 @@ namespace FormMCA
             return true;
         }
 
-        private void toolStripMenuItemVireRef_Click(object sender, EventArgs e)
+        private void toolStripMenuItemViewRef_Click(object sender, EventArgs e)
         {
             RefMode = !RefMode;
             Draw(prev);
