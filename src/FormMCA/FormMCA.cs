@@ -197,7 +197,7 @@ namespace FormMCA
             int h = bmp.Height - TopMargin - BottomMargin;
 
             // ビットマップを描画操作可能にする。
-            Graphics g64 = System.Drawing.Graphics.FromImage(bmp);
+            Graphics g = System.Drawing.Graphics.FromImage(bmp);
             // 背景を指定色にする
             Rectangle rectInner = new Rectangle(LeftMargin, TopMargin, w, h);
 
@@ -206,22 +206,22 @@ namespace FormMCA
             if (FileMode || RefMode)
             {
                 // 外側背景塗りつぶし
-                g64.FillRectangle(
+                g.FillRectangle(
                     new SolidBrush(cp.FileBackGround),
                     new Rectangle(0, 0, bmp.Width, bmp.Height));
                 // 内側背景塗りつぶし
-                g64.FillRectangle(
+                g.FillRectangle(
                     new SolidBrush(cp.FileInnerBackGround),
                     rectInner);
             }
             else
             {
                 // 外側背景塗りつぶし
-                g64.FillRectangle(
+                g.FillRectangle(
                     new SolidBrush(cp.BackGround),
                     new Rectangle(0, 0, bmp.Width, bmp.Height));
                 // 内側背景塗りつぶし
-                g64.FillRectangle(
+                g.FillRectangle(
                     new SolidBrush(cp.InnerBackGround),
                     rectInner);
             }
@@ -236,22 +236,22 @@ namespace FormMCA
             //toriaezu 10 bunkatsu
             for (int i = 0; i <= 10; i++)
             {
-                g64.DrawLine(
+                g.DrawLine(
                     pen,
                     new Point(LeftMargin + w * i / 10, TopMargin),
                     new Point(LeftMargin + w * i / 10, bmp.Height - BottomMargin));
                 //draw voltage(X axis)
                 double volt = BrameVo.Map(i, 0, 10, startvolt, endvolt);
                 string s = string.Format("{0:F0}", volt * 1000);
-                SizeF sf = g64.MeasureString(s, font);
-                g64.DrawString(s, font, brush,
+                SizeF sf = g.MeasureString(s, font);
+                g.DrawString(s, font, brush,
                     new Point(LeftMargin + w * i / 10 - (int)sf.Width / 2, bmp.Height - BottomMargin));
                 ytextHeight = (int)sf.Height - 4;
                 //draw ADC value(X Axis)
                 int AdcValue = (int)BrameVo.Map(i, 0, 10, ViewStart, ViewEnd);
                 s = string.Format("{0}", AdcValue);
-                sf = g64.MeasureString(s, font);
-                g64.DrawString(s, font, Brushes.Gray,
+                sf = g.MeasureString(s, font);
+                g.DrawString(s, font, Brushes.Gray,
                     new Point(
                         LeftMargin + w * i / 10 - (int)sf.Width / 2,
                         bmp.Height - BottomMargin + ytextHeight));
@@ -261,21 +261,21 @@ namespace FormMCA
                 double keV = AdcValue * this.Slope + this.YIntercept;
 
                 s = string.Format("{0:F0}", keV);
-                sf = g64.MeasureString(s, font);
-                g64.DrawString(s, font, new SolidBrush(cp.InfoPanel),
+                sf = g.MeasureString(s, font);
+                g.DrawString(s, font, new SolidBrush(cp.InfoPanel),
                     new Point(
                         LeftMargin + w * i / 10 - (int)sf.Width / 2,
                         bmp.Height - BottomMargin + ytextHeight * 2)
                 );
 
             }
-            g64.DrawString("[mV]", font, brush,
+            g.DrawString("[mV]", font, brush,
                 new Point(bmp.Width - LeftMargin + 20, bmp.Height - BottomMargin)
             );
-            g64.DrawString("[ADC]", font, new SolidBrush(cp.Axis),
+            g.DrawString("[ADC]", font, new SolidBrush(cp.Axis),
                 new Point(bmp.Width - LeftMargin + 20, bmp.Height - BottomMargin + ytextHeight)
             );
-            g64.DrawString("[keV]", font, new SolidBrush(cp.InfoPanel),
+            g.DrawString("[keV]", font, new SolidBrush(cp.InfoPanel),
                 new Point(bmp.Width - LeftMargin + 20, bmp.Height - BottomMargin + ytextHeight * 2)
             );
 
@@ -344,18 +344,18 @@ namespace FormMCA
 
                         int y = (int)BrameVo.Map(i, 0, digit, bmp.Height - BottomMargin, TopMargin);
 
-                        g64.DrawLine(
+                        g.DrawLine(
                             new Pen(cp.SubAxis),
                             new Point(LeftMargin, y),
                             new Point(pictureBox1.Width - LeftMargin, y));
-                        SizeF sf = g64.MeasureString(s, font);
-                        g64.DrawString(s, font, brush, LeftMargin - (int)sf.Width - 2, y - (int)(sf.Height / 2));
+                        SizeF sf = g.MeasureString(s, font);
+                        g.DrawString(s, font, brush, LeftMargin - (int)sf.Width - 2, y - (int)(sf.Height / 2));
 
                         for (int j = 1; j < 10; j++)
                         {
                             double x = Math.Log10(maxcnt * j);
                             int y2 = (int)BrameVo.Map(x, 0, digit, bmp.Height - BottomMargin, TopMargin);
-                            g64.DrawLine(
+                            g.DrawLine(
                                 pen2,
                                 new Point(LeftMargin, y2),
                                 new Point(pictureBox1.Width - LeftMargin, y2));
@@ -372,16 +372,16 @@ namespace FormMCA
                     for (int i = 0; i <= 10; i++)
                     {
                         int y = (int)BrameVo.Map(i, 0, 10, bmp.Height - BottomMargin, TopMargin);
-                        g64.DrawLine(
+                        g.DrawLine(
                             new Pen(cp.SubAxis),
                             new Point(LeftMargin, y),
                             new Point(pictureBox1.Width - LeftMargin, y));
                         string s = string.Format("{0}", maxcounts2 * i / 10);
-                        SizeF sf = g64.MeasureString(s, font);
-                        g64.DrawString(s, font, brush, LeftMargin - (int)sf.Width - 2, y - (int)(sf.Height / 2));
+                        SizeF sf = g.MeasureString(s, font);
+                        g.DrawString(s, font, brush, LeftMargin - (int)sf.Width - 2, y - (int)(sf.Height / 2));
                     }
                 }
-                g64.DrawString("[counts]", font, brush, 0, 42f);
+                g.DrawString("[counts]", font, brush, 0, 42f);
             }
             else
             {
@@ -396,19 +396,19 @@ namespace FormMCA
                     {
                         int y = (int)BrameVo.Map(i, mincps, maxcps, bmp.Height - BottomMargin, TopMargin);
 
-                        g64.DrawLine(
+                        g.DrawLine(
                             new Pen(cp.SubAxis),
                             new Point(LeftMargin, y),
                             new Point(pictureBox1.Width - LeftMargin, y));
-                        SizeF sf = g64.MeasureString(maxcnt.ToString(), font);
-                        g64.DrawString(maxcnt.ToString(), font, brush,
+                        SizeF sf = g.MeasureString(maxcnt.ToString(), font);
+                        g.DrawString(maxcnt.ToString(), font, brush,
                             LeftMargin - (int)sf.Width - 2, y - (int)(sf.Height / 2));
 
                         for (int j = 1; j < 10; j++)
                         {
                             double x = Math.Log10(maxcnt * j);
                             int y2 = (int)BrameVo.Map(x, mincps, maxcps, bmp.Height - BottomMargin, TopMargin);
-                            g64.DrawLine(
+                            g.DrawLine(
                                 pen2,
                                 new Point(LeftMargin, y2),
                                 new Point(pictureBox1.Width - LeftMargin, y2));
@@ -425,16 +425,16 @@ namespace FormMCA
                     for (int i = 0; i <= 10; i++)
                     {
                         int y = (int)BrameVo.Map(i, 0, 10, bmp.Height - BottomMargin, TopMargin);
-                        g64.DrawLine(
+                        g.DrawLine(
                             new Pen(cp.SubAxis),
                             new Point(LeftMargin, y),
                             new Point(pictureBox1.Width - LeftMargin, y));
                         string s = string.Format("{0}", maxcounts2 * i / 10);
-                        SizeF sf = g64.MeasureString(s, font);
-                        g64.DrawString(s, font, brush, LeftMargin - (int)sf.Width - 2, y - (int)(sf.Height / 2));
+                        SizeF sf = g.MeasureString(s, font);
+                        g.DrawString(s, font, brush, LeftMargin - (int)sf.Width - 2, y - (int)(sf.Height / 2));
                     }
                 }
-                g64.DrawString("[cps]", font, brush, 0, 42f);
+                g.DrawString("[cps]", font, brush, 0, 42f);
             }
 
             MaxDigitY = digit;
@@ -450,9 +450,9 @@ namespace FormMCA
                     DateTimeOffset.FromUnixTimeSeconds((long)drawInfo.StartTime).LocalDateTime;
 
                 Font font2 = new Font("Couriel", 10f, FontStyle.Bold);
-                SizeF sf2 = g64.MeasureString("参照ファイル", font2);
-                g64.FillRectangle(new SolidBrush(cp.ForeGround), new Rectangle(0, 0, (int)sf2.Width, (int)sf2.Height));
-                g64.DrawString("参照ファイル",
+                SizeF sf2 = g.MeasureString("参照ファイル", font2);
+                g.FillRectangle(new SolidBrush(cp.ForeGround), new Rectangle(0, 0, (int)sf2.Width, (int)sf2.Height));
+                g.DrawString("参照ファイル",
                     font2, new SolidBrush(cp.BackGround), 0, 0);
 
                 string label = String.Format(" {0:yyyy/M/d H:mm:ss} - End:{1:yyyy/M/d H:mm:ss}", froms, tos);
@@ -472,10 +472,10 @@ namespace FormMCA
                     froms,
                     drawInfo.ElapsedTime, drawInfo.EndTime - drawInfo.StartTime, totalcount);
                 }
-                g64.DrawString(label, font, brush, (int)(sf2.Width + 20), 0);
+                g.DrawString(label, font, brush, (int)(sf2.Width + 20), 0);
 
-                g64.DrawString(label, font, brush, (int)(sf2.Width + 20), 0);
-                g64.DrawString(this.Comment, font,
+                g.DrawString(label, font, brush, (int)(sf2.Width + 20), 0);
+                g.DrawString(this.Comment, font,
                     new SolidBrush(cp.SuccessRun), (int)(sf2.Width + 20), sf2.Height - 4);
             }
             else if (FileMode == false)
@@ -508,17 +508,17 @@ namespace FormMCA
                         break;
                 }
                 // テキストのサイズ
-                SizeF sf = g64.MeasureString(buf, font2);
+                SizeF sf = g.MeasureString(buf, font2);
                 if ((System.DateTime.Now.Second & 0x01) == 0)
                 {
-                    g64.FillRectangle(b, new Rectangle(0, 0, (int)sf.Width, (int)sf.Height));
-                    g64.DrawString(buf, font2, new SolidBrush(cp.BackGround), 0, 0);
+                    g.FillRectangle(b, new Rectangle(0, 0, (int)sf.Width, (int)sf.Height));
+                    g.DrawString(buf, font2, new SolidBrush(cp.BackGround), 0, 0);
                 }
                 else
                 {
-                    g64.FillRectangle(new SolidBrush(cp.ForeGround),
+                    g.FillRectangle(new SolidBrush(cp.ForeGround),
                         new Rectangle(0, 0, (int)sf.Width, (int)sf.Height));
-                    g64.DrawString(buf, font2, b, 0, 0);
+                    g.DrawString(buf, font2, b, 0, 0);
                 }
                 DateTime from =
                     DateTimeOffset.FromUnixTimeSeconds((long)drawInfo.StartTime).LocalDateTime;
@@ -538,8 +538,8 @@ namespace FormMCA
                     buf = String.Format("開始時刻:{0:yyyy/M/d H:mm:ss}    終了時刻:{1:yyyy/M/d H:mm:ss}    経過時間:{2}/{3}[秒]    総カウント数:{4}",
                         from, to, drawInfo.ElapsedTime, drawInfo.EndTime - drawInfo.StartTime, totalcount);
                 }
-                g64.DrawString(buf, font, brush, (int)(sf.Width + 20), 0);
-                g64.DrawString(this.Comment, font,
+                g.DrawString(buf, font, brush, (int)(sf.Width + 20), 0);
+                g.DrawString(this.Comment, font,
                     new SolidBrush(cp.SuccessRun), (int)(sf.Width + 20), sf.Height - 4);
 
             }
@@ -552,9 +552,9 @@ namespace FormMCA
                     DateTimeOffset.FromUnixTimeSeconds((long)drawInfo.StartTime).LocalDateTime;
 
                 Font font2 = new Font("Couriel", 10f, FontStyle.Bold);
-                SizeF sf2 = g64.MeasureString("ファイルモード", font2);
-                g64.FillRectangle(new SolidBrush(cp.ForeGround), new Rectangle(0, 0, (int)sf2.Width, (int)sf2.Height));
-                g64.DrawString("ファイルモード",
+                SizeF sf2 = g.MeasureString("ファイルモード", font2);
+                g.FillRectangle(new SolidBrush(cp.ForeGround), new Rectangle(0, 0, (int)sf2.Width, (int)sf2.Height));
+                g.DrawString("ファイルモード",
                     font2, new SolidBrush(cp.BackGround), 0, 0);
 
                 string label = String.Format(" {0:yyyy/M/d H:mm:ss} - End:{1:yyyy/M/d H:mm:ss}", from, to);
@@ -574,15 +574,15 @@ namespace FormMCA
                     from,
                     drawInfo.ElapsedTime, drawInfo.EndTime - drawInfo.StartTime, totalcount);
                 }
-                g64.DrawString(label, font, brush, (int)(sf2.Width + 20), 0);
+                g.DrawString(label, font, brush, (int)(sf2.Width + 20), 0);
 
-                g64.DrawString(label, font, brush, (int)(sf2.Width + 20), 0);
-                g64.DrawString(this.Comment, font,
+                g.DrawString(label, font, brush, (int)(sf2.Width + 20), 0);
+                g.DrawString(this.Comment, font,
                     new SolidBrush(cp.SuccessRun), (int)(sf2.Width + 20), sf2.Height - 4);
             }
 
             // 枠
-            g64.DrawRectangle(new System.Drawing.Pen(cp.Frame), rectInner);
+            g.DrawRectangle(new System.Drawing.Pen(cp.Frame), rectInner);
 
             // データをプロットする
             for (int ch = 0; ch < drawInfo.maxch; ch++)
@@ -644,7 +644,7 @@ namespace FormMCA
                     // ROIの部分は四角
                     if (i >= ROI1 && i <= ROI2)
                     {
-                        g64.DrawLine(pen2,
+                        g.DrawLine(pen2,
                             new Point(lx + LeftMargin, ly),
                             new Point(x + LeftMargin, y));
 
@@ -652,19 +652,19 @@ namespace FormMCA
                         {
                             Brush b = new SolidBrush(Color.FromArgb(128, cp.ChannelColor[ch]));
                             int dx = x - lx;
-                            g64.FillRectangle(b, x + LeftMargin, y, 1, bmp.Height - BottomMargin - y);
+                            g.FillRectangle(b, x + LeftMargin, y, 1, bmp.Height - BottomMargin - y);
                         }
                         else
                         {
                             Brush b = new SolidBrush(Color.FromArgb(128, cp.ChannelColor[ch]));
                             int dx = x - lx;
-                            g64.FillRectangle(b, x - dx / 2 + LeftMargin, y, dx, bmp.Height - BottomMargin - y);
+                            g.FillRectangle(b, x - dx / 2 + LeftMargin, y, dx, bmp.Height - BottomMargin - y);
                         }
                     }
                     else
                     {
                         // ROI以外はライン
-                        g64.DrawLine(pen2,
+                        g.DrawLine(pen2,
                             new Point(lx + LeftMargin, ly),
                             new Point(x + LeftMargin, y));
                     }
@@ -683,7 +683,7 @@ namespace FormMCA
                 if (x >= 0 && x < w)
                 {
                     string s = string.Format("{0}\n{1}keV", ListEP[k].label, ListEP[k].keV);
-                    g64.DrawString(s, System.Drawing.SystemFonts.DefaultFont, Brushes.LightGray,
+                    g.DrawString(s, System.Drawing.SystemFonts.DefaultFont, Brushes.LightGray,
                         new Point(x + LeftMargin, TopMargin + 5));
 
                     if (drawInfo.data == null) continue;
@@ -691,7 +691,7 @@ namespace FormMCA
                     double z = Math.Log10(cnts);
                     double y = (int)BrameVo.Map(z, 0, digit, bmp.Height - BottomMargin, TopMargin);
                     if (cnts == 0) y = bmp.Height - BottomMargin;
-                    g64.DrawLine(pen2,
+                    g.DrawLine(pen2,
                         new Point(x + LeftMargin, TopMargin),
                         new Point(x + LeftMargin, bmp.Height - BottomMargin)
                     );
@@ -702,11 +702,11 @@ namespace FormMCA
             if (ListEP.Count >= 2)
             {
                 string s = string.Format("kev = {0:F2} * adc + {1:F2}", this.Slope, this.YIntercept);
-                SizeF sf = g64.MeasureString(s, System.Drawing.SystemFonts.DefaultFont);
-                g64.DrawString(s, SystemFonts.DefaultFont, new SolidBrush(cp.InfoPanel),
+                SizeF sf = g.MeasureString(s, System.Drawing.SystemFonts.DefaultFont);
+                g.DrawString(s, SystemFonts.DefaultFont, new SolidBrush(cp.InfoPanel),
                     bmp.Width - LeftMargin - (int)sf.Width, bmp.Height - BottomMargin);
             }
-            g64.Dispose();
+            g.Dispose();
             font.Dispose();
             brush.Dispose();
             pen.Dispose();
