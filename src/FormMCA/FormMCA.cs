@@ -1204,16 +1204,16 @@ namespace FormMCA
             // エネルギーポイントの追加
             for (int pt = 0; pt < TmpListEP.Count; pt++)
             {
-                bool fnew = false;
+                bool listed = false;
                 for (int k = 0; k < ListEP.Count; k++)
                 {
                     if (ListEP[k].adc == TmpListEP[pt].adc
                      && ListEP[k].keV == TmpListEP[pt].keV)
                     {
-                        fnew = true; //load_pointer ->has_loaded
+                        listed = true; //load_pointer ->has_loaded
                     }
                 }
-                if (fnew == false)
+                if (listed == false)
                 {
                     ListEP.Add(new EnergyPoint(TmpListEP[pt].adc, TmpListEP[pt].keV, TmpListEP[pt].label));
                 }
