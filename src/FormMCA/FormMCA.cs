@@ -756,21 +756,21 @@ namespace FormMCA
             if (v < 0.01) s = string.Format("{0:F2}mV", v * 1000);
             SizeF szf1 = g.MeasureString(s, SystemFonts.DefaultFont);
             SizeF szf2 = g.MeasureString(string.Format("{0}", Cursor1), SystemFonts.DefaultFont);
-            int lslf = (int)Math.Max(szf1.Width, szf2.Width);
+            int labelWidth = (int)Math.Max(szf1.Width, szf2.Width);
 
-            g.FillRectangle(Brushes.Black, new Rectangle(x1 - lslf / 2 + LeftMargin - 4, bmp.Height - BottomMargin - 4,
-                lslf + 8, (int)szf1.Height * 3 + 8));
+            g.FillRectangle(Brushes.Black, new Rectangle(x1 - labelWidth / 2 + LeftMargin - 4, bmp.Height - BottomMargin - 4,
+                labelWidth + 8, (int)szf1.Height * 3 + 8));
             g.DrawString(s, System.Drawing.SystemFonts.DefaultFont, Brushes.White,
-                new Point(x1 - lslf / 2 + LeftMargin, bmp.Height - BottomMargin));	// 電圧
+                new Point(x1 - labelWidth / 2 + LeftMargin, bmp.Height - BottomMargin));	// 電圧
             g.DrawString(string.Format("{0}", Cursor1), System.Drawing.SystemFonts.DefaultFont, Brushes.Gray,
-                new Point(x1 - lslf / 2 + LeftMargin, bmp.Height - BottomMargin + (int)szf1.Height));	// ADCカウント
+                new Point(x1 - labelWidth / 2 + LeftMargin, bmp.Height - BottomMargin + (int)szf1.Height));	// ADCカウント
 
             // display value calculated from linear interpolation
             double keV = Cursor1 * this.Slope + this.YIntercept;
             g.DrawString(string.Format("{0:F0}keV", keV), System.Drawing.SystemFonts.DefaultFont, new SolidBrush(cp.InfoPanel),
-                new Point(x1 - lslf / 2 + LeftMargin, bmp.Height - BottomMargin + (int)szf1.Height * 2));	// 補正後keV
-            g.DrawRectangle(Pens.LightGray, new Rectangle(x1 - lslf / 2 + LeftMargin - 4, bmp.Height - BottomMargin - 4,
-                lslf + 8, (int)szf1.Height * 3 + 8));
+                new Point(x1 - labelWidth / 2 + LeftMargin, bmp.Height - BottomMargin + (int)szf1.Height * 2));	// 補正後keV
+            g.DrawRectangle(Pens.LightGray, new Rectangle(x1 - labelWidth / 2 + LeftMargin - 4, bmp.Height - BottomMargin - 4,
+                labelWidth + 8, (int)szf1.Height * 3 + 8));
 
             // 値
             for (int ch = 0; ch < prev.maxch; ch++)
