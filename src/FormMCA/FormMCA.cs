@@ -1639,11 +1639,11 @@ namespace FormMCA
         /// <returns></returns>
         public bool ExportExcel(string filename)
         {
-            Microsoft.Office.Interop.Excel.Application app2 = null;
-            Microsoft.Office.Interop.Excel.Workbooks books2 = null;
-            Microsoft.Office.Interop.Excel.Workbook book2 = null;
-            Microsoft.Office.Interop.Excel.Sheets sheets2 = null;
-            Microsoft.Office.Interop.Excel.Worksheet ws2 = null;
+            Microsoft.Office.Interop.Excel.Application app = null;
+            Microsoft.Office.Interop.Excel.Workbooks books = null;
+            Microsoft.Office.Interop.Excel.Workbook book = null;
+            Microsoft.Office.Interop.Excel.Sheets sheets = null;
+            Microsoft.Office.Interop.Excel.Worksheet ws = null;
 
             DateTime dt = FromUnixTime32(prev.StartTime);
             string StartTime = dt.ToString("yyyy/MM/dd HH:mm:ss");
@@ -1651,34 +1651,34 @@ namespace FormMCA
             try
             {
                 //  Excelアプリケーション起動
-                app2 = new Microsoft.Office.Interop.Excel.Application();
-                books2 = app2.Workbooks;
-                book2 = books2.Add(Type.Missing);
-                sheets2 = book2.Sheets;
+                app = new Microsoft.Office.Interop.Excel.Application();
+                books = app.Workbooks;
+                book = books.Add(Type.Missing);
+                sheets = book.Sheets;
 
                 // ワークシート(ファイル情報)を準備
-                ws2 = sheets2[1];
-                ws2.Name = "FileInfo";
-                ((Microsoft.Office.Interop.Excel._Worksheet)ws2).Select();
+                ws = sheets[1];
+                ws.Name = "FileInfo";
+                ((Microsoft.Office.Interop.Excel._Worksheet)ws).Select();
 
-                app2.Visible = false;
+                app.Visible = false;
 
                 // ファイル情報を書き込む
-                SetCell(ws2, 1, "CosmoZMCAFile", "Version 0.1");
-                SetCell(ws2, 2, "FileType", "MCA");
-                SetCell(ws2, 3, "MaxChannels", prev.maxch);
-                SetCell(ws2, 4, "Resolution", prev.resolution);
-                SetCell(ws2, 5, "StartTime", StartTime);
-                SetCell(ws2, 6, "ElapsedTime[s]", prev.ElapsedTime);
-                SetCell(ws2, 8, "Comment", Comment);
+                SetCell(ws, 1, "CosmoZMCAFile", "Version 0.1");
+                SetCell(ws, 2, "FileType", "MCA");
+                SetCell(ws, 3, "MaxChannels", prev.maxch);
+                SetCell(ws, 4, "Resolution", prev.resolution);
+                SetCell(ws, 5, "StartTime", StartTime);
+                SetCell(ws, 6, "ElapsedTime[s]", prev.ElapsedTime);
+                SetCell(ws, 8, "Comment", Comment);
 
                 // Sheetを追加
-                sheets2.Add(After: sheets2[1]);
+                sheets.Add(After: sheets[1]);
 
                 // 波形データのワークシートを準備
-                ws2 = sheets2[2];
-                ws2.Name = "Wave1";
-                ((Microsoft.Office.Interop.Excel._Worksheet)ws2).Select();
+                ws = sheets[2];
+                ws.Name = "Wave1";
+                ((Microsoft.Office.Interop.Excel._Worksheet)ws).Select();
 
                 // 波形データをセルに作成(配列の設定を1回でやる方式)
                 object[,] data = new object[prev.resolution + 1, prev.maxch + 1];
@@ -1697,7 +1697,7 @@ namespace FormMCA
                 }
                 try
                 {
-                    Microsoft.Office.Interop.Excel.Range range = ws2.Range[ws2.Cells[1, 1], ws2.Cells[prev.resolution + 1, prev.maxch + 1]];
+                    Microsoft.Office.Interop.Excel.Range range = ws.Range[ws.Cells[1, 1], ws.Cells[prev.resolution + 1, prev.maxch + 1]];
                     range.Value = data;
 
                 }
@@ -1707,23 +1707,23 @@ namespace FormMCA
                 }
 
                 // 保存
-                book2.SaveAs(filename);
-                book2.Close(false);
-                app2.Quit();
+                book.SaveAs(filename);
+                book.Close(false);
+                app.Quit();
             }
             finally
             {
                 // リリース
-                if (Marshal.IsComObject(ws2)) Marshal.ReleaseComObject(ws2);
-                if (Marshal.IsComObject(sheets2)) Marshal.ReleaseComObject(sheets2);
-                if (Marshal.IsComObject(book2)) Marshal.ReleaseComObject(book2);
-                if (Marshal.IsComObject(books2)) Marshal.ReleaseComObject(books2);
-                if (Marshal.IsComObject(app2)) Marshal.ReleaseComObject(app2);
-                ws2 = null; // HACK: Excelのフリーズ対策
-                sheets2 = null; // HACK: Excelのフリーズ対策
-                book2 = null; // HACK: Excelのフリーズ対策
-                books2 = null; // HACK: Excelのフリーズ対策
-                app2 = null; // HACK: Excelのフリーズ対策
+                if (Marshal.IsComObject(ws)) Marshal.ReleaseComObject(ws);
+                if (Marshal.IsComObject(sheets)) Marshal.ReleaseComObject(sheets);
+                if (Marshal.IsComObject(book)) Marshal.ReleaseComObject(book);
+                if (Marshal.IsComObject(books)) Marshal.ReleaseComObject(books);
+                if (Marshal.IsComObject(app)) Marshal.ReleaseComObject(app);
+                ws = null; // HACK: Excelのフリーズ対策
+                sheets = null; // HACK: Excelのフリーズ対策
+                book = null; // HACK: Excelのフリーズ対策
+                books = null; // HACK: Excelのフリーズ対策
+                app = null; // HACK: Excelのフリーズ対策
                 GC.Collect();
             }
             return true;
