@@ -1145,8 +1145,8 @@ namespace FormMCA
         /// </summary>
         private void fitlsm()
         {
-            double xxN, xyN, x, y, x2, xy;
-            xxN = 0;
+            double n, xyN, x, y, x2, xy;
+            n = 0;
             x = 0;
             y = 0;
             x2 = 0;
@@ -1155,15 +1155,15 @@ namespace FormMCA
             int i;
             for (i = 0; i < ListEP.Count; i++)
             {
-                xxN += 1;
+                n += 1;
                 x += ListEP[i].adc;
                 y += ListEP[i].keV;
                 x2 += ListEP[i].adc * ListEP[i].adc;
                 xy += ListEP[i].adc * ListEP[i].keV;
             }
 
-            YIntercept = (y * x2 - x * xy) / (xxN * x2 - x * x);
-            Slope = (xxN * xy - x * y) / (xxN * x2 - x * x);
+            YIntercept = (y * x2 - x * xy) / (n * x2 - x * x);
+            Slope = (n * xy - x * y) / (n * x2 - x * x);
 
         }
 
