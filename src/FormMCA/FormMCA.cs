@@ -651,7 +651,6 @@ namespace FormMCA
                         if (x - lx <= 1)
                         {
                             Brush b = new SolidBrush(Color.FromArgb(128, cp.ChannelColor[ch]));
-                            int dx = x - lx;
                             g.FillRectangle(b, x + LeftMargin, y, 1, bmp.Height - BottomMargin - y);
                         }
                         else
@@ -1145,7 +1144,7 @@ namespace FormMCA
         /// </summary>
         private void fitlsm()
         {
-            double n, xyN, x, y, x2, xy;
+            double n, x, y, x2, xy;
             n = 0;
             x = 0;
             y = 0;
