@@ -51,12 +51,12 @@ namespace FormMCA
             /// </summary>
             /// <param name="adc"></param>
             /// <param name="keV"></param>
-            /// <param name="comment"></param>
-            public EnergyPoint(int adc, double keV, string comment)
+            /// <param name="label"></param>
+            public EnergyPoint(int adc, double keV, string label)
             {
                 this.adc = adc;
                 this.keV = keV;
-                this.label = comment;
+                this.label = label;
             }
         };
 
