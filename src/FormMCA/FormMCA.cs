@@ -1579,14 +1579,14 @@ namespace FormMCA
             }
             DialogResult ret = ExportFileDialog.ShowDialog();
             if (ret != DialogResult.OK) return false;
-            string FileName = ExportFileDialog.FileName;
-            if (Path.GetExtension(FileName) == ".csv")
+            string filename = ExportFileDialog.FileName;
+            if (Path.GetExtension(filename) == ".csv")
             {
-                return ExportCSV(FileName);
+                return ExportCSV(filename);
             }
-            if (Path.GetExtension(FileName) == ".xlsx")
+            if (Path.GetExtension(filename) == ".xlsx")
             {
-                return ExportExcel(FileName);
+                return ExportExcel(filename);
             }
             return false;
         }
@@ -1596,9 +1596,9 @@ namespace FormMCA
         /// 縦軸には
         /// </summary>
         /// <returns></returns>
-        private bool ExportCSV(string FileName)
+        private bool ExportCSV(string filename)
         {
-            StreamWriter sw = new StreamWriter(FileName, false, Encoding.UTF8);
+            StreamWriter sw = new StreamWriter(filename, false, Encoding.UTF8);
             DateTime dt = FromUnixTime32(prev.StartTime);
             string StartTime = dt.ToString("yyyy/MM/dd HH:mm:ss");
             sw.WriteLine("#CosmoZMCAFile,Version 0.1");
