@@ -444,9 +444,9 @@ namespace FormMCA
              */
             if (RefMode) //do not care CPSMode
             {
-                DateTime froms =
+                DateTime from =
                     DateTimeOffset.FromUnixTimeSeconds((long)drawInfo.StartTime).LocalDateTime;
-                DateTime tos =
+                DateTime to =
                     DateTimeOffset.FromUnixTimeSeconds((long)drawInfo.StartTime).LocalDateTime;
 
                 Font font2 = new Font("Couriel", 10f, FontStyle.Bold);
@@ -455,21 +455,21 @@ namespace FormMCA
                 g.DrawString("参照ファイル",
                     font2, new SolidBrush(cp.BackGround), 0, 0);
 
-                string label = String.Format(" {0:yyyy/M/d H:mm:ss} - End:{1:yyyy/M/d H:mm:ss}", froms, tos);
+                string label = String.Format(" {0:yyyy/M/d H:mm:ss} - End:{1:yyyy/M/d H:mm:ss}", from, to);
                 ulong totalcount = ((ulong)drawInfo.totalcount_h << 32 | drawInfo.totalcount_l);
 
                 if (drawInfo.elapsed_mode != 0)
                 {
                     label = String.Format("{0}    開始時刻:{1:yyyy/M/d H:mm:ss}    経過時間:{2}/{3}[秒]     総カウント数:{4}",
                         this.ReferenceFileName,
-                        froms,
+                        from,
                         drawInfo.ElapsedTime, drawInfo.EndTime, totalcount);
                 }
                 else
                 {
                     label = String.Format("{0}    開始時刻:{1:yyyy/M/d H:mm:ss}    経過時間:{2}/{3}[秒]    総カウント数:{4}",
                     this.ReferenceFileName,
-                    froms,
+                    from,
                     drawInfo.ElapsedTime, drawInfo.EndTime - drawInfo.StartTime, totalcount);
                 }
                 g.DrawString(label, font, brush, (int)(sf2.Width + 20), 0);
