@@ -1253,13 +1253,13 @@ namespace FormMCA
         /// <returns></returns>
         static private MCAInfo LoadMCAInfoCore(string filename, out List<EnergyPoint> TmpListEP)
         {
-            MCAInfo _mcaInfo; _mcaInfo = new MCAInfo();
+            MCAInfo mcaInfo = new MCAInfo();
 
             MCAReadingState state = MCAReadingState.Root;
             int ch = 0;
-            _mcaInfo.maxch = 8;
-            _mcaInfo.resolution = 2048;
-            _mcaInfo.data = null;
+            mcaInfo.maxch = 8;
+            mcaInfo.resolution = 2048;
+            mcaInfo.data = null;
 
             int adc = 0;
             double keV = 0;
@@ -1294,42 +1294,42 @@ namespace FormMCA
 
                         if (state == MCAReadingState.MCA && xmlr.Name == "MaxChannels")
                         {
-                            _mcaInfo.maxch = (uint)(BrameVo.atoi(xmlr.ReadString()));
+                            mcaInfo.maxch = (uint)(BrameVo.atoi(xmlr.ReadString()));
                         }
                         if (state == MCAReadingState.MCA && xmlr.Name == "Length")
                         {
-                            _mcaInfo.length = (uint)(BrameVo.atoi(xmlr.ReadString()));
+                            mcaInfo.length = (uint)(BrameVo.atoi(xmlr.ReadString()));
                         }
                         if (state == MCAReadingState.MCA && xmlr.Name == "StartTime")
                         {
-                            _mcaInfo.StartTime = (uint)(BrameVo.atoi(xmlr.ReadString()));
+                            mcaInfo.StartTime = (uint)(BrameVo.atoi(xmlr.ReadString()));
                         }
                         if (state == MCAReadingState.MCA && xmlr.Name == "EndTime")
                         {
-                            _mcaInfo.EndTime = (uint)(BrameVo.atoi(xmlr.ReadString()));
+                            mcaInfo.EndTime = (uint)(BrameVo.atoi(xmlr.ReadString()));
                         }
                         if (state == MCAReadingState.MCA && xmlr.Name == "ElapsedTime")
                         {
-                            _mcaInfo.ElapsedTime = (uint)(BrameVo.atoi(xmlr.ReadString()));
+                            mcaInfo.ElapsedTime = (uint)(BrameVo.atoi(xmlr.ReadString()));
                         }
                         if (state == MCAReadingState.MCA && xmlr.Name == "ElapsedMode")
                         {
-                            _mcaInfo.elapsed_mode = (uint)(BrameVo.atoi(xmlr.ReadString()));
+                            mcaInfo.elapsed_mode = (uint)(BrameVo.atoi(xmlr.ReadString()));
                         }
                         if (state == MCAReadingState.MCA && xmlr.Name == "UppMode")
                         {
-                            _mcaInfo.upp_mode = (uint)(BrameVo.atoi(xmlr.ReadString()));
+                            mcaInfo.upp_mode = (uint)(BrameVo.atoi(xmlr.ReadString()));
                         }
                         if (state == MCAReadingState.MCA && xmlr.Name == "Comment")
                         {
-                            _mcaInfo.Comment = xmlr.ReadString();
+                            mcaInfo.Comment = xmlr.ReadString();
                         }
 
                         if (state == MCAReadingState.MCA && xmlr.Name == "TotalCount")
                         {
                             ulong tc = (ulong)(BrameVo.atoi64(xmlr.ReadString()));
-                            _mcaInfo.totalcount_h = (uint)(tc >> 32);
-                            _mcaInfo.totalcount_l = (uint)(tc & 0xffffffff);
+                            mcaInfo.totalcount_h = (uint)(tc >> 32);
+                            mcaInfo.totalcount_l = (uint)(tc & 0xffffffff);
                         }
 
                         // それぞれのチャンネルのデータ
@@ -1339,25 +1339,25 @@ namespace FormMCA
                             if (ch1 <= 0) continue;
                             ch1--;
                             ch = ch1;
-                            if (ch < 0 || ch >= _mcaInfo.maxch)
+                            if (ch < 0 || ch >= mcaInfo.maxch)
                                 continue;
                             state = MCAReadingState.Data;
 
                             // 初回はメモリを確保.. 最大チャンネル数が不明なので初回に確保じゃだめ?
-                            if (_mcaInfo.data == null)
+                            if (mcaInfo.data == null)
                             {
-                                _mcaInfo.data = new uint[_mcaInfo.resolution * _mcaInfo.maxch];
-                                for (int j = 0; j < _mcaInfo.resolution * _mcaInfo.maxch; j++) _mcaInfo.data[j] = 0;
+                                mcaInfo.data = new uint[mcaInfo.resolution * mcaInfo.maxch];
+                                for (int j = 0; j < mcaInfo.resolution * mcaInfo.maxch; j++) mcaInfo.data[j] = 0;
                             }
 
                             // encodeを取る
                             string encode = xmlr.GetAttribute("encode");	// 今は未実装
                             string s = xmlr.ReadString();
                             string[] d = s.Split(',');
-                            for (int i = 0; i < _mcaInfo.resolution; i++)
+                            for (int i = 0; i < mcaInfo.resolution; i++)
                             {
                                 if (i >= d.Length) break;
-                                _mcaInfo.data[ch * _mcaInfo.resolution + i] = (uint)BrameVo.atoi(d[i]);
+                                mcaInfo.data[ch * mcaInfo.resolution + i] = (uint)BrameVo.atoi(d[i]);
                             }
                         }
 
@@ -1384,7 +1384,7 @@ namespace FormMCA
                 xmlr.Close();
             }
             TmpListEP = list;
-            return _mcaInfo;
+            return mcaInfo;
         }
 
         /// <summary>
