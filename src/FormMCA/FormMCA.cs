@@ -106,7 +106,7 @@ namespace FormMCA
 
         private CallbackMCAReceived callbackMCAReceived;
 
-        private bool[] ChannelEnabled = new bool[32];
+        private bool[] ChannelEnabled = new bool[BrameVo.MAX_CHANNELS];
 
 
         // Constructor
@@ -1243,7 +1243,7 @@ namespace FormMCA
             this.FileMode = true;
 
             // チャンネルは全部Enabledでスタートしちゃう
-            for (int i = 0; i < 32; i++) ChannelEnabled[i] = true;
+            for (int i = 0; i < BrameVo.MAX_CHANNELS; i++) ChannelEnabled[i] = true;
         }
 
         /// <summary>
