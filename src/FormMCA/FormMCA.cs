@@ -445,9 +445,9 @@ namespace FormMCA
             if (RefMode) //do not care CPSMode
             {
                 DateTime from =
-                    DateTimeOffset.FromUnixTimeSeconds((long)drawInfo.StartTime).LocalDateTime;
+                    DateTimeOffset.FromUnixTimeSeconds(drawInfo.StartTime).LocalDateTime;
                 DateTime to =
-                    DateTimeOffset.FromUnixTimeSeconds((long)drawInfo.StartTime).LocalDateTime;
+                    DateTimeOffset.FromUnixTimeSeconds(drawInfo.StartTime).LocalDateTime;
 
                 Font font2 = new Font("Couriel", 10f, FontStyle.Bold);
                 SizeF sf2 = g.MeasureString("参照ファイル", font2);
@@ -521,9 +521,9 @@ namespace FormMCA
                     g.DrawString(buf, font2, b, 0, 0);
                 }
                 DateTime from =
-                    DateTimeOffset.FromUnixTimeSeconds((long)drawInfo.StartTime).LocalDateTime;
+                    DateTimeOffset.FromUnixTimeSeconds(drawInfo.StartTime).LocalDateTime;
                 DateTime to =
-                    DateTimeOffset.FromUnixTimeSeconds((long)drawInfo.EndTime).LocalDateTime;
+                    DateTimeOffset.FromUnixTimeSeconds(drawInfo.EndTime).LocalDateTime;
                 ulong totalcount = ((ulong)drawInfo.totalcount_h << 32 | drawInfo.totalcount_l);
 
                 if (drawInfo.elapsed_mode > 0)
@@ -547,9 +547,9 @@ namespace FormMCA
             {
                 //FILE表示
                 DateTime from =
-                    DateTimeOffset.FromUnixTimeSeconds((long)drawInfo.StartTime).LocalDateTime;
+                    DateTimeOffset.FromUnixTimeSeconds(drawInfo.StartTime).LocalDateTime;
                 DateTime to =
-                    DateTimeOffset.FromUnixTimeSeconds((long)drawInfo.StartTime).LocalDateTime;
+                    DateTimeOffset.FromUnixTimeSeconds(drawInfo.StartTime).LocalDateTime;
 
                 Font font2 = new Font("Couriel", 10f, FontStyle.Bold);
                 SizeF sf2 = g.MeasureString("ファイルモード", font2);
@@ -597,7 +597,7 @@ namespace FormMCA
                 {
                     // 今のXY
                     uint cnts = drawInfo.data[ch * drawInfo.resolution + i];
-                    int x = (int)BrameVo.Map((double)i, (double)ViewStart, (double)ViewEnd, 0, w);
+                    int x = (int)BrameVo.Map(i, ViewStart, ViewEnd, 0, w);
                     // 参照波形を引く
                     if (DiffMode)
                     {
@@ -675,7 +675,7 @@ namespace FormMCA
 
             for (int k = 0; k < ListEP.Count; k++)
             {
-                int x = (int)BrameVo.Map((double)ListEP[k].adc, (double)ViewStart, (double)ViewEnd, 0, w);
+                int x = (int)BrameVo.Map(ListEP[k].adc, ViewStart, ViewEnd, 0, w);
                 Pen pen2 = new Pen(Color.FromArgb(128, 0, 255, 255));
                 pen2.Width = 2.0f;
                 pen2.DashStyle = System.Drawing.Drawing2D.DashStyle.DashDot;
@@ -1103,7 +1103,7 @@ namespace FormMCA
         {
             Clipboard.SetData(
                 System.Windows.Forms.DataFormats.Bitmap,
-                (Bitmap)pictureBox1.Image);
+                pictureBox1.Image);
         }
 
         /// <summary>
