@@ -95,7 +95,7 @@ namespace BrameVoMain {
             cap = csz.capture_execute(chmask, (len * lMag), BrameVoHdr.CAPTURE_TRIGGER.CAPTURE_TRIGGER_HARD, 1);
 
             for (int i = 0; i < maxch; i++) {
-                (wave.ch[i].fullscale) = (1 << cap.resolution) - 1;
+                wave.ch[i].fullscale = (1 << cap.resolution) - 1;
             }
 
             //
@@ -161,7 +161,7 @@ namespace BrameVoMain {
             cap = csz.capture_execute(chmask, (len * lMag) * (maxiter), BrameVoHdr.CAPTURE_TRIGGER.CAPTURE_TRIGGER_HARD, 1);
 
             for (int i = 0; i < maxch; i++) {
-                (wave.ch[i].fullscale) = (1 << cap.resolution) - 1;
+                wave.ch[i].fullscale = (1 << cap.resolution) - 1;
             }
 
             long jisa = (long)(separate * 1e12);
